@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Client {
+    public class Metagems {
+        public int[] Metagem;
+    }
+}

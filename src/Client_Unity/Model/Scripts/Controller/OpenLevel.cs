@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class OpenLevel : MonoBehaviour {
+
+    public int openLevel;
+}

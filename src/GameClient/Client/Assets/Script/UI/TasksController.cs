@@ -1,0 +1,7 @@
+using GameServer.Model;
+
+public class TasksList
+{
+    public int type;
+    public Base_Task baseTask;
+}

@@ -1,0 +1,7 @@
+namespace GameServer.ShareModel
+{
+    public enum BookType
+    {
+        BookMultiReward = 32002,//道具补领图鉴奖励
+    }
+}

@@ -1,0 +1,8 @@
+namespace GameServer.ShareModel
+{
+    public enum SkillType
+    { 
+        ActiveSkill = 0,
+        PassiveSkill = 1,
+    }
+}

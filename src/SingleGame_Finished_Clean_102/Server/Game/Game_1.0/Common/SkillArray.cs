@@ -1,0 +1,7 @@
+namespace GameServer.ShareModel
+{
+    public class SkillArray
+    {
+        public int[] SkillID;
+    }
+}

@@ -1,0 +1,9 @@
+namespace GameServer.ShareModel
+{
+    public class TheFirstKill
+    {
+        public int copy_id;
+
+        public string killer_name;
+    }
+}

@@ -1,0 +1,6 @@
+namespace PayService {
+    public interface ISerializeable {
+        bool IsSerialized { get; }
+        byte[] InstanceBytes { get; set; }
+    }
+}

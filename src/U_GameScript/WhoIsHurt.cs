@@ -1,0 +1,9 @@
+using GameServer.ShareModel;
+
+namespace Client{
+
+	public class WhoIsHurt
+	{
+		public static FindPlayerInfo whoIsHurt;
+	}
+}
