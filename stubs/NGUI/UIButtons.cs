@@ -111,11 +111,6 @@ public class UIImageButton : MonoBehaviour
         SetSprite(isEnabled ? normalSprite : disabledSprite);
     }
 
-    void OnHover(bool isOver)
-    {
-        if (isEnabled) SetSprite(isOver ? hoverSprite : normalSprite);
-    }
-
     void OnPress(bool pressed)
     {
         if (pressed) SetSprite(pressedSprite);

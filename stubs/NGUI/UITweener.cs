@@ -48,8 +48,7 @@ public abstract class UITweener : MonoBehaviour
 
     public float tweenFactor { get { return mFactor; } }
 
-    // Protected (not private) so that the engine finds it on the derived tween types.
-    protected void Update()
+    void Update()
     {
         float delta = Time.deltaTime;
         float time = Time.time;
@@ -105,7 +104,7 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    protected void OnDisable()
+    void OnDisable()
     {
         mStarted = false;
     }

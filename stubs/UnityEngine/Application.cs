@@ -90,7 +90,7 @@ namespace UnityEngine
         }
     }
 
-    // Kept in memory and in PlayerPrefs.txt under persistentDataPath: one "key<TAB>type<TAB>value" a line, escaped.
+    // Kept in memory and in PlayerPrefs.txt under persistentDataPath: one "key<TAB>type<TAB>value" a line, URI-escaped.
     public sealed class PlayerPrefs
     {
         private static Dictionary<string, KeyValuePair<char, string>> prefs;
@@ -119,36 +119,13 @@ namespace UnityEngine
                             string[] parts = line.Split('\t');
                             if (parts.Length == 3 && parts[1].Length == 1)
                             {
-                                prefs[Unescape(parts[0])] = new KeyValuePair<char, string>(parts[1][0], Unescape(parts[2]));
+                                prefs[Uri.UnescapeDataString(parts[0])] = new KeyValuePair<char, string>(parts[1][0], Uri.UnescapeDataString(parts[2]));
                             }
                         }
                     }
                 }
                 return prefs;
             }
-        }
-
-        private static string Escape(string s)
-        {
-            return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
-        }
-
-        private static string Unescape(string s)
-        {
-            StringBuilder sb = new StringBuilder();
-            for (int i = 0; i < s.Length; i++)
-            {
-                if (s[i] == '\\' && i + 1 < s.Length)
-                {
-                    i++;
-                    sb.Append(s[i] == 't' ? '\t' : s[i] == 'n' ? '\n' : s[i] == 'r' ? '\r' : s[i]);
-                }
-                else
-                {
-                    sb.Append(s[i]);
-                }
-            }
-            return sb.ToString();
         }
 
         private static void Set(string key, char type, string value)
@@ -178,34 +155,19 @@ namespace UnityEngine
             Set(key, 's', value ?? "");
         }
 
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
-        public static int GetInt(string key, int defaultValue)
+        public static int GetInt(string key, int defaultValue = 0)
         {
             string v = Get(key, 'i');
             return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture);
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
+        public static float GetFloat(string key, float defaultValue = 0f)
         {
             string v = Get(key, 'f');
             return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
         }
 
-        public static string GetString(string key)
-        {
-            return GetString(key, "");
-        }
-
-        public static string GetString(string key, string defaultValue)
+        public static string GetString(string key, string defaultValue = "")
         {
             return Get(key, 's') ?? defaultValue;
         }
@@ -223,18 +185,12 @@ namespace UnityEngine
             }
         }
 
-        public static void DeleteAll()
-        {
-            Prefs.Clear();
-            Save();
-        }
-
         public static void Save()
         {
             List<string> lines = new List<string>();
             foreach (KeyValuePair<string, KeyValuePair<char, string>> p in Prefs)
             {
-                lines.Add(Escape(p.Key) + "\t" + p.Value.Key + "\t" + Escape(p.Value.Value));
+                lines.Add(Uri.EscapeDataString(p.Key) + "\t" + p.Value.Key + "\t" + Uri.EscapeDataString(p.Value.Value));
             }
             File.WriteAllLines(FilePath, lines, new UTF8Encoding(false));
         }
@@ -263,13 +219,6 @@ namespace UnityEngine
     {
         public static float time { get { return Engine.time; } }
         public static float deltaTime { get { return Engine.deltaTime; } }
-        public static float realtimeSinceStartup { get { return Engine.time; } }
-
-        public static float timeScale
-        {
-            get { return Engine.timeScale; }
-            set { Engine.timeScale = value; }
-        }
     }
 
     public sealed class Input

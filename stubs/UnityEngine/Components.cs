@@ -81,11 +81,6 @@ namespace UnityEngine
         {
             return Engine.IsInvoking(this, null);
         }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.IsInvoking(this, methodName);
-        }
     }
 
     public sealed class Camera : Behaviour
@@ -129,8 +124,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
     }
 
     public class Renderer : Component
@@ -139,18 +132,15 @@ namespace UnityEngine
         public Material material;
     }
 
+    // No particles are drawn here.
     public sealed class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
 
         public void Clear()
@@ -163,16 +153,13 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
 
-        public bool isPlaying { get; private set; }
-
+        // No sound is played here.
         public void Play()
         {
-            isPlaying = clip != null;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 

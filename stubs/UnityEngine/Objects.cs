@@ -231,11 +231,6 @@ namespace UnityEngine
             return (T)Engine.AddComponent(this, typeof(T), true);
         }
 
-        public Component AddComponent(Type componentType)
-        {
-            return Engine.AddComponent(this, componentType, true);
-        }
-
         public T GetComponent<T>() where T : Component
         {
             return (T)GetComponent(typeof(T));
@@ -246,18 +241,6 @@ namespace UnityEngine
             foreach (Component c in components)
             {
                 if (type.IsInstanceOfType(c) && !c.destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-            {
-                if (c.GetType().Name == type && !c.destroyed)
                 {
                     return c;
                 }
@@ -284,12 +267,7 @@ namespace UnityEngine
             return all.Length > 0 ? all[0] : null;
         }
 
-        public T[] GetComponentsInChildren<T>() where T : Component
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
         {
             List<T> found = new List<T>();
             if (includeInactive || ActiveInTree)
@@ -317,17 +295,7 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessage(string methodName)
-        {
-            Engine.SendMessage(this, methodName, null, SendMessageOptions.RequireReceiver, false);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            Engine.SendMessage(this, methodName, value, SendMessageOptions.RequireReceiver, false);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             Engine.SendMessage(this, methodName, value, options, false);
         }
@@ -337,24 +305,9 @@ namespace UnityEngine
             Engine.SendMessage(this, methodName, null, options, false);
         }
 
-        public void BroadcastMessage(string methodName)
-        {
-            Engine.SendMessage(this, methodName, null, SendMessageOptions.RequireReceiver, true);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            Engine.SendMessage(this, methodName, parameter, SendMessageOptions.RequireReceiver, true);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             Engine.SendMessage(this, methodName, parameter, options, true);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            Engine.SendMessage(this, methodName, null, options, true);
         }
 
         public static GameObject Find(string name)
@@ -407,11 +360,6 @@ namespace UnityEngine
             return go.GetComponent(type);
         }
 
-        public Component GetComponent(string type)
-        {
-            return go.GetComponent(type);
-        }
-
         public T[] GetComponents<T>() where T : Component
         {
             return go.GetComponents<T>();
@@ -422,27 +370,12 @@ namespace UnityEngine
             return go.GetComponentInChildren<T>();
         }
 
-        public T[] GetComponentsInChildren<T>() where T : Component
-        {
-            return go.GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
         {
             return go.GetComponentsInChildren<T>(includeInactive);
         }
 
-        public void SendMessage(string methodName)
-        {
-            go.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            go.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             go.SendMessage(methodName, value, options);
         }
@@ -450,21 +383,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             go.SendMessage(methodName, options);
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            go.BroadcastMessage(methodName);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            go.BroadcastMessage(methodName, parameter);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            go.BroadcastMessage(methodName, parameter, options);
         }
     }
 
@@ -512,10 +430,6 @@ namespace UnityEngine
         {
             get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
         }
-
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Transform parent
         {
@@ -584,14 +498,6 @@ namespace UnityEngine
         public Transform FindChild(string name)
         {
             return Find(name);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in children.ToArray())
-            {
-                child.parent = null;
-            }
         }
 
         public IEnumerator GetEnumerator()

@@ -77,7 +77,6 @@ namespace UnityEngine
         internal static int frameCount;
         internal static float time;
         internal static float deltaTime;
-        internal static float timeScale = 1f;
         internal static bool inFrame;
         private static bool inEndOfFrame;
         private static List<Coroutine> coroutines = new List<Coroutine>();
@@ -108,7 +107,6 @@ namespace UnityEngine
             frameCount = 0;
             time = 0f;
             deltaTime = 0f;
-            timeScale = 1f;
             inFrame = false;
             inEndOfFrame = false;
         }
@@ -284,11 +282,7 @@ namespace UnityEngine
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb != null)
                 {
-                    if (mb.enableCalled)
-                    {
-                        mb.enableCalled = false;
-                        Message(mb, "OnDisable");
-                    }
+                    Disable(mb);
                     StopCoroutines(mb, null, null);
                 }
             }
@@ -312,7 +306,15 @@ namespace UnityEngine
             {
                 Wake(mb);
             }
-            else if (mb.enableCalled)
+            else
+            {
+                Disable(mb);
+            }
+        }
+
+        private static void Disable(MonoBehaviour mb)
+        {
+            if (mb.enableCalled)
             {
                 mb.enableCalled = false;
                 Message(mb, "OnDisable");
@@ -499,23 +501,24 @@ namespace UnityEngine
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb != null)
                 {
-                    if (mb.enableCalled)
-                    {
-                        mb.enableCalled = false;
-                        Message(mb, "OnDisable");
-                    }
-                    if (mb.awakened)
-                    {
-                        Message(mb, "OnDestroy");
-                    }
-                    StopCoroutines(mb, null, null);
-                    CancelInvoke(mb, null);
+                    Disable(mb);
+                    Teardown(mb);
                 }
                 c.destroyed = true;
                 c.go.components.Remove(c);
                 return;
             }
             obj.destroyed = true;
+        }
+
+        private static void Teardown(MonoBehaviour mb)
+        {
+            if (mb.awakened)
+            {
+                Message(mb, "OnDestroy");
+            }
+            StopCoroutines(mb, null, null);
+            CancelInvoke(mb, null);
         }
 
         private static void DestroyTree(GameObject go)
@@ -525,12 +528,7 @@ namespace UnityEngine
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb != null && !mb.destroyed)
                 {
-                    if (mb.awakened)
-                    {
-                        Message(mb, "OnDestroy");
-                    }
-                    StopCoroutines(mb, null, null);
-                    CancelInvoke(mb, null);
+                    Teardown(mb);
                 }
             }
             foreach (Transform child in go.tr.children.ToArray())
@@ -562,8 +560,7 @@ namespace UnityEngine
                 return original.CloneAsset();
             }
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            List<Component> copies = new List<Component>();
-            GameObject copy = CopyTree(source, null, map, copies);
+            GameObject copy = CopyTree(source, null, map);
             foreach (KeyValuePair<Object, Object> pair in map)
             {
                 if (pair.Key is Component && !(pair.Key is Transform))
@@ -583,7 +580,7 @@ namespace UnityEngine
             return map[original];
         }
 
-        private static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map, List<Component> copies)
+        private static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
             GameObject copy = new GameObject(source.name, false);
             copy.activeFlag = source.activeFlag;
@@ -611,18 +608,20 @@ namespace UnityEngine
             }
             foreach (Transform child in source.tr.children)
             {
-                CopyTree(child.gameObject, copy.tr, map, copies);
+                CopyTree(child.gameObject, copy.tr, map);
             }
             return copy;
         }
 
+        // Every instance field below MonoBehaviour/Behaviour/Component except [NonSerialized] ones (as Unity skips them);
+        // references into the copied hierarchy point at the copies.
         private static void CopyFields(Component source, Component copy, Dictionary<Object, Object> map)
         {
             for (Type t = source.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!f.IsInitOnly)
+                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false))
                     {
                         f.SetValue(copy, Remap(f.GetValue(source), map));
                     }
@@ -706,27 +705,16 @@ namespace UnityEngine
             }
         }
 
+        // A name, or a path ("A/B", "/Root/B"), over the active objects of the scene.
         internal static GameObject FindGameObject(string name)
         {
-            int slash = name.IndexOf('/');
-            if (slash < 0)
-            {
-                foreach (GameObject go in ActiveObjects())
-                {
-                    if (go.name == name)
-                    {
-                        return go;
-                    }
-                }
-                return null;
-            }
-            bool fromRoot = slash == 0;
+            bool fromRoot = name.StartsWith("/");
             string path = fromRoot ? name.Substring(1) : name;
-            slash = path.IndexOf('/');
+            int slash = path.IndexOf('/');
             string first = slash < 0 ? path : path.Substring(0, slash);
-            foreach (GameObject go in fromRoot ? roots.ToArray() : ActiveObjects().ToArray())
+            foreach (GameObject go in ActiveObjects())
             {
-                if (go.name == first && go.activeInHierarchy)
+                if (go.name == first && (!fromRoot || go.tr.parentTransform == null))
                 {
                     Transform t = slash < 0 ? go.tr : go.tr.Find(path.Substring(slash + 1));
                     if (t != null && t.gameObject.activeInHierarchy)
@@ -853,25 +841,13 @@ namespace UnityEngine
 
         private static bool IsReady(Coroutine co)
         {
-            switch (co.wait)
+            if (co.wait == Wait.Done)
             {
-                case Wait.Frame:
-                    return frameCount >= co.resumeFrame;
-                case Wait.Seconds:
-                    return frameCount >= co.resumeFrame && time >= co.resumeTime;
-                case Wait.Done:
-                    if (co.waitObject is Coroutine)
-                    {
-                        return ((Coroutine)co.waitObject).done;
-                    }
-                    if (co.waitObject is WWW)
-                    {
-                        return ((WWW)co.waitObject).isDone;
-                    }
-                    return ((AsyncOperation)co.waitObject).isDone;
-                default:
-                    return false;
+                Coroutine other = co.waitObject as Coroutine;
+                WWW www = co.waitObject as WWW;
+                return other != null ? other.done : www != null ? www.isDone : ((AsyncOperation)co.waitObject).isDone;
             }
+            return frameCount >= co.resumeFrame && (co.wait == Wait.Frame || co.wait == Wait.Seconds && time >= co.resumeTime);
         }
 
         private static void RunCoroutines(bool endOfFrame)
@@ -1016,7 +992,7 @@ namespace UnityEngine
         internal static void RunFrame(float frameTime)
         {
             frameCount++;
-            deltaTime = frameTime * timeScale;
+            deltaTime = frameTime;
             time += deltaTime;
             inFrame = true;
             try
