@@ -11,6 +11,12 @@ namespace UnityEngine
     {
         public static string persistentDataPath { get { return EngineHost.PersistentDataPath; } }
         public static string streamingAssetsPath { get { return EngineHost.StreamingAssetsPath; } }
+        // The player would close; here the host decides when to stop running frames.
+        public static void Quit()
+        {
+            Debug.Log("Application.Quit");
+        }
+
         public static string loadedLevelName { get { return Engine.loadedLevelName; } }
         public static int loadedLevel { get { return Engine.loadedLevel; } }
 

@@ -61,6 +61,7 @@ namespace UnityEngine
         {
             Engine.Reset();
             Resources.Reset();
+            MousePosition = Vector3.zero;
             PlayerPrefs.Forget();
         }
 

@@ -159,6 +159,8 @@ namespace UnityEngine
         internal bool activeFlag = true;
         internal bool inScene;
         internal bool dontDestroyOnLoad;
+        // a blank object standing for what a scene would hold (see Transform.Find and GetComponent)
+        internal bool blank;
 
         public GameObject() : this("New Game Object")
         {
@@ -244,6 +246,11 @@ namespace UnityEngine
                 {
                     return c;
                 }
+            }
+            // No scene is written: a blank object gets the component a script asks it for, as the scene would have held it.
+            if (blank && !type.IsAbstract && typeof(Component).IsAssignableFrom(type) && type != typeof(Component))
+            {
+                return Engine.AddComponent(this, type, true);
             }
             return null;
         }
@@ -488,7 +495,11 @@ namespace UnityEngine
                 }
                 if (next == null)
                 {
-                    return null;
+                    // No scene is written: a missing path part is made as a blank object, as the scene would have held it.
+                    GameObject made = new GameObject(part);
+                    made.blank = true;
+                    Engine.SetParent(made.tr, current, false);
+                    next = made.tr;
                 }
                 current = next;
             }

@@ -437,6 +437,7 @@ namespace UnityEngine
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 GameObject go = new GameObject(name);
+                go.blank = true;
                 SetParent(go.tr, owner.tr, false);
                 if (type == typeof(GameObject))
                 {
@@ -583,6 +584,7 @@ namespace UnityEngine
         private static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
             GameObject copy = new GameObject(source.name, false);
+            copy.blank = source.blank;
             copy.activeFlag = source.activeFlag;
             copy.layer = source.layer;
             copy.tag = source.tag;

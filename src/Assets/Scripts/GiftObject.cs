@@ -1,7 +1,8 @@
 using Client;
 using GameLib.GameService;
 using GameServer.Model;
-using GameServer.ShareModel;
+using ItemValue = GameServer.ShareModel.ItemValue;
+using static Client.GameRoleData;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,7 @@
 using Client;
 using GameLib.GameService;
 using GameServer.Model;
-using GameServer.ShareModel;
+using static Client.GameRoleData;
 using System.Linq;
 using UnityEngine;
 

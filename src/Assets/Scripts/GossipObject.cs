@@ -66,7 +66,7 @@ public class GossipObject : MonoBehaviour
         if (IsEquip)//已装备选项
         {
             GossipController.mInstance.CurrGossip = this;
-            SceneControl.Introduction.GetComponent<IntroductionControl>().RefreshData(BaseGossip, IntroductionButtonType.NoEquipGossip);
+            SceneControl.Introduction.GetComponent<IntroductionControl>().RefreshData(BaseGossip, IntroductionButtonType.NoEquipGossip, IntroductionButtonType.Null);
         }
         else//不装备选项
         {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Linq;
 using GameServer.Model;
 using GameServer.ShareModel;
-using Client.Env;
+using static Client.Env;
 using Client;
 
 /// <summary>

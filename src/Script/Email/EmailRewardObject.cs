@@ -113,7 +113,7 @@ public class EmailRewardObject : MonoBehaviour
         {
             var equip = GameFileData.BaseData.baseEquipments.Where(c => c.equip_type_id == ItemData.nItemID).FirstOrDefault();
             if(equip != null)
-                SceneControl.Introduction.GetComponent<IntroductionControl>().RefreshData(equip);            
+                SceneControl.Introduction.GetComponent<IntroductionControl>().RefreshData(equip, IntroductionButtonType.Null, IntroductionButtonType.Null);            
         }
         else if ((GameDataType)ItemData.nType == GameDataType.Props
             || (GameDataType)ItemData.nType == GameDataType.FragmentsItem
@@ -128,7 +128,7 @@ public class EmailRewardObject : MonoBehaviour
         {
             var item = GameFileData.BaseData.baseItems.Where(c => c.item_id == ItemData.nItemID).FirstOrDefault();
             if (item != null)
-                SceneControl.Introduction.GetComponent<IntroductionControl>().RefreshData(item);
+                SceneControl.Introduction.GetComponent<IntroductionControl>().RefreshData(item, IntroductionButtonType.Null, IntroductionButtonType.Null);
         }
         else if ((GameDataType)ItemData.nType == GameDataType.Horcrux)
         {

@@ -5,6 +5,7 @@ using UnityEngine;
 using GameLib.GameService;
 using Client;
 using GameServer;
+using GameDataType = Client.GameDataType;
 using GameServer.Model;
 using GameServer.Service;
 using GameServer.ShareModel;

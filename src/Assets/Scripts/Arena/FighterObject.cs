@@ -1,8 +1,8 @@
 using UnityEngine;
 using Client;
 using GameLib.GameService;
-using GameServer.ShareModel;
-using Client.GameRoleData;
+using ArenaFighter = GameServer.ShareModel.ArenaFighter;
+using static Client.GameRoleData;
 using GameServer.Model;
 using GameLib.Net.DataHandler;
 

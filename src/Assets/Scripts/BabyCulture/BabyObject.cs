@@ -2,7 +2,7 @@ using UnityEngine;
 using Client;
 using GameLib.GameService;
 using GameServer.ShareModel;
-using Client.GameRoleData;
+using static Client.GameRoleData;
 using GameServer.Model;
 using System.Linq;
 using GameLib.Net.DataHandler;

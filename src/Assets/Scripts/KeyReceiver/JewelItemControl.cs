@@ -41,7 +41,7 @@ public class JewelItemControl : ItemControl
     /// </summary>
     protected override void OnClick()
     {
-        if (ItemData.ItemType == ItemType.Null)
+        if (ItemData.ItemType == GameDataType.Null)
         {
             return;
         }

@@ -410,7 +410,7 @@ public class MinggeController : MonoBehaviour
                 }
             }
             int zero;
-            MinggeArray equipList = BetterSerialize.Serialization.DeserializeFrom<MinggeArray>(data, 0, out zero);
+            MinggeArray equipList = GameLib.BetterSerialize.Serialization.DeserializeFrom<MinggeArray>(data, 0, out zero);
             //获取装备命格的力量指数和属性加成
             float mingli = 0, HP = 0, ATK = 0, DEF = 0, SPD = 0, CRI = 0, AGL = 0, HIT = 0, TGN = 0;
             for (int i = 1; i <= equipList.MinggeID.Length; i++)

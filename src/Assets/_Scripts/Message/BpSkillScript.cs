@@ -1,6 +1,7 @@
 using UnityEngine;
 using Client;
 using GameLib;
+using GameLib.GameService;
 using GameServer.Model;
 
 public class BpSkillScript : MonoBehaviour {

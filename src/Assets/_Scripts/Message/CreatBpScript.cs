@@ -3,6 +3,7 @@ using Client;
 using System.Linq;
 using GameServer.Model;
 using GameLib;
+using GameLib.GameService;
 using GameServer.ShareModel;
 
 public class CreatBpScript : MonoBehaviour {

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Text;
 using Client;
 using GameLib;
+using GameLib.GameService;
 using GameServer.ShareModel;
 using System.Linq;
 using GameServer.Model;

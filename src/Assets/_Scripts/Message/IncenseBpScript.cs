@@ -3,6 +3,7 @@ using Client;
 using GameServer.Model;
 using System.Linq;
 using GameLib;
+using GameLib.GameService;
 using System.Collections.Generic;
 using GameServer.ShareModel;
 using System;

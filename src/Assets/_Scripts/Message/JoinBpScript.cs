@@ -1,6 +1,7 @@
 using UnityEngine;
 using Client;
 using GameLib;
+using GameLib.GameService;
 using GameServer.Model;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,6 +4,7 @@ using Client;
 using GameServer.Manager;
 using GameServer.Model;
 using GameServer;
+using GameDataType = Client.GameDataType;
 using GameServer.ShareModel;
 
 public class WareItemControl : ItemControl

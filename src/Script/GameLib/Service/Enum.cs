@@ -21,6 +21,7 @@ namespace GameServer.Service
         REACTION_CRI,
         REACTION_NORMAL,
         REACTION_ABSORB,
+        miss = REACTION_AGL, block = REACTION_BLK, crit = REACTION_CRI, normal_atk = REACTION_NORMAL,
     }
 
     public enum BuffType

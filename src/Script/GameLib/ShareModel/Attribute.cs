@@ -42,5 +42,6 @@ namespace GameServer.ShareModel
         ATTRIBUTE_PERCENT_ALL = ATTRIBUTE_PERCENT_STR + 5,              //全属性 
         //******************************************************/
         ATTRIBUTE_PERCENT_EXP = 34,                 //经验获得
+        ATC = 0, DEF = 1, HP = 2, SPD = 3, CRI = 4, TGN = 5, AGL = 6, HIT = 7, ATCP = 8, DEFP = 9, HPP = 10, SPDP = 11, //12格属性数组的下标(IntroductionControl)
     }
 }

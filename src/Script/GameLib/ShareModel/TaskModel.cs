@@ -46,5 +46,6 @@ namespace GameServer.ShareModel//保持顺序
         Dekaron_TASK = 4,//天道阁任务
         Daily_TASK = 5, //日常任务
         Delete_TASK = 6, //删除任务
+        Work = WORK,
     }
 }

@@ -3,12 +3,12 @@ using UnityEngine;
 using System;
 using GameServer.Model;
 using Client;
-using Client.GameFileData;
-using Client.GameRoleData;
+using static Client.GameFileData;
+using static Client.GameRoleData;
 using GameServer.Service;
 using System.Collections.Generic;
 using GameLib.GameService;
-using GameServer.ShareModel;
+using ItemValue = GameServer.ShareModel.ItemValue;
 
 public class TrialController : MonoBehaviour
 {

@@ -32,6 +32,9 @@ namespace GameServer.ShareModel
         ITEM_GOLDEN_SOUL,//金魂
         ITEM_HORCRUX = 15310,//15310 魔魂碎片
         ITEM_GOSSIP,//小道消息
+        Money = 14001, Exp = 14004, SW = 14005, //战斗奖励ItemValue.nType(GameValueType)
+        Equipment = ITEM_EQUIP, ITEM_GENERAL = ITEM_SOUL, Armor = ITEM_EQUIP, Ability = ITEM_GOSSIP + 1, //Armor..Ability:物品类型的范围
+        ITEM_TREASURE = 15015, Fragment_Equip = 15016, Equip_Head = 15017, Equip_Feet = 15018, //数据中没有的类型,取不冲突的值
     }
 
     public enum MinggeState

@@ -1,6 +1,6 @@
 using Client;
-using Client.GameFileData;
-using Client.GameRoleData;
+using static Client.GameFileData;
+using static Client.GameRoleData;
 using GameLib.GameService;
 using GameServer.Model;
 using System;
@@ -24,6 +24,7 @@ public class HomeController : SceneControl
 
     private Transform BackgroundAllWindow;
 
+    public static GameObject ReceiveRewardCamera;
     public static Vector3 BackPos = Vector3.zero;
     public static bool PKOpen = false;
 

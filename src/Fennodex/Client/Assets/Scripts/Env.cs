@@ -62,7 +62,7 @@ namespace Client
         /// <summary>
         /// 随机数
         /// </summary>
-        public static Random Rnd = new System.Random();
+        public static System.Random Rnd = new System.Random();
 
         /// <summary>
         /// 游戏存档地址

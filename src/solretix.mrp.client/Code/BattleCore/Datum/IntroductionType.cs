@@ -26,5 +26,6 @@ namespace Client
         EquipGossip = 16,       //出战 //悬赏出战
         NoEquipGossip = 17,  //悬赏不上战斗
         SellGossip = 18,        //取消 //悬赏出售
+        None = Null,
     }
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using Client;
-using Client.GameRoleData;
-using Client.GameFileData;
+using static Client.GameRoleData;
+using static Client.GameFileData;
 using GameServer.Model;
 using System.Collections.Generic;
 using GameServer;

@@ -219,12 +219,18 @@ namespace GameLib.GameService
                 {
                     continue;
                 }
+                if (handler.Target.Equals(null))
+                {
+                    // a destroyed script: a UnityEngine.Object equals null once destroyed
+                    list.Remove(handler);
+                    continue;
+                }
                 try
                 {
                     if (handler.Switch != null)
                     {
                         object on = handler.Switch();
-                        if (on == null || false.Equals(on))
+                        if (on == null || on.Equals(null) || false.Equals(on))
                         {
                             continue;
                         }

@@ -39,5 +39,8 @@ namespace Client
         ITEM_ANTIQUE = 15115,              //古董
         ITEM_HORCRUX = 15310,        //魂宝道具
         ITEM_GOSSIP = 15311,              //谣言道具
+        EquipWeapons = 17001, EquipClothes = 17002, EquipShoes = 17003, EquipHelmet = 17004, EquipBracelet = 17005, EquipGloves = 17006, EquipThings = 17011, //装备位置(EquipmentPos, BaptizeController)
+        Equipment = ITEM_EQUIP, SoulItem = ITEM_SOUL, BabyFood = ITEM_EXPDAN, StoneItem = ITEM_JEWEL, FragmentsItem = ITEM_MATERIAL, Horcrux = ITEM_HORCRUX, BabyOrnamentItem = 15114, //邮件奖励类型(EmailRewardObject), 15114命格
+        Props = 15401, StyleItem = 15402, TitleItem = 15403, BabySkillItem = 15404, WeddingItem = 15405, ActiveItem = 15406, //数据中没有的物品类型,取不冲突的值
     }
 }

@@ -87,6 +87,7 @@ public class URLHelper
 
                 break;
         }
+        URL = System.Environment.GetEnvironmentVariable("CLIENT_LOGIN_URL") ?? URL;
         URLJoint();
     }
 

@@ -1,0 +1,56 @@
+// Host example: what the Unity player does for the client scripts. Scenes are not written: each scene is its root script(s),
+// and the engine stand-in makes the blank objects they look up.
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Scenes
+{
+    /// <summary>
+    /// The client's key plan (LoginScript.KPlan), shipped in StreamingAssets.
+    /// </summary>
+    public static string KPlanPath = Path.Combine(Application.streamingAssetsPath, "KPlan.bytes");
+
+    public static void Register()
+    {
+        EngineHost.RegisterScene("Login", LoadLogin);
+        EngineHost.RegisterScene("SelectRole", () => new GameObject("SelectRole").AddComponent<SelectRoleController>());
+        EngineHost.RegisterScene("Home", LoadHome);
+        EngineHost.RegisterScene("Battle", () => new GameObject("UI Root (2D)").AddComponent<BattleControl>());
+        EngineHost.RegisterScene("Copy", () => new GameObject("Copy").AddComponent<CopyGridControl>());
+    }
+
+    private static void LoadLogin()
+    {
+        LoginScript login = new GameObject("Login").AddComponent<LoginScript>();
+        login.KPlan = new TextAsset(File.ReadAllBytes(KPlanPath));
+    }
+
+    private static void LoadHome()
+    {
+        GameObject home = new GameObject("Home");
+        home.AddComponent<HomeController>();
+        home.transform.Find("HomeUICamera/Anchor/Panel/HomeUI").gameObject.AddComponent<HomeUIController>();
+    }
+
+    /// <summary>
+    /// A tap as NGUI delivers it: OnClick to the named object, or, where no object has that name, the message a
+    /// UIButtonMessage would forward to the scene's root scripts.
+    /// </summary>
+    public static void Tap(string name)
+    {
+        GameObject target = GameObject.Find(name);
+        if (target != null)
+        {
+            EngineHost.Click(target);
+            return;
+        }
+        foreach (GameObject root in UnityEngine.Object.FindObjectsOfType<GameObject>())
+        {
+            if (root.transform.parent == null)
+            {
+                root.SendMessage(name, SendMessageOptions.DontRequireReceiver);
+            }
+        }
+    }
+}
