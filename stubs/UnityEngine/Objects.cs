@@ -250,7 +250,7 @@ namespace UnityEngine
             // No scene is written: a blank object gets the component a script asks it for, as the scene would have held it.
             if (blank && !type.IsAbstract && typeof(Component).IsAssignableFrom(type) && type != typeof(Component))
             {
-                return Engine.AddComponent(this, type, true);
+                return Engine.AddSceneComponent(this, type, true);
             }
             return null;
         }

@@ -404,7 +404,13 @@ namespace UnityEngine
                 Type ft = f.FieldType;
                 if (typeof(Object).IsAssignableFrom(ft))
                 {
-                    if (!f.IsDefined(typeof(HideInInspector), true))
+                    // A field typed as one of the game's own scripts refers to the scene's instance of it where there is one.
+                    Object existing = IsGameScript(ft) ? Object.FindObjectOfType(ft) : null;
+                    if (existing != null)
+                    {
+                        f.SetValue(c, existing);
+                    }
+                    else if (!f.IsDefined(typeof(HideInInspector), true))
                     {
                         Object blank = MakeBlank(ft, f.Name, c.go);
                         if (blank != null)
@@ -428,6 +434,25 @@ namespace UnityEngine
             }
         }
 
+        private static bool IsGameScript(Type type)
+        {
+            string assembly = type.Assembly.GetName().Name;
+            return typeof(MonoBehaviour).IsAssignableFrom(type) && type.Assembly != typeof(Object).Assembly && assembly != "NGUI";
+        }
+
+        // A component that a blank object is asked for: the scene would have held it, awake since the scene loaded.
+        internal static Component AddSceneComponent(GameObject go, Type type, bool fillFields)
+        {
+            Component c = AddComponent(go, type, fillFields);
+            MonoBehaviour mb = c as MonoBehaviour;
+            if (mb != null && !mb.awakened)
+            {
+                mb.awakened = true;
+                Message(mb, "Awake");
+            }
+            return c;
+        }
+
         private static Object MakeBlank(Type type, string name, GameObject owner)
         {
             if (type.IsAbstract || type == typeof(Object) || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour))
@@ -447,7 +472,7 @@ namespace UnityEngine
                 {
                     return go.tr;
                 }
-                return AddComponent(go, type, false);
+                return AddSceneComponent(go, type, false);
             }
             Object asset = (Object)Activator.CreateInstance(type, true);
             asset.objectName = name;
