@@ -391,7 +391,7 @@ namespace UnityEngine
         }
 
         // What a scene would have wired: each null serialized field that references an Object gets a blank one
-        // named after the field (a child GameObject for GameObject/Transform/component fields); arrays, lists
+        // named after the field (a child GameObject for GameObject/Transform/component fields; a game script there is wired the same way); arrays, lists
         // and strings get empty ones. The blank objects do not fill their own fields.
         internal static void FillFields(Component c)
         {
@@ -472,7 +472,7 @@ namespace UnityEngine
                 {
                     return go.tr;
                 }
-                return AddSceneComponent(go, type, false);
+                return AddSceneComponent(go, type, IsGameScript(type));
             }
             Object asset = (Object)Activator.CreateInstance(type, true);
             asset.objectName = name;
@@ -737,6 +737,10 @@ namespace UnityEngine
         {
             bool fromRoot = name.StartsWith("/");
             string path = fromRoot ? name.Substring(1) : name;
+            if (path.Length == 0)
+            {
+                return null;
+            }
             int slash = path.IndexOf('/');
             string first = slash < 0 ? path : path.Substring(0, slash);
             foreach (GameObject go in ActiveObjects())

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using Client;
 using UnityEngine;
 using Xunit;
 
@@ -7,14 +9,64 @@ using Xunit;
 
 public static class Harness
 {
+    private static Servers.StandIns servers;
+
     /// <summary>
     /// A fresh engine with the host's scenes, and PlayerPrefs/files in a new folder.
     /// </summary>
     public static void NewEngine()
     {
+        if (Env.TheU3DClient != null)
+        {
+            Env.TheU3DClient.Close();
+            Env.TheU3DClient = null;
+        }
         EngineHost.Reset();
         EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory("client-").FullName;
         Scenes.Register();
+        LoginScript.lastServer = null;
+        GameFileData.baseData = null;
+    }
+
+    /// <summary>
+    /// Fresh login and game stand-ins on free ports, the client pointed at them, the SDK signed in as user.
+    /// </summary>
+    public static Servers.StandIns StartServers(string user, string password = "123456")
+    {
+        if (servers != null)
+        {
+            servers.Stop();
+        }
+        servers = Servers.Program.Start();
+        Environment.SetEnvironmentVariable("CLIENT_LOGIN_URL", servers.LoginUrl);
+        Environment.SetEnvironmentVariable("CLIENT_SDK_USER", user);
+        Environment.SetEnvironmentVariable("CLIENT_SDK_PASSWORD", password);
+        NewEngine();
+        return servers;
+    }
+
+    /// <summary>
+    /// The program's start as Player joins it: Login, the SDK sign-in, the tap on "enter game", until the next scene is up.
+    /// </summary>
+    public static Servers.StandIns Login(string user, string nextScene)
+    {
+        Servers.StandIns standIns = StartServers(user);
+        Application.LoadLevel("Login");
+        Assert.True(EngineHost.RunUntil(() => LoginScript.lastServer != null && PlayerPrefs.GetString("uid_cy") == user));
+        Scenes.Tap("OnEnterGame");
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == nextScene));
+        return standIns;
+    }
+
+    /// <summary>
+    /// Logged in as the account with a role, in Home, with the role data filled.
+    /// </summary>
+    public static Servers.StandIns Home()
+    {
+        Servers.StandIns standIns = Login("tester1", "Home");
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleInfo != null && HomeUIController.mInstance != null));
+        EngineHost.RunFrames(10);
+        return standIns;
     }
 
     /// <summary>

@@ -58,25 +58,26 @@ public class WaitDataControl : MonoBehaviour
     }
 
     /// <summary>
-    /// 显示进度条并加载场景, 进度条走到 progress(新场景接着走完)
+    /// 显示进度条, seconds 秒后加载场景(新场景用 LoadEnd 走完进度条)
     /// </summary>
-    public void LoadBegin(string sceneName, float progress = 1f)
+    public void LoadBegin(string sceneName, float seconds = 0f)
     {
         isLoading = true;
         gameObject.SetActive(true);
         ProgressBar.SetActive(true);
         ProgressBar.transform.FindChild("Label").GetComponent<UILabel>().text = labelTip;
-        StartCoroutine(Loading(sceneName, progress));
+        StartCoroutine(Loading(sceneName, seconds));
     }
 
-    private IEnumerator Loading(string sceneName, float progress)
+    private IEnumerator Loading(string sceneName, float seconds)
     {
         SetProgress(0f);
+        yield return new WaitForSeconds(seconds);
         yield return new WaitForEndOfFrame();
         AsyncOperation async = Application.LoadLevelAsync(sceneName);
         while (!async.isDone)
         {
-            SetProgress(async.progress * progress);
+            SetProgress(async.progress);
             yield return null;
         }
     }

@@ -196,6 +196,12 @@ namespace GameLib.GameService
             {
                 types.Add(method.ReturnType);
             }
+            CommandIDAttribute id = (CommandIDAttribute)Attribute.GetCustomAttribute(method, typeof(CommandIDAttribute));
+            if (types.Count == 0 && id != null && id.Types != null)
+            {
+                // a command with nothing to return answers with the types its [CommandID] names
+                return id.Types;
+            }
             return types.ToArray();
         }
 

@@ -1,0 +1,48 @@
+using Client;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void LoginDownloadsTablesConnectsAndLoadsHomeWithRoleData()
+    {
+        Servers.StandIns servers = Harness.Home();
+        Assert.NotEmpty(GameFileData.BaseData.baseItems);
+        Assert.Equal(servers.GameService.Account.role_info.role_name, GameRoleData.RoleData.roleInfo.role_name);
+        Assert.Equal(servers.GameService.Account.role_packs.Length, GameRoleData.RoleData.rolePacks.Count);
+    }
+
+    [Fact]
+    public void WrongPasswordShowsTheServersAnswerAndGoesNoFurther()
+    {
+        Harness.StartServers("nobody");
+        Application.LoadLevel("Login");
+        LoginScript login = (LoginScript)Object.FindObjectOfType(typeof(LoginScript));
+        EngineHost.RunUntil(() => GameFileData.baseData != null);
+        login.loginName.text = "tester1";
+        login.loginPwd.text = "wrong1";
+        Scenes.Tap("OnClickLogin");
+        Assert.True(EngineHost.RunUntil(() => login.showMessage.label.text != string.Empty));
+        Assert.Equal("用户名或密码错误", login.showMessage.label.text);
+        EngineHost.RunFrames(30);
+        Assert.Null(Env.TheU3DClient);
+        Assert.Equal("Login", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void AccountWithoutRoleCreatesOneInSelectRoleThenLoadsHome()
+    {
+        Servers.StandIns servers = Harness.Login("newbie1", "SelectRole");
+        SelectRoleController select = (SelectRoleController)Object.FindObjectOfType(typeof(SelectRoleController));
+        Assert.True(EngineHost.RunUntil(() => select.InputName.text != string.Empty));
+        select.SendMessage("OnClickButton", new GameObject("BtnDefineSex"));
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleInfo != null && select == null));
+
+        select = (SelectRoleController)Object.FindObjectOfType(typeof(SelectRoleController));
+        Assert.True(EngineHost.RunUntil(() => select.InputName.text != string.Empty));
+        select.SendMessage("OnClickButton", new GameObject("BtnBegin"));
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Home" && GameRoleData.RoleData.roleInfo.role_profession > 0));
+        Assert.Equal(servers.GameService.Account.role_info.role_name, GameRoleData.RoleData.roleInfo.role_name);
+    }
+}
