@@ -42,23 +42,19 @@ public static class Scenes
     }
 
     /// <summary>
-    /// A tap as NGUI delivers it: OnClick to the named object, or, where no object has that name, the message a
-    /// UIButtonMessage would forward to the scene's root scripts.
+    /// A tap as NGUI delivers it: "Name" sends OnClick to the named object; "Target.Method" is what a UIButtonMessage
+    /// with that target and functionName forwards.
     /// </summary>
     public static void Tap(string name)
     {
-        GameObject target = GameObject.Find(name);
-        if (target != null)
+        int dot = name.LastIndexOf('.');
+        if (dot > 0)
         {
-            EngineHost.Click(target);
-            return;
+            GameObject.Find(name.Substring(0, dot)).SendMessage(name.Substring(dot + 1));
         }
-        foreach (GameObject root in UnityEngine.Object.FindObjectsOfType<GameObject>())
+        else
         {
-            if (root.transform.parent == null)
-            {
-                root.SendMessage(name, SendMessageOptions.DontRequireReceiver);
-            }
+            EngineHost.Click(GameObject.Find(name));
         }
     }
 }

@@ -53,7 +53,7 @@ public static class Harness
         Servers.StandIns standIns = StartServers(user);
         Application.LoadLevel("Login");
         Assert.True(EngineHost.RunUntil(() => LoginScript.lastServer != null && PlayerPrefs.GetString("uid_cy") == user));
-        Scenes.Tap("OnEnterGame");
+        Scenes.Tap("Login.OnEnterGame");
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == nextScene));
         return standIns;
     }

@@ -22,7 +22,7 @@ public class StartTests
         EngineHost.RunUntil(() => GameFileData.baseData != null);
         login.loginName.text = "tester1";
         login.loginPwd.text = "wrong1";
-        Scenes.Tap("OnClickLogin");
+        Scenes.Tap("Login.OnClickLogin");
         Assert.True(EngineHost.RunUntil(() => login.showMessage.label.text != string.Empty));
         Assert.Equal("用户名或密码错误", login.showMessage.label.text);
         EngineHost.RunFrames(30);
