@@ -28,11 +28,11 @@ public static class Scenes
 
     private static void LoadHome()
     {
-        GameObject home = new GameObject("Home");
+        GameObject home = new GameObject("UI Root (2D)");
         home.AddComponent<AudioSource>();
         home.AddComponent<SystemOpen>();
-        home.AddComponent<PKHallControllerNew>();
         home.AddComponent<HomeController>();
+        home.AddComponent<PKHallControllerNew>();
         home.transform.Find("HomeUICamera/Anchor/Panel/HomeUI").gameObject.AddComponent<HomeUIController>();
         // the cameras that HomeController turns on once the role data is in
         foreach (string camera in new string[] { "Back/BackOfBackCamera", "BackCamera", "HomeUICamera", "PopUpCamera", "WindowCamera", "NewbieGuideCamera", "ReceiveRewardCamera" })

@@ -9,14 +9,15 @@ public static class NGUITools
     public static T FindInParents<T>(GameObject go) where T : Component
     {
         if (go == null) return null;
-        T comp = go.GetComponent<T>();
-        Transform t = go.transform.parent;
-        while (comp == null && t != null)
+        // one the object or a parent holds, before a blank object is given one on demand
+        for (Transform t = go.transform; t != null; t = t.parent)
         {
-            comp = t.gameObject.GetComponent<T>();
-            t = t.parent;
+            foreach (Component c in t.gameObject.GetComponents<Component>())
+            {
+                if (c is T) return (T)c;
+            }
         }
-        return comp;
+        return go.GetComponent<T>();
     }
 
     // Plays the clip on the scene's audio listener (added to the main camera when there is none); null when nothing can play it.

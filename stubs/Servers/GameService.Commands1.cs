@@ -129,10 +129,58 @@ namespace Servers
             return true;
         }
 
-        // 4
+        // the equipment slots in the order UseEquipmentint answers them: helmet, weapon, clothes, bracelet, shoes, ring
+        private static readonly int[] SlotPositions = { 17004, 17001, 17002, 17006, 17003, 17005 };
+
+        // 4: puts equipment on the role (-1) or a hero in the slot of its position (the one there goes back to the pack),
+        // or takes it off; answers the six slots, empty when it cannot
         public int[] UseEquipmentint(int nEquipID, bool bRemove, int nBabyID)
         {
-            throw new NotSupportedException();
+            Role_Equipment equip = Account.role_equipments.FirstOrDefault(c => c.role_equip_id == nEquipID);
+            Role_Info info = Account.role_info;
+            Role_Baby baby = Account.role_babys.FirstOrDefault(c => c.role_baby_id == nBabyID);
+            int slot = equip == null ? -1 : Array.IndexOf(SlotPositions, equip.equip_position);
+            if (slot < 0 || nBabyID != -1 && baby == null)
+            {
+                return new int[0];
+            }
+            int[] slots = baby == null
+                ? new int[] { info.role_equip_helmet, info.role_equip_weapon, info.role_equip_clothes, info.role_equip_bracelet1, info.role_equip_shoes, info.role_equip_ring1 }
+                : new int[] { baby.baby_equip_helmet, baby.baby_equip_weapon, baby.baby_equip_clothes, baby.baby_equip_bracelet1, baby.baby_equip_shoes, baby.baby_equip_ring1 };
+            if (bRemove ? slots[slot] != nEquipID : FindPack(nEquipID, (int)ItemType.ITEM_EQUIP, (int)ItemState.ITEM_PACK) == null)
+            {
+                return new int[0];
+            }
+            if (slots[slot] > 0)
+            {
+                AddPackItem(slots[slot], (int)ItemType.ITEM_EQUIP, -1, (int)ItemState.ITEM_WEAR);
+                AddPackItem(slots[slot], (int)ItemType.ITEM_EQUIP, 1);
+            }
+            slots[slot] = bRemove ? 0 : nEquipID;
+            if (!bRemove)
+            {
+                AddPackItem(nEquipID, (int)ItemType.ITEM_EQUIP, -1);
+                AddPackItem(nEquipID, (int)ItemType.ITEM_EQUIP, 1, (int)ItemState.ITEM_WEAR);
+            }
+            if (baby == null)
+            {
+                info.role_equip_helmet = slots[0];
+                info.role_equip_weapon = slots[1];
+                info.role_equip_clothes = slots[2];
+                info.role_equip_bracelet1 = slots[3];
+                info.role_equip_shoes = slots[4];
+                info.role_equip_ring1 = slots[5];
+            }
+            else
+            {
+                baby.baby_equip_helmet = slots[0];
+                baby.baby_equip_weapon = slots[1];
+                baby.baby_equip_clothes = slots[2];
+                baby.baby_equip_bracelet1 = slots[3];
+                baby.baby_equip_shoes = slots[4];
+                baby.baby_equip_ring1 = slots[5];
+            }
+            return slots;
         }
 
         // 5: sells the whole stack for its price (items: gold item_price; antiques: their price and money type)
@@ -283,10 +331,21 @@ namespace Servers
             return true;
         }
 
-        // 9
+        // 9: the equipment one strengthen level up (LevelUpToTop: as far as Base_Equipment_Up has levels for its type)
         public bool StrengtheEquip(int equip_id, int baby_id, bool LevelUpToTop)
         {
-            throw new NotSupportedException();
+            Role_Equipment equip = Account.role_equipments.FirstOrDefault(c => c.role_equip_id == equip_id);
+            if (equip == null || !BaseData.baseEquipmentUps.Any(c => c.equip_type_id == equip.equip_type_id && c.strengthen_level == equip.equip_up_number + 1))
+            {
+                return false;
+            }
+            do
+            {
+                equip.equip_up_number++;
+            }
+            while (LevelUpToTop && BaseData.baseEquipmentUps.Any(c => c.equip_type_id == equip.equip_type_id && c.strengthen_level == equip.equip_up_number + 1));
+            Push("ServerSendRoleEquipment", equip);
+            return true;
         }
 
         // 10: the equipment's holes become jewel (-1 locked, 0 open, else a gem id): gems taken out go back to the pack
@@ -668,7 +727,7 @@ namespace Servers
         public void LieMing(int LieMingIndex)
         {
             Role_Info_Other other = Account.role_info_other;
-            if (LieMingIndex < 0 || LieMingIndex > 4 || ((other.role_lieming_state >> (LieMingIndex + 1)) & 1) == 0)
+            if (LieMingIndex < 0 || LieMingIndex > 4 || ((other.role_lieming_state >> LieMingIndex) & 1) == 0)
             {
                 return;
             }
@@ -680,11 +739,11 @@ namespace Servers
             NewMingge(MinggeState.NewGet, pos);
             if (LieMingIndex < 4)
             {
-                other.role_lieming_state |= 1 << (LieMingIndex + 2);
+                other.role_lieming_state |= 1 << (LieMingIndex + 1);
             }
             if (LieMingIndex > 0)
             {
-                other.role_lieming_state &= ~(1 << (LieMingIndex + 1));
+                other.role_lieming_state &= ~(1 << LieMingIndex);
             }
             Push("UpdateLiemingShi", other.role_lieming_state);
         }
@@ -882,7 +941,7 @@ namespace Servers
             {
                 return;
             }
-            other.role_lieming_state |= 1 << 4;
+            other.role_lieming_state |= 1 << 3;
             Push("UpdateLiemingShi", other.role_lieming_state);
             if (index >= 3)
             {
@@ -1395,16 +1454,15 @@ namespace Servers
         {
         }
 
-        // 72
+        // 72: a private message goes to the other player, who is not played here
         public void TalkToPlayer(long login_id, string message)
         {
-            throw new NotSupportedException();
         }
 
-        // 73
+        // 73: the world channel reaches every player online, the sender too
         public void TalkToWorld(string message)
         {
-            throw new NotSupportedException();
+            Push("ReceiveTalkToWorld", Account.role_info.login_id, Account.role_info.role_name, message);
         }
 
         #endregion
@@ -1503,10 +1561,10 @@ namespace Servers
             throw new NotSupportedException();
         }
 
-        // 86: an invitation to a team copy; no team exists (80-85 are never sent), so it is refused
+        // 86: an invitation to a team copy goes to a friend (no team is kept: 80-85 are never sent)
         public bool AskFriendToRanks(long Login_id)
         {
-            return false;
+            return Friends.Any(c => c.nLoginID == Login_id);
         }
 
         // 87
@@ -1588,10 +1646,11 @@ namespace Servers
             EMail mail = new EMail();
             mail.id = EMails.Count == 0 ? 1 : EMails.Max(c => c.id) + 1;
             mail.login_id = receiver.role_info.login_id;
-            mail.email_type = 2;
+            mail.email_type = (int)EmailType.PersonalEmail;
             mail.email_sender = Account.role_info.role_name;
             mail.email_theme = email_theme;
             mail.email_content = email_content;
+            mail.email_reward = Serialize(new List<ItemValue>());
             mail.send_time = DateTime.Now;
             EMails.Add(mail);
             return true;

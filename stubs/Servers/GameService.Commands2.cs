@@ -48,6 +48,11 @@ namespace Servers
         public List<Union_Warfare_Result> WarfareResults = new List<Union_Warfare_Result>();
         public List<long> WarfareMembers = new List<long>();
         public List<Fight_Msg> WarfareFights = new List<Fight_Msg>();
+        /// <summary>
+        /// The union boss while its copy is open, and the members' inspires.
+        /// </summary>
+        public UnionBossData UnionBoss;
+        public List<Role_Union_Boss> UnionBossInspires = new List<Role_Union_Boss>();
     }
 
     public partial class GameService
@@ -1372,10 +1377,13 @@ namespace Servers
             return horcrux;
         }
 
-        // 189
+        // 189: the union channel reaches the members online, the sender too
         public void TalkToUnion(string message)
         {
-            throw new NotSupportedException();
+            if (MyUnionMember() != null)
+            {
+                Push("TalkToUnion", Account.role_info.login_id, Account.role_info.role_name, message);
+            }
         }
 
         // 190
@@ -1495,28 +1503,58 @@ namespace Servers
             return baby;
         }
 
-        // 198
+        // 198: false when the role has no union or the boss copy is not open.
         public bool EnterUnionBossScene(out BossSceneData bossSceneData)
         {
-            throw new NotSupportedException();
+            bossSceneData = null;
+            if (MyUnionMember() == null || Account2.UnionBoss == null)
+            {
+                return false;
+            }
+            bossSceneData = new BossSceneData
+            {
+                unionBossData = Account2.UnionBoss,
+                role_union_boss = Account2.UnionBossInspires.FirstOrDefault(c => c.login_id == Account.role_info.login_id),
+                role_union_boss_log = new List<Role_Union_Boss_Log>(),
+                unionBossHarmRank = new List<UnionBossHarmRank>()
+            };
+            return true;
         }
 
         // 199
         public void LeaveUnionBossScene()
         {
-            throw new NotSupportedException();
         }
 
-        // 200
+        // 200: the role's inspire count, -1 outside the copy.
         public int UnionBossInspire()
         {
-            throw new NotSupportedException();
+            if (MyUnionMember() == null || Account2.UnionBoss == null)
+            {
+                return -1;
+            }
+            Role_Union_Boss inspire = Account2.UnionBossInspires.FirstOrDefault(c => c.login_id == Account.role_info.login_id);
+            if (inspire == null)
+            {
+                inspire = new Role_Union_Boss { login_id = Account.role_info.login_id };
+                Account2.UnionBossInspires.Add(inspire);
+            }
+            inspire.inspire_count++;
+            return inspire.inspire_count;
         }
 
-        // 201
+        // 201: a fight with the boss that takes the role's attack from its hp (the fight and the new hp come as pushes).
         public bool UnionBossFight()
         {
-            throw new NotSupportedException();
+            UnionBossData boss = Account2.UnionBoss;
+            if (MyUnionMember() == null || boss == null || boss.hp <= 0)
+            {
+                return false;
+            }
+            boss.hp = Math.Max(0, boss.hp - Account.role_info.role_ATC);
+            Push("ReceivePkDataInUnionCopy", FightMonster(MonsterName(boss.monster_id)), new List<ItemValue>(), null);
+            Push("UpdateUnionBossHP", boss);
+            return true;
         }
 
         // 202: nLastTime is the seconds left, below 0 once the work is done.

@@ -265,12 +265,22 @@ namespace UnityEngine
                     found.Add((T)c);
                 }
             }
+            // a blank object holds what it is asked for, as in GetComponent
+            if (found.Count == 0 && blank && GetComponent(typeof(T)) is T made)
+            {
+                found.Add(made);
+            }
             return found.ToArray();
         }
 
         public T GetComponentInChildren<T>() where T : Component
         {
             T[] all = GetComponentsInChildren<T>(false);
+            // a blank object holds what it is asked for, as in GetComponent
+            if (all.Length == 0 && blank && ActiveInTree)
+            {
+                return (T)GetComponent(typeof(T));
+            }
             return all.Length > 0 ? all[0] : null;
         }
 

@@ -404,8 +404,9 @@ namespace UnityEngine
                 Type ft = f.FieldType;
                 if (typeof(Object).IsAssignableFrom(ft))
                 {
-                    // A field typed as one of the game's own scripts refers to the scene's instance of it where there is one.
-                    Object existing = IsGameScript(ft) ? Object.FindObjectOfType(ft) : null;
+                    // A field typed as one of the game's own scripts refers to the scene's instance of it where there is one
+                    // (first the one on an object above, as two scripts that wire each other are).
+                    Object existing = IsGameScript(ft) ? (InParents(c.go, ft) ?? Object.FindObjectOfType(ft)) : null;
                     if (existing != null)
                     {
                         f.SetValue(c, existing);
@@ -423,8 +424,9 @@ namespace UnityEngine
                 {
                     f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                 }
-                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && !IsList(ft.GetGenericArguments()[0]))
                 {
+                    // (Unity serializes no list of lists: such a field stays null)
                     f.SetValue(c, Activator.CreateInstance(ft));
                 }
                 else if (ft == typeof(string))
@@ -432,6 +434,26 @@ namespace UnityEngine
                     f.SetValue(c, "");
                 }
             }
+        }
+
+        private static bool IsList(Type type)
+        {
+            return type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
+        }
+
+        private static Object InParents(GameObject go, Type type)
+        {
+            for (Transform t = go.tr.parentTransform; t != null; t = t.parentTransform)
+            {
+                foreach (Component found in t.gameObject.components)
+                {
+                    if (type.IsInstanceOfType(found) && !found.destroyed)
+                    {
+                        return found;
+                    }
+                }
+            }
+            return null;
         }
 
         private static bool IsGameScript(Type type)

@@ -16,16 +16,17 @@ public static class Harness
     /// </summary>
     public static void NewEngine()
     {
+        EngineHost.Reset();
         if (Env.TheU3DClient != null)
         {
             Env.TheU3DClient.Close();
             Env.TheU3DClient = null;
         }
-        EngineHost.Reset();
         EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory("client-").FullName;
         Scenes.Register();
         LoginScript.lastServer = null;
         GameFileData.baseData = null;
+        BattleControl.ListPkData.Clear();
     }
 
     /// <summary>

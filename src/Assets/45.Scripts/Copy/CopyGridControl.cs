@@ -72,6 +72,8 @@ public class CopyGridControl : MonoBehaviour
 
     void Update()
     {
+        // 副本场景的根：收服务器消息
+        Env.TheU3DClient.Run();
         if (isAuto && !isInvoking)
         {
             StepNext();

@@ -114,6 +114,11 @@ public class CharacterControl : MonoBehaviour
             CheckId = babyId;
         }
         RefreshItems();
+        // 培养面板打开时, 选中的即是要培养的英雄
+        if (BabyCultureController.mInstance != null)
+        {
+            BabyCultureController.mInstance.CheckBabyID = CheckId;
+        }
     }
 
     /// <summary>

@@ -17,19 +17,11 @@ namespace Client
             get { return baseData; }
         }
 
-        private static BaseNewbieGuideData newbieGuideData;
-        private static List<DialogGuide> dialogGuideData;
-        private static List<Dialog> dialogData;
-
         public static BaseNewbieGuideData NewbieGuideData
         {
             get
             {
-                if (newbieGuideData == null)
-                {
-                    newbieGuideData = LoadXml<BaseNewbieGuideData>(Application.persistentDataPath + "/NewbieGuide.xml") ?? new BaseNewbieGuideData();
-                }
-                return newbieGuideData;
+                return LoadXml<BaseNewbieGuideData>(Application.persistentDataPath + "/NewbieGuide.xml") ?? new BaseNewbieGuideData();
             }
         }
 
@@ -37,11 +29,7 @@ namespace Client
         {
             get
             {
-                if (dialogGuideData == null)
-                {
-                    dialogGuideData = LoadXml<List<DialogGuide>>(Env.DialogGuideFilePath) ?? new List<DialogGuide>();
-                }
-                return dialogGuideData;
+                return LoadXml<List<DialogGuide>>(Env.DialogGuideFilePath) ?? new List<DialogGuide>();
             }
         }
 
@@ -49,11 +37,7 @@ namespace Client
         {
             get
             {
-                if (dialogData == null)
-                {
-                    dialogData = LoadXml<List<Dialog>>(Env.DialogFilePath) ?? new List<Dialog>();
-                }
-                return dialogData;
+                return LoadXml<List<Dialog>>(Env.DialogFilePath) ?? new List<Dialog>();
             }
         }
 

@@ -335,6 +335,15 @@ namespace Client
         public void SevrverSendAddRoleMingge(Role_Mingge Mingge)
         {
             Replace(roleMingges, Mingge, c => c.mingge_id == Mingge.mingge_id);
+            // 命格界面打开时刷新; 猎到的命格从猎命师处飞入
+            if (MinggeController.minggeController != null)
+            {
+                MinggeController.minggeController.UpdateMingge();
+                if (MinggeController.AnimationIndex != -1 && Mingge.mingge_state == (int)MinggeState.NewGet)
+                {
+                    MinggeController.minggeController.LiemingAnimation(Mingge.pack_pos + 1);
+                }
+            }
         }
 
         [CommandID((int)ClientCommand.DeleteMingge)]

@@ -219,7 +219,7 @@ public class SceneControl : MonoBehaviour
     }
 
     /// <summary>
-    /// 选中一件装备, 交给打开着的锻造、强化或镶嵌面板
+    /// 选中一件装备, 交给打开着的锻造、强化、镶嵌或洗练面板
     /// </summary>
     public void OnClickEquipment(int equipmentID, int babyID)
     {
@@ -236,6 +236,10 @@ public class SceneControl : MonoBehaviour
         else if (InlayPanel != null && InlayPanel.activeSelf)
         {
             InlayPanel.GetComponent<InlayController>().ChooseMyInlayEquipment(equipmentID);
+        }
+        else if (BaptizeController.mInstance != null)
+        {
+            BaptizeController.mInstance.Equipment = GameRoleData.RoleData.roleEquipments.FirstOrDefault(c => c.role_equip_id == equipmentID);
         }
     }
 

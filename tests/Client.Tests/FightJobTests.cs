@@ -1,0 +1,548 @@
+using System.Collections.Generic;
+using System.Linq;
+using Client;
+using GameServer.Model;
+using GameServer.ShareModel;
+using UnityEngine;
+using Xunit;
+
+public class FightJobTests : System.IDisposable
+{
+    // Home with no fight left over from an earlier test.
+    private static Servers.StandIns Home()
+    {
+        BattleControl.ListPkData.Clear();
+        return Harness.Home();
+    }
+
+    // The tests stop at the hand-off: the fight is left unplayed, as the battle's end would leave it.
+    public void Dispose()
+    {
+        BattleControl.ListPkData.Clear();
+        BattleControl.battleBonus = null;
+        BattleControl.showBtnClose = true;
+    }
+
+    // The hand-off to the battle scene (J27).
+    private static void AssertBattle(string backScene)
+    {
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Battle"));
+        Assert.Single(BattleControl.ListPkData);
+        Assert.Equal(backScene, BattleControl.backSceneName);
+    }
+
+    private static string Message()
+    {
+        return SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text;
+    }
+
+    // The world map panel as the scene holds it: city 1 on the map, and city 1 (its prefab, loaded) with copy 1's building.
+    private static CitysControl WorldMap(out CopyControl copy)
+    {
+        GameObject panel = SceneControl.CopyPanel;
+        panel.SetActive(false);
+        panel.transform.Find("WorldMap/Citys/1");
+        copy = panel.AddComponent<CopyControl>();
+        CitysControl city = copy.city;
+        city.name = "Citys";
+        city.audios = new AudioClip[] { new AudioClip() };
+        city.transform.Find("1/Building/1/Build").gameObject.AddComponent<UISprite>();
+        city.transform.Find("1/Sprite/0").gameObject.AddComponent<UISprite>();
+        foreach (string player in new string[] { "Player1", "Player2", "Player3" })
+        {
+            city.transform.Find("Effect/" + player).gameObject.AddComponent<UITexture>();
+        }
+        city.gameObject.SetActive(false);
+        city.saoDang.gameObject.SetActive(false);
+        city.saoDangJiangLi.gameObject.SetActive(false);
+        return city;
+    }
+
+    [Fact]
+    public void WorldMapEntersTheCityAndItsDungeon()
+    {
+        Home();
+        CopyControl copy;
+        CitysControl city = WorldMap(out copy);
+        Scenes.Tap("HomeUI.World");
+        EngineHost.RunFrame();
+        Assert.Equal("新手村", copy.transform.Find("WorldMap/Citys/1/Name").GetComponent<UILabel>().text);
+
+        copy.SendMessage("EnterCity", copy.transform.Find("WorldMap/Citys/1").gameObject);
+        EngineHost.RunFrame();
+        Assert.True(city.gameObject.activeSelf);
+        Assert.Equal("村口", city.transform.Find("1/Building/1/Name").GetComponent<UILabel>().text);
+
+        city.SendMessage("OnBuildClick", city.transform.Find("1/Building/1/Build").gameObject);
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Copy"));
+        Assert.Equal(1, CopyGridControl.baseCopy.copy_id);
+        Assert.Equal(3, GameRoleData.RoleData.roleSortLogs.Count);
+    }
+
+    [Fact]
+    public void SweepIsFreeUpToTheVipCountThenCostsIngots()
+    {
+        Servers.StandIns standIns = Home();
+        Role_Copy_Log log = new Role_Copy_Log();
+        log.login_id = GameRoleData.RoleData.roleInfo.login_id;
+        log.group_id = 1;
+        log.copy_id = 1;
+        log.sweep_count = 2;
+        standIns.GameService.Account.role_copy_logs = new Role_Copy_Log[] { log };
+        standIns.GameService.Push("ServerSendRoleCopyLog", log);
+        CopyControl copy;
+        CitysControl city = WorldMap(out copy);
+        Scenes.Tap("HomeUI.World");
+        copy.SendMessage("EnterCity", copy.transform.Find("WorldMap/Citys/1").gameObject);
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleCopyLogs.Count == 1));
+        int ingots = standIns.GameService.Account.role_info.role_gold_ingot;
+
+        city.SendMessage("OnBuildClick", city.transform.Find("1/Building/1/Build").gameObject);
+        Assert.Equal("1", city.saoDang.transform.Find("Others/Num2").GetComponent<UILabel>().text);
+        city.saoDang.SendMessage("OnBtnClick", new GameObject("Btn1"));
+        Assert.True(EngineHost.RunUntil(() => city.saoDangJiangLi.gameObject.activeSelf));
+        Assert.Equal(ingots, standIns.GameService.Account.role_info.role_gold_ingot);
+
+        city.SendMessage("OnBuildClick", city.transform.Find("1/Building/1/Build").gameObject);
+        Assert.Equal("0", city.saoDang.transform.Find("Others/Num2").GetComponent<UILabel>().text);
+        city.saoDang.SendMessage("OnBtnClick", new GameObject("Btn1"));
+        PopUpController popUp = SceneControl.PopUpPanel.GetComponent<PopUpController>();
+        Assert.Equal("次数不足，是否花费5元宝扫荡", popUp.PopUpBoxes.GetComponentInChildren<UILabel>().text);
+        popUp.SendMessage("OnClickOK");
+        Assert.True(EngineHost.RunUntil(() => standIns.GameService.Account.role_info.role_gold_ingot == ingots - 5));
+        Assert.Equal(4, standIns.GameService.Account.role_copy_logs[0].sweep_count);
+    }
+
+    // The dungeon scene of copy 1: the grid prefab's tweened floors, the panels hidden, the quiz with four answers.
+    private static CopyGridControl Dungeon()
+    {
+        CopyGridControl.baseCopy = GameFileData.BaseData.baseCopys[0];
+        Application.LoadLevel("Copy");
+        CopyGridControl grid = (CopyGridControl)Object.FindObjectOfType(typeof(CopyGridControl));
+        grid.gridItem.Find("1").gameObject.AddComponent<TweenScale>();
+        grid.gridItem.Find("wu").gameObject.AddComponent<TweenAlpha>();
+        foreach (GameObject panel in new GameObject[] { grid.questionPanel, grid.challengePanel, grid.boxPanel })
+        {
+            panel.SetActive(false);
+        }
+        CopyQuestionControl quiz = grid.questionPanel.AddComponent<CopyQuestionControl>();
+        quiz.checks = new UICheckbox[4];
+        for (int i = 0; i < 4; i++)
+        {
+            quiz.checks[i] = grid.questionPanel.transform.Find("Check" + i).gameObject.AddComponent<UICheckbox>();
+        }
+        EngineHost.RunFrame();
+        return grid;
+    }
+
+    [Fact]
+    public void DungeonQuizPaysTheRightAnswerAndRandomPkGoesToBattle()
+    {
+        Servers.StandIns standIns = Home();
+        CopyGridControl grid = Dungeon();
+        long gold = standIns.GameService.Account.role_info.role_gold;
+        standIns.GameService.Push("ReceiveCopyPassReward", 1);
+        Assert.True(EngineHost.RunUntil(() => grid.questionPanel.activeSelf));
+        CopyQuestionControl quiz = grid.questionPanel.GetComponent<CopyQuestionControl>();
+        Assert.Equal("三国中谁的武艺最高?", quiz.question.text);
+        UICheckbox right = quiz.checks.First(c => c.transform.Find("Label").GetComponent<UILabel>().text == "吕布");
+        right.isChecked = true;
+        quiz.SendMessage("OnBtn", right.gameObject);
+        quiz.SendMessage("OnBtn", new GameObject("Btn1"));
+        Assert.False(grid.questionPanel.activeSelf);
+        Assert.True(EngineHost.RunUntil(() => standIns.GameService.Account.role_info.role_gold == gold + 100));
+
+        standIns.GameService.Push("ReceiveChallengeMsgInCopy", "赵灵儿", new int[] { 12, 3, 900, 13001, 0 });
+        Assert.True(EngineHost.RunUntil(() => grid.challengePanel.activeSelf));
+        CopyChallengeControl challenge = grid.challengePanel.GetComponent<CopyChallengeControl>();
+        Assert.Equal("赵灵儿", challenge.nameLable.text);
+        challenge.SendMessage("OnPKClick");
+        AssertBattle("Copy");
+    }
+
+    private static ItemValue Item(int type, int value)
+    {
+        ItemValue item = new ItemValue();
+        item.nType = type;
+        item.nValue = value;
+        return item;
+    }
+
+    [Fact]
+    public void FourthRewardCardIsForVipPlayersOnly()
+    {
+        Servers.StandIns standIns = Home();
+        CopyGridControl grid = Dungeon();
+        SceneControl.ShowMessage = grid.transform.Find("ShowMessage").gameObject;
+        CopyBoxControl box = grid.boxPanel.AddComponent<CopyBoxControl>();
+        box.gos = new GameObject[6];
+        for (int i = 0; i < 6; i++)
+        {
+            box.gos[i] = grid.boxPanel.transform.Find(i.ToString()).gameObject;
+        }
+        standIns.GameService.Push("ReceiveCopyPassReward", new List<ItemValue> { Item(14001, 100), Item(14002, 10) });
+        Assert.True(EngineHost.RunUntil(() => grid.boxPanel.activeSelf));
+
+        box.SendMessage("ClickKa", box.gos[4]);
+        Assert.Equal("VIP玩家才能领取", Message());
+        Assert.Equal(string.Empty, box.gos[4].transform.Find("Name").GetComponent<UILabel>().text);
+        box.SendMessage("ClickKa", box.gos[0]);
+        Assert.Equal("金币 X100", box.gos[0].transform.Find("Name").GetComponent<UILabel>().text);
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Home"));
+    }
+
+    // The activities panel: its four tab check boxes send ClickBtn to it.
+    private static HuoDongHandler ActivitiesHub()
+    {
+        GameObject panel = SceneControl.HuoDong;
+        panel.SetActive(false);
+        HuoDongHandler hub = panel.AddComponent<HuoDongHandler>();
+        for (int i = 0; i < 4; i++)
+        {
+            UIButtonMessage message = panel.transform.Find("Btns/CheckBox" + i).gameObject.AddComponent<UIButtonMessage>();
+            message.target = panel;
+            message.functionName = "ClickBtn";
+        }
+        return hub;
+    }
+
+    [Fact]
+    public void ActivitiesHubOpensOnWuDojoAndSwitchesTabs()
+    {
+        Home();
+        HuoDongHandler hub = ActivitiesHub();
+        SceneControl.WuDojo.SetActive(false);
+        Scenes.Tap("HomeUI.Activities");
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleBujinkan != null));
+        Assert.True(SceneControl.WuDojo.activeSelf);
+
+        Scenes.Tap("CheckBox3");
+        Assert.True(SceneControl.TrialPanel.activeSelf);
+        Scenes.Tap("CheckBox1");
+        Assert.True(SceneControl.ArenaPanel.activeSelf);
+        Assert.Equal("竞技场", hub.transform.Find("UI/Label0").GetComponent<UILabel>().text);
+        hub.SendMessage("ClickBtn", new GameObject("Close"));
+        Assert.False(hub.gameObject.activeSelf);
+        Assert.Equal("活动", hub.transform.Find("UI/Label0").GetComponent<UILabel>().text);
+    }
+
+    // The arena panel with its three fighter cards.
+    private static ArenaController ArenaPanel()
+    {
+        GameObject panel = SceneControl.ArenaPanel;
+        panel.SetActive(false);
+        ArenaController arena = panel.AddComponent<ArenaController>();
+        arena.ArenaFighters = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            arena.ArenaFighters[i] = panel.transform.Find("Fighters/Fighter" + i).gameObject;
+            arena.ArenaFighters[i].AddComponent<FighterObject>();
+        }
+        return arena;
+    }
+
+    [Fact]
+    public void ArenaShowsTheFightersAboveAndAChallengeGoesToBattle()
+    {
+        Servers.StandIns standIns = Home();
+        ArenaController arena = ArenaPanel();
+        Scenes.Tap("HomeUI.Ladder");
+        FighterObject first = arena.ArenaFighters[0].GetComponent<FighterObject>();
+        Assert.True(EngineHost.RunUntil(() => first.FighterName.text == "李逍遥"));
+        Assert.Equal("5", arena.PlayerRank.text);
+        Assert.Equal("10", arena.FightCount.text);
+        Assert.Equal("赵灵儿", arena.ArenaFighters[1].GetComponent<FighterObject>().FighterName.text);
+        Assert.False(arena.ArenaFighters[2].activeSelf);
+
+        EngineHost.Click(first.gameObject);
+        AssertBattle("Home");
+        Assert.Equal(3, standIns.GameService.Account.role_info_other.role_arena_rank);
+        Assert.Equal(4, standIns.GameService.Account.role_info_other.role_arena_free_count);
+    }
+
+    [Fact]
+    public void ArenaCooldownBlocksAChallengeUntilPaidToClear()
+    {
+        Servers.StandIns standIns = Home();
+        standIns.GameService.Account.role_info_other.role_arena_cooling_time = System.DateTime.Now.AddMinutes(10);
+        int ingots = standIns.GameService.Account.role_info.role_gold_ingot;
+        ArenaController arena = ArenaPanel();
+        Scenes.Tap("HomeUI.Ladder");
+        Assert.True(EngineHost.RunUntil(() => arena.CDTime.text.StartsWith("09:") && arena.ArenaFighters[0].GetComponent<FighterObject>().FighterInfo != null));
+        EngineHost.Click(arena.ArenaFighters[0]);
+        Assert.Equal("正在冷却时间中...", Message());
+
+        arena.SendMessage("OnClickButton", new GameObject("BtnClearCD"));
+        PopUpController popUp = SceneControl.PopUpPanel.GetComponent<PopUpController>();
+        Assert.Equal("清除CD需要10元宝,是否确定?", popUp.PopUpBoxes.GetComponentInChildren<UILabel>().text);
+        popUp.SendMessage("OnClickOK");
+        Assert.True(EngineHost.RunUntil(() => arena.CDTime.text == "00:00"));
+        Assert.Equal(ingots - 10, standIns.GameService.Account.role_info.role_gold_ingot);
+        EngineHost.Click(arena.ArenaFighters[0]);
+        Assert.True(EngineHost.RunUntil(() => BattleControl.ListPkData.Count == 1));
+    }
+
+    // The PK-hall scene (its name from the scripts' checks): the root, the window camera's matching and revenge scripts.
+    private static MatchingController PkHall(Servers.StandIns standIns)
+    {
+        foreach (RoleData role in standIns.GameService.Players.Concat(new RoleData[] { standIns.GameService.Account }))
+        {
+            role.role_info.role_title = 1;
+        }
+        EngineHost.RegisterScene("PKHall", () =>
+        {
+            GameObject root = new GameObject("PKHall");
+            root.AddComponent<PKHallRoot>();
+            root.AddComponent<PKHallController>();
+            root.transform.Find("HomeUICamera/Anchor/PalyerInfo"); // found by name
+            root.transform.Find("WindowCamera/Anchor/MatchingPanel").gameObject.SetActive(false);
+            root.transform.Find("WindowCamera/Anchor/RevengePanel").gameObject.SetActive(false);
+            root.transform.Find("WindowCamera").gameObject.AddComponent<MatchingController>();
+            root.transform.Find("WindowCamera").gameObject.AddComponent<RevengeController>();
+        });
+        Application.LoadLevel("PKHall");
+        MatchingController matching = (MatchingController)Object.FindObjectOfType(typeof(MatchingController));
+        Assert.True(EngineHost.RunUntil(() => matching.transform.root.GetComponent<PKHallController>().HallPlayersDictionary.Count == 4));
+        return matching;
+    }
+
+    [Fact]
+    public void PkHallMatchesAPlayerAndTheChallengeGoesToBattle()
+    {
+        Servers.StandIns standIns = Home();
+        MatchingController matching = PkHall(standIns);
+        matching.SendMessage("OnClickMatching");
+        Assert.True(EngineHost.RunUntil(() => SceneControl.SceneControlSelf.GetComponent<PKHallRoot>().MatchingPanel.activeSelf));
+        Assert.Equal("李逍遥", matching.Interface.Find("Information/Name").GetComponent<UILabel>().text);
+        Assert.Equal("10", matching.Interface.Find("Time").GetComponent<UILabel>().text);
+
+        matching.SendMessage("OnClickInheritButton");
+        AssertBattle("PKHall");
+        Assert.Equal(9, standIns.GameService.Account.role_info_other.role_pk_last_count);
+    }
+
+    [Fact]
+    public void PkCountsCanBeBoughtUpToTheVipCap()
+    {
+        Servers.StandIns standIns = Home();
+        MatchingController matching = PkHall(standIns);
+        matching.SendMessage("OnClickMatching");
+        Assert.True(EngineHost.RunUntil(() => SceneControl.SceneControlSelf.GetComponent<PKHallRoot>().MatchingPanel.activeSelf));
+        PopUpController popUp = SceneControl.PopUpPanel.GetComponent<PopUpController>();
+        for (int i = 1; i <= 5; i++)
+        {
+            matching.SendMessage("OnClickBuyButton");
+            Assert.StartsWith("确定花费" + i * 10, popUp.PopUpBoxes.GetComponentInChildren<UILabel>().text);
+            popUp.SendMessage("OnClickOK");
+            Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleInfoOther.role_pk_buycount == i));
+        }
+        Assert.Equal(15, standIns.GameService.Account.role_info_other.role_pk_last_count);
+        matching.SendMessage("OnClickBuyButton");
+        Assert.Equal("今日购买次数已用完" + System.Environment.NewLine + "(5/5)", popUp.PopUpBoxes.GetComponentInChildren<UILabel>().text);
+    }
+
+    [Fact]
+    public void WuDojoShowsTheBossAndAFightGoesToBattle()
+    {
+        Servers.StandIns standIns = Home();
+        GameObject panel = SceneControl.WuDojo;
+        panel.SetActive(false);
+        WuDojoController dojo = panel.AddComponent<WuDojoController>();
+        dojo.draggablePanel.pos = new List<Vector3> { Vector3.zero, new Vector3(-900, 0, 0), new Vector3(-1800, 0, 0) };
+        for (int i = 0; i < 3; i++)
+        {
+            dojo.draggablePanel.Target.Find("Boss" + i).gameObject.AddComponent<BossObject>();
+        }
+        Scenes.Tap("HomeUI.BudoField");
+        Assert.True(EngineHost.RunUntil(() => panel.activeSelf));
+        BossObject boss = dojo.draggablePanel.Target.Find("Boss0").GetComponent<BossObject>();
+        Assert.Equal("山贼", boss.BossName.text);
+        Assert.Equal(BossState.normal, boss.State);
+        Assert.False(dojo.draggablePanel.Target.Find("Boss1").gameObject.activeSelf);
+
+        EngineHost.Click(boss.gameObject);
+        PopUpController popUp = SceneControl.PopUpPanel.GetComponent<PopUpController>();
+        Assert.Equal("挑战该Boss需要5点体力,是否确定?", popUp.PopUpBoxes.GetComponentInChildren<UILabel>().text);
+        popUp.SendMessage("OnClickOK");
+        AssertBattle("Home");
+        Assert.Equal(1, standIns.GameService.Account2.Bujinkan.Single().isFight);
+    }
+
+    // The team-copy panel is missing: its invite window, given the friends as the panel would give them.
+    [Fact]
+    public void TeamCopyInvitesAFriend()
+    {
+        Servers.StandIns standIns = Home();
+        Scenes.Tap("HomeUI.MultipleCopy");
+        GameObject panel = SceneControl.MultipleCopy.transform.Find("InviteFriends").gameObject;
+        InviteFriendsScript invite = panel.AddComponent<InviteFriendsScript>();
+        Transform item = invite.itemTemplet.transform;
+        invite.itemTemplet.labels = new UILabel[] { item.Find("Name").gameObject.AddComponent<UILabel>(), item.Find("Level").gameObject.AddComponent<UILabel>() };
+        invite.itemTemplet.sprites = new UISprite[] { item.Find("Head").gameObject.AddComponent<UISprite>() };
+        EngineHost.RunFrame();
+        invite.RefreshInfo(standIns.GameService.Friends);
+        InviteItemScript[] items = invite.itemGrid.GetComponentsInChildren<InviteItemScript>();
+        Assert.Equal(2, items.Length);
+        Assert.Equal("赵灵儿", items[1].labels[0].text);
+        Assert.Equal("Lv9", items[1].labels[1].text);
+
+        items[1].SendMessage("ClickBtnInvite");
+        Assert.True(EngineHost.RunUntil(() => !panel.activeSelf));
+    }
+
+    [Fact]
+    public void TrialShowsItsCountsAndAFightGoesToBattle()
+    {
+        Servers.StandIns standIns = Home();
+        ActivitiesHub();
+        GameObject panel = SceneControl.TrialPanel;
+        panel.SetActive(false);
+        TrialController trial = panel.AddComponent<TrialController>();
+        trial.Trials = new Transform[] { panel.transform.Find("Trials/0") };
+        trial.Diffcults = new Transform[] { trial.SelectDiffcult.Find("Diffcult0") };
+        trial.SelectDiffcult.gameObject.SetActive(false);
+        Scenes.Tap("HomeUI.Activities");
+        Scenes.Tap("CheckBox3");
+        Assert.True(EngineHost.RunUntil(() => trial.Trials[0].Find("Num").GetComponent<UILabel>().text == "剩余挑战次数：3"));
+
+        trial.SendMessage("OnClickTrial", trial.Trials[0].gameObject);
+        Assert.True(trial.SelectDiffcult.gameObject.activeSelf);
+        Assert.Equal("消耗体力：5", trial.Diffcults[0].Find("Num").GetComponent<UILabel>().text);
+        trial.SendMessage("OnClickDiffcult", trial.Diffcults[0].gameObject);
+        AssertBattle("Home");
+        Assert.Equal(2, standIns.GameService.Account2.Trials.Single().sut_last_num);
+        Assert.Equal(55, standIns.GameService.Account.role_info.role_boby_force);
+    }
+
+    // The trial tower panel: the first tower on the main page, the tower page with two floors.
+    private static TrailTowerController Tower()
+    {
+        TrailTowerController.TrailTowerID = 0;
+        TowerInfoController.currCopyID = 0;
+        TowerInfoController.sLog.Clear();
+        GameObject panel = SceneControl.TrailTowerPanel;
+        panel.SetActive(false);
+        TrailTowerController tower = panel.AddComponent<TrailTowerController>();
+        tower.MainPanel.Find("Towers/0").gameObject.AddComponent<TowerObject>();
+        tower.TowerPanel.gameObject.SetActive(false);
+        TowerInfoController info = tower.TowerPanel.gameObject.AddComponent<TowerInfoController>();
+        for (int i = 1; i <= 2; i++)
+        {
+            info.NodesPanel.Find("Node" + i).gameObject.AddComponent<TowerNode>();
+        }
+        return tower;
+    }
+
+    [Fact]
+    public void TrialTowerOpensATowerAndTheFloorFightGoesToBattle()
+    {
+        Servers.StandIns standIns = Home();
+        TrailTowerController tower = Tower();
+        Scenes.Tap("HomeUI.TrailTower");
+        Transform first = tower.MainPanel.Find("Towers/0");
+        Assert.Equal("试炼塔", first.Find("Label").GetComponent<UILabel>().text);
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleTrailCopy.Count == 1));
+
+        EngineHost.Click(first.gameObject);
+        TowerInfoController info = tower.TowerPanel.GetComponent<TowerInfoController>();
+        Assert.True(info.gameObject.activeSelf);
+        Assert.Equal("第2层", info.NodesPanel.Find("Node2").GetComponent<TowerNode>().Label.text);
+        Assert.True(info.BtnFight.activeSelf);
+        Assert.True(EngineHost.RunUntil(() => !TowerInfoController.isAnimation));
+        info.SendMessage("OnClickFight");
+        AssertBattle("Home");
+        Assert.Equal(1, standIns.GameService.Account2.TrailCopies.Single().now_copy_id);
+    }
+
+    [Fact]
+    public void TowerResetsPastTheFreeOneNeedAVipLevel()
+    {
+        Servers.StandIns standIns = Home();
+        Role_Trail_Copy climbed = new Role_Trail_Copy();
+        climbed.id = 1;
+        climbed.login_id = standIns.GameService.LoginID;
+        climbed.group_id = 40;
+        climbed.now_copy_id = 1;
+        climbed.max_copy_id = 1;
+        standIns.GameService.Account2.TrailCopies.Add(climbed);
+        TrailTowerController tower = Tower();
+        Scenes.Tap("HomeUI.TrailTower");
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleTrailCopy.Count == 1));
+        Assert.Equal("今日元宝重置次数:", tower.label.text);
+        Assert.Equal("0", tower.count.text);
+
+        EngineHost.Click(tower.MainPanel.Find("Towers/0").gameObject);
+        Assert.True(EngineHost.RunUntil(() => !TowerInfoController.isAnimation));
+        tower.TowerPanel.SendMessage("OnClickReset");
+        Assert.Equal("今日重置次数已用完", Message());
+        EngineHost.RunFrames(5);
+        Assert.Equal(1, climbed.now_copy_id);
+    }
+
+    [Fact]
+    public void WantedShowsTheCopiesAndAChallengeGoesToBattle()
+    {
+        Servers.StandIns standIns = Home();
+        WantedScript.FirstKillsBool = false;
+        GameObject panel = SceneControl.Wanted;
+        panel.SetActive(false);
+        WantedScript wanted = panel.AddComponent<WantedScript>();
+        Scenes.Tap("HomeUI.Wanted");
+        Transform list = panel.transform.Find("WantedList");
+        Assert.True(EngineHost.RunUntil(() => list.Find("0/Before/Name").GetComponent<UILabel>().text == "悬赏一"));
+        Assert.Equal("5", list.Find("0/Before/KillReward/Item/Movable/Label").GetComponent<UILabel>().text);
+
+        wanted.SendMessage("GoAWanted", list.Find("1").gameObject);
+        Assert.Equal("通关悬赏一后开放", Message());
+        wanted.SendMessage("GoAWanted", list.Find("0").gameObject);
+        AssertBattle("Home");
+        Assert.Equal("测试玩家", standIns.GameService.Account2.FirstKills.Single().killer_name);
+    }
+
+    [Fact]
+    public void BigBattleListsTheCopiesAndAFightGoesToBattle()
+    {
+        Servers.StandIns standIns = Home();
+        Resources.Load<GameObject>("BigBattle/aBattle").AddComponent<UIButtonMessage>();
+        GameObject panel = SceneControl.BigBattlePanel;
+        panel.SetActive(false);
+        BigBattleScript battle = panel.AddComponent<BigBattleScript>();
+        Scenes.Tap("HomeUI.BigBattle");
+        Transform list = panel.transform.Find("BattleList");
+        Assert.Equal("黄巾之乱", list.Find("01/Before/Name").GetComponent<UILabel>().text);
+
+        battle.SendMessage("GoABattle", list.Find("02").gameObject);
+        Assert.Equal("通关黄巾之乱后开放", Message());
+        battle.SendMessage("GoABattle", list.Find("01").gameObject);
+        AssertBattle("Home");
+        Assert.Single(standIns.GameService.Account.role_War_Copy);
+    }
+
+    [Fact]
+    public void CampWarEntersInspiresAndAFightGoesToBattle()
+    {
+        Servers.StandIns standIns = Home();
+        CampReadyScript.IsEnterCampBool = false;
+        GameObject panel = SceneControl.CampPanel;
+        panel.SetActive(false);
+        CampReadyScript ready = panel.AddComponent<CampReadyScript>();
+        CampScript camp = panel.AddComponent<CampScript>();
+        CampWar war = panel.AddComponent<CampWar>();
+        panel.AddComponent<CampGetServerResponse>();
+        panel.transform.Find("Ready").gameObject.SetActive(false);
+        Scenes.Tap("HomeUI.Camp");
+        Assert.True(EngineHost.RunUntil(() => panel.transform.Find("Ready").gameObject.activeSelf));
+
+        ready.SendMessage("OnClickEnterCampFight");
+        UILabel inspire = panel.transform.Find("Mid/Inspire").GetComponent<UILabel>();
+        Assert.True(EngineHost.RunUntil(() => inspire.text == "鼓舞：战力+0%"));
+        long gold = standIns.GameService.Account.role_info.role_gold;
+        camp.SendMessage("OnClickInspire");
+        Assert.True(EngineHost.RunUntil(() => inspire.text == "鼓舞：战力+10%"));
+        Assert.Equal(gold - 1000, standIns.GameService.Account.role_info.role_gold);
+
+        war.SendMessage("OnClickWar");
+        AssertBattle("Home");
+        Assert.Equal(1, standIns.GameService.Account2.CampFight.now_win_count);
+    }
+}

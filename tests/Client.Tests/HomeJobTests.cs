@@ -1,0 +1,377 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
+using Client;
+using GameServer.Model;
+using GameServer.ShareModel;
+using UnityEngine;
+using Xunit;
+
+public class HomeJobTests
+{
+    private static PopUpController PopUp
+    {
+        get { return SceneControl.PopUpPanel.GetComponent<PopUpController>(); }
+    }
+
+    private static string PopUpText
+    {
+        get { return PopUp.PopUpBoxes.GetComponentInChildren<UILabel>().text; }
+    }
+
+    // a child that is there already (Find would make a missing one)
+    private static Transform Child(Transform parent, string name)
+    {
+        foreach (Transform child in parent)
+        {
+            if (child.name == name)
+            {
+                return child;
+            }
+        }
+        return null;
+    }
+
+    // a data file of the device (newbie guide, story dialogs)
+    private static void WriteXml<T>(string path, T data)
+    {
+        using (FileStream file = File.Create(path))
+        {
+            new XmlSerializer(typeof(T)).Serialize(file, data);
+        }
+    }
+
+    // J3
+    [Fact]
+    public void HomeShowsTheRoleOpensMenusAndBuysStamina()
+    {
+        Servers.StandIns servers = Harness.Home();
+        HomeUIController home = HomeUIController.mInstance;
+        Assert.Equal("测试玩家", home.PalyerName.text);
+        Assert.Equal("60/100", home.PalyerPhysical.text);
+        SceneControl.SettingPanel.SetActive(false);
+        Scenes.Tap("HomeUI.Set");
+        Assert.True(SceneControl.SettingPanel.activeSelf);
+
+        Scenes.Tap("HomeUI.PhysicalButton");
+        Assert.StartsWith("确定花费10", PopUpText);
+        PopUp.SendMessage("OnClickOK");
+        Assert.True(EngineHost.RunUntil(() => home.PalyerPhysical.text == "80/100"));
+        Assert.Equal(1, servers.GameService.Account.role_info_other.role_buyforce_count);
+        Assert.Equal(990, servers.GameService.Account.role_info.role_gold_ingot);
+    }
+
+    // J3: the VIP level caps the daily purchases
+    [Fact]
+    public void BuyingStaminaOverTheVipCapOffersTheVipPanel()
+    {
+        Servers.StandIns servers = Harness.Home();
+        for (int i = 1; i <= 2; i++)
+        {
+            Scenes.Tap("HomeUI.PhysicalButton");
+            PopUp.SendMessage("OnClickOK");
+            Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleInfoOther.role_buyforce_count == i));
+        }
+        SceneControl.VIPPanel.SetActive(false);
+        Scenes.Tap("HomeUI.PhysicalButton");
+        Assert.StartsWith("今日购买次数已用完", PopUpText);
+        PopUp.SendMessage("OnClickOK");
+        Assert.Equal("升级VIP可增加购买次数哦！", PopUpText);
+        PopUp.SendMessage("OnClickOK");
+        Assert.True(SceneControl.VIPPanel.activeSelf);
+        Assert.Equal(2, servers.GameService.Account.role_info_other.role_buyforce_count);
+    }
+
+    // J4
+    [Fact]
+    public void HouseBuildingOpensItsBoxAndGivesStamina()
+    {
+        Servers.StandIns servers = Harness.Home();
+        GameObject box = new GameObject("BuildingBox");
+        box.SetActive(false);
+        BuildingController boxControl = box.AddComponent<BuildingController>();
+        GameObject houseObject = new GameObject("House");
+        houseObject.SetActive(false);
+        houseObject.AddComponent<UIImageButton>();
+        BuildingObject house = houseObject.AddComponent<BuildingObject>();
+        house.buildingType = BuildingController.BuildingType.Home;
+        house.buildingName = "家园";
+        house.BuildingBox = box;
+        houseObject.SetActive(true);
+        Assert.Equal("item35001", house.buildingSprite.spriteName);
+
+        Scenes.Tap("House");
+        Assert.True(box.activeSelf);
+        Assert.True(EngineHost.RunUntil(() => boxControl.buildingDesc.text == "可领取30点体力点"));
+        box.SendMessage("OnCliclUse");
+        Assert.True(EngineHost.RunUntil(() => HomeUIController.mInstance.PalyerPhysical.text == "90/100"));
+        Assert.False(box.activeSelf);
+        Assert.Equal(90, servers.GameService.Account.role_info.role_boby_force);
+    }
+
+    // J5
+    [Fact]
+    public void HomeMapShowsThePlayersAndOpensAnotherPlayersCard()
+    {
+        Harness.Home();
+        PKHallControllerNew hall = SceneControl.SceneControlSelf.GetComponent<PKHallControllerNew>();
+        Assert.True(EngineHost.RunUntil(() => hall.HallPlayersDictionary.Count == 4));
+        GameObject other = hall.HallPlayersDictionary[20001].PlayerPrefab;
+        Assert.EndsWith("\n李逍遥", other.transform.FindChild("Name").GetComponent<UILabel>().text);
+        // the card's five buttons; its OtherPlayer is set when a player is tapped
+        Transform card = SceneControl.LookOtherPanel.transform.FindChild("LookOther");
+        card.GetComponent<LookOtherController>().OtherPlayer.transform.parent = null;
+        for (int i = 0; i < 5; i++)
+        {
+            card.FindChild(i.ToString());
+        }
+        SceneControl.LookOtherPanel.SetActive(false);
+        SceneControl.CharacterPanel.SetActive(false);
+        LookOtherPlayerController look = SceneControl.WindowCamera.AddComponent<LookOtherPlayerController>();
+        other.GetComponent<UIButtonMessage>().functionName = "OnClickOtherPlayer";
+        EngineHost.RunFrame();
+
+        EngineHost.Click(other);
+        Assert.True(SceneControl.LookOtherPanel.activeSelf);
+        look.SendMessage("OnClickOtherPlayerTOSee");
+        Assert.True(EngineHost.RunUntil(() => SceneControl.CharacterPanel.activeSelf));
+        Assert.Equal("李逍遥", GameRoleData.RoleData.otherRoleInfo.role_name);
+        Assert.False(SceneControl.LookOtherPanel.activeSelf);
+    }
+
+    // J51
+    [Fact]
+    public void CheckPanelShowsTheSignInDaysAndSignsInOncePerDay()
+    {
+        Servers.StandIns servers = Harness.Home();
+        GameObject panel = SceneControl.CheckPanel;
+        SignInController sign = panel.GetComponent<SignInController>();
+        panel.SetActive(false);
+        for (int i = 0; i < 3; i++)
+        {
+            sign.LeftList.FindChild("Sign" + i.ToString("00"));
+        }
+        Scenes.Tap("HomeUI.Check");
+        Assert.True(EngineHost.RunUntil(() => sign.TotalSignNum.text == "0"));
+        Assert.True(sign.LeftList.FindChild("Sign00/Next").gameObject.activeSelf);
+
+        panel.SendMessage("OnClickSign");
+        Assert.True(EngineHost.RunUntil(() => sign.TotalSignNum.text == "1"));
+        Assert.True(sign.LeftList.FindChild("Sign00/IsGet").gameObject.activeSelf);
+        Assert.True(sign.TodayIsSign.activeSelf);
+        Assert.Equal(51000, servers.GameService.Account.role_info.role_gold);
+        panel.SendMessage("OnClickSign");
+        Assert.Equal("今日已签到.", SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text);
+        Assert.Equal(1, servers.GameService.Account.role_info_other.role_signin_count);
+    }
+
+    // J52
+    [Fact]
+    public void TaskPanelListsTheTasksAndClaimsAFinishedOnesReward()
+    {
+        Servers.StandIns servers = Harness.Home();
+        GameObject panel = SceneControl.TaskPanel;
+        TaskScript tasks = panel.GetComponent<TaskScript>();
+        PopUpController popUp = PopUp;
+        panel.SetActive(false);
+        Scenes.Tap("HomeUI.Task");
+        Assert.True(panel.activeSelf);
+        Transform done = Child(tasks.TaskList, "91001");
+        Assert.Equal("领取奖励", done.FindChild("Button/Fonts").GetComponent<UILabel>().text);
+        Assert.Equal("前往任务", Child(tasks.TaskList, "81002").FindChild("Button/Fonts").GetComponent<UILabel>().text);
+
+        panel.SendMessage("TaskButton", done.FindChild("Button").gameObject);
+        Assert.True(EngineHost.RunUntil(() => Child(popUp.transform, "Reward") != null && popUp.transform.FindChild("Reward").gameObject.activeSelf));
+        Assert.Equal("1000", popUp.transform.FindChild("Reward/List/Item0/Label").GetComponent<UILabel>().text);
+        Assert.Equal(51000, servers.GameService.Account.role_info.role_gold);
+        Assert.Equal(1, GameRoleData.RoleData.roleTasks.Find(c => c.task_id == 1001).task_reward_receive);
+    }
+
+    // J53
+    [Fact]
+    public void DailyTasksPanelShowsTheDaysTasksAndTheLiveness()
+    {
+        Harness.Home();
+        GameObject panel = SceneControl.DailyTasksPanel;
+        panel.SetActive(false);
+        DailyTasksControl daily = panel.AddComponent<DailyTasksControl>();
+        Scenes.Tap("HomeUI.Teach");
+        Transform arena = Child(daily.TaskList, "25001");
+        Assert.Equal("挑战竞技场", arena.Find("Name").GetComponent<UILabel>().text);
+        Assert.Equal("[81fb45](3/3)", arena.Find("RewardNum").GetComponent<UILabel>().text);
+        Assert.Equal("(2/5)", Child(daily.TaskList, "05002").Find("RewardNum").GetComponent<UILabel>().text);
+        Assert.Equal("25", panel.transform.Find("Down/ActiveNum").GetComponent<UILabel>().text);
+        Assert.Equal("D013", panel.transform.Find("Down/Level0").GetComponent<UISprite>().spriteName);
+        Assert.Equal("D012", panel.transform.Find("Down/Level1").GetComponent<UISprite>().spriteName);
+        panel.SendMessage("Close");
+        Assert.False(panel.activeSelf);
+    }
+
+    // J69
+    [Fact]
+    public void RankingPanelShowsTheServerRankings()
+    {
+        Harness.Home();
+        GameObject panel = SceneControl.Ranking;
+        panel.SetActive(false);
+        panel.AddComponent<RankingScript>();
+        Scenes.Tap("HomeUI.Ranking");
+        Transform power = panel.transform.Find("Ranking/Ranking0/Ten");
+        Assert.Equal("李逍遥", power.Find("0/Label1").GetComponent<UILabel>().text);
+        Assert.Equal("5200", power.Find("0/Label2").GetComponent<UILabel>().text);
+        Assert.Equal("测试玩家", power.Find("1/Label1").GetComponent<UILabel>().text);
+        Assert.Equal("--", power.Find("2/Label1").GetComponent<UILabel>().text);
+        Assert.Equal("LV30", panel.transform.Find("Ranking/Ranking1/Ten/0/Label2").GetComponent<UILabel>().text);
+        Assert.Equal("--", panel.transform.Find("Ranking/Ranking2/Ten/0/Label1").GetComponent<UILabel>().text);
+    }
+
+    // J72
+    [Fact]
+    public void SettingsTurnTheMusicOffAndLogOutToLogin()
+    {
+        Harness.Home();
+        GameObject panel = SceneControl.SettingPanel;
+        panel.SetActive(false);
+        panel.AddComponent<SettingController>();
+        Scenes.Tap("HomeUI.Set");
+        GameObject music = panel.transform.Find("Panel/Gou2").gameObject;
+        Assert.True(music.activeSelf);
+        panel.SendMessage("OnMusicChange");
+        Assert.False(music.activeSelf);
+        Assert.Equal(0f, PlayerPrefs.GetFloat("MusicVolume"));
+        Assert.Equal(0f, SceneControl.SceneControlSelf.GetComponent<AudioSource>().volume);
+
+        object client = Env.TheU3DClient;
+        panel.SendMessage("LogOut");
+        Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType(typeof(LoginScript)) != null));
+        Assert.Equal("Login", Application.loadedLevelName);
+        Assert.NotSame(client, Env.TheU3DClient);
+    }
+
+    // J73
+    [Fact]
+    public void GuestBindsAUserNameToTheAccount()
+    {
+        Servers.StandIns servers = Harness.Login(SystemInfo.deviceUniqueIdentifier, "SelectRole");
+        SelectRoleController select = (SelectRoleController)Object.FindObjectOfType(typeof(SelectRoleController));
+        Assert.True(EngineHost.RunUntil(() => select.InputName.text != string.Empty));
+        select.SendMessage("OnClickButton", new GameObject("BtnDefineSex"));
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleInfo != null && select == null));
+        select = (SelectRoleController)Object.FindObjectOfType(typeof(SelectRoleController));
+        Assert.True(EngineHost.RunUntil(() => select.InputName.text != string.Empty));
+        select.SendMessage("OnClickButton", new GameObject("BtnBegin"));
+        Assert.True(EngineHost.RunUntil(() => HomeUIController.mInstance != null));
+        Assert.True(HomeUIController.mInstance.BtnBind.activeSelf);
+
+        GameObject panel = SceneControl.BindPanel;
+        panel.SetActive(false);
+        BindController bind = panel.AddComponent<BindController>();
+        Scenes.Tap("HomeUI.Bind");
+        bind.UserName.text = "player88";
+        bind.PassWord.text = "abc123";
+        bind.DefinePwd.text = "abc123";
+        panel.SendMessage("OnClickDefine");
+        Assert.True(EngineHost.RunUntil(() => !panel.activeSelf));
+        Assert.StartsWith("绑定成功", PopUpText);
+        Assert.Equal("player88", PlayerPrefs.GetString("username_cy"));
+        Assert.False(HomeUIController.mInstance.BtnBind.activeSelf);
+        Assert.Equal(10003, servers.LoginServer.Users.Find(u => u.UserName == "player88").LoginID);
+    }
+
+    // J74
+    [Fact]
+    public void NewbieGuideOnHomePointsAtItsButtonAndIsSavedWhenTapped()
+    {
+        Servers.StandIns servers = Harness.Home();
+        BaseNewbieGuideInformation step = new BaseNewbieGuideInformation();
+        step.shade = string.Empty;
+        step.markName = "xinshouyindao_jiantou";
+        step.markText = "点这里签到";
+        step.ResponseType = "OnClickButton";
+        step.ResponsePath = "HomeUICamera/Anchor/Panel/HomeUI/TopRight/MenuTop/Check";
+        BaseNewbieGuide guide = new BaseNewbieGuide();
+        guide.newbieGuideID = 1;
+        guide.triggerType = "Enter_Scene";
+        guide.triggerID = Application.loadedLevel;
+        guide.baseNewbieGuideInformation = new List<BaseNewbieGuideInformation> { step };
+        BaseNewbieGuideData data = new BaseNewbieGuideData();
+        data.baseNewbieGuideData.Add(guide);
+        WriteXml(Application.persistentDataPath + "/NewbieGuide.xml", data);
+        // the sign-in button of the scene
+        GameObject check = new GameObject("Check");
+        check.transform.parent = SceneControl.HomeUICamera.transform.Find("Anchor/Panel/HomeUI/TopRight/MenuTop");
+
+        GameObject panel = SceneControl.NewbieGuideCamera.transform.Find("Anchor/NewbieGuidePanel").gameObject;
+        panel.SetActive(false);
+        SceneControl.NewbieGuideCamera.AddComponent<NewbieGuide>();
+        Assert.True(EngineHost.RunUntil(() => check.GetComponent<TriggerNewbieGuide>() != null));
+        Assert.True(panel.activeSelf);
+        Assert.Equal("点这里签到", check.transform.GetChild(0).Find("Label").GetComponent<UILabel>().text);
+        EngineHost.Click(check);
+        Assert.True(EngineHost.RunUntil(() => !panel.activeSelf));
+        Assert.True(EngineHost.RunUntil(() => servers.GameService.Account.role_guides.Length == 2));
+        Assert.Contains(servers.GameService.Account.role_guides, c => c.guide_id == 1 && c.guide_type == (int)GuideType.Guide);
+    }
+
+    // J74: the story dialog that follows a finished guide
+    [Fact]
+    public void StoryDialogShowsItsLinesAndIsSaved()
+    {
+        Servers.StandIns servers = Harness.Home();
+        DialogGuide trigger = new DialogGuide();
+        trigger.DialogGuideID = 7;
+        trigger.triggerType = DialogGuideTriggerType.NewBieGuide_End;
+        trigger.triggerID = "1";
+        trigger.DialogID = 7;
+        BaseGameLevelDialog line = new BaseGameLevelDialog();
+        line.sentence = "欢迎来到江湖";
+        Dialog dialog = new Dialog();
+        dialog.dialogId = 7;
+        dialog.levelDialogs = new BaseGameLevelDialog[] { line };
+        WriteXml(Env.DialogGuideFilePath, new List<DialogGuide> { trigger });
+        WriteXml(Env.DialogFilePath, new List<Dialog> { dialog });
+        GameObject panel = SceneControl.DialogGuide;
+        panel.SetActive(false);
+        panel.AddComponent<DialogGuideControl>();
+
+        Assert.True(DialogGuideControl.TriggerJudge(DialogGuideTriggerType.NewBieGuide_End, "1"));
+        Assert.True(EngineHost.RunUntil(() => panel.transform.Find("Label").GetComponent<UILabel>().text == "欢迎来到江湖"));
+        panel.SendMessage("OnClick");
+        Assert.True(EngineHost.RunUntil(() => !panel.activeSelf));
+        Assert.Contains(servers.GameService.Account.role_guides, c => c.guide_id == 7 && c.guide_type == (int)GuideType.Dialog);
+    }
+
+    // J76
+    [Fact]
+    public void OnlineRewardMenuOpensItsPanel()
+    {
+        Harness.Home();
+        SceneControl.OnLine.SetActive(false);
+        Scenes.Tap("HomeUI.Reward");
+        Assert.True(SceneControl.OnLine.activeSelf);
+    }
+
+    // J77
+    [Fact]
+    public void DinnerMenuOpensTheDinnerPanel()
+    {
+        Harness.Home();
+        GameObject panel = SceneControl.DinnerPanel;
+        panel.SetActive(false);
+        Scenes.Tap("HomeUI.Dinner");
+        Assert.True(panel.activeSelf);
+        // the label depends on the clock: whether the meal-time ask (208) went out
+        string text = panel.transform.Find("Label").GetComponent<UILabel>().text;
+        Assert.True(text == "现在不是用餐时间" || text.StartsWith("用餐时间到了"), text);
+    }
+
+    // J78
+    [Fact]
+    public void LuckyCatMenuOpensItsPanel()
+    {
+        Harness.Home();
+        SceneControl.LuckyCatPanel.SetActive(false);
+        Scenes.Tap("HomeUI.LuckyCat");
+        Assert.True(SceneControl.LuckyCatPanel.activeSelf);
+    }
+}
