@@ -545,4 +545,36 @@ public class FightJobTests : System.IDisposable
         AssertBattle("Home");
         Assert.Equal(1, standIns.GameService.Account2.CampFight.now_win_count);
     }
+
+    [Fact]
+    public void GroupWarBracketShowsAFightsPlayersAndGoesBack()
+    {
+        Home();
+        GameObject warPanel = SceneControl.WarPanel;
+        warPanel.SetActive(false);
+        WarController war = warPanel.AddComponent<WarController>();
+        GameObject lookPanel = SceneControl.WarLookPanel;
+        lookPanel.SetActive(false);
+        WarLookController look = lookPanel.AddComponent<WarLookController>();
+        warPanel.SetActive(true);
+        EngineHost.RunFrame();
+
+        // the group fight's answer (ClinetCommandNum.WarGetGroupFightID): no IServerService method serves it here
+        Group_Player_Fight fight = new Group_Player_Fight();
+        fight.player1_name = "李逍遥";
+        fight.player1_group_id = 1;
+        fight.player2_name = "林月如";
+        fight.player2_group_id = 2;
+        fight.player1_is_win = 1;
+        war.GetGroupPlayerFight(new Group_Player_Fight[] { fight });
+        Assert.True(lookPanel.activeSelf);
+        Assert.False(warPanel.activeSelf);
+        Assert.Equal("青龙公司", lookPanel.transform.Find("Name/Name0").GetComponent<UILabel>().text);
+        Assert.Equal("林月如", lookPanel.transform.Find("Union1/Item0/Name").GetComponent<UILabel>().text);
+        Assert.True(lookPanel.transform.Find("Union0/Item0/Sheng").gameObject.activeSelf);
+
+        look.SendMessage("Close");
+        Assert.True(warPanel.activeSelf);
+        Assert.False(lookPanel.activeSelf);
+    }
 }
