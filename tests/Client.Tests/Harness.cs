@@ -60,6 +60,20 @@ public static class Harness
     }
 
     /// <summary>
+    /// In SelectRole: names a modern role, then begins with the chosen profession, as the player's taps do.
+    /// </summary>
+    public static void CreateRole()
+    {
+        SelectRoleController select = (SelectRoleController)UnityEngine.Object.FindObjectOfType(typeof(SelectRoleController));
+        Assert.True(EngineHost.RunUntil(() => select.InputName.text != string.Empty));
+        select.SendMessage("OnClickButton", new GameObject("BtnDefineSex"));
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleInfo != null && select == null));
+        select = (SelectRoleController)UnityEngine.Object.FindObjectOfType(typeof(SelectRoleController));
+        Assert.True(EngineHost.RunUntil(() => select.InputName.text != string.Empty));
+        select.SendMessage("OnClickButton", new GameObject("BtnBegin"));
+    }
+
+    /// <summary>
     /// Logged in as the account with a role, in Home, with the role data filled.
     /// </summary>
     public static Servers.StandIns Home()

@@ -253,13 +253,7 @@ public class HomeJobTests
     public void GuestBindsAUserNameToTheAccount()
     {
         Servers.StandIns servers = Harness.Login(SystemInfo.deviceUniqueIdentifier, "SelectRole");
-        SelectRoleController select = (SelectRoleController)Object.FindObjectOfType(typeof(SelectRoleController));
-        Assert.True(EngineHost.RunUntil(() => select.InputName.text != string.Empty));
-        select.SendMessage("OnClickButton", new GameObject("BtnDefineSex"));
-        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleInfo != null && select == null));
-        select = (SelectRoleController)Object.FindObjectOfType(typeof(SelectRoleController));
-        Assert.True(EngineHost.RunUntil(() => select.InputName.text != string.Empty));
-        select.SendMessage("OnClickButton", new GameObject("BtnBegin"));
+        Harness.CreateRole();
         Assert.True(EngineHost.RunUntil(() => HomeUIController.mInstance != null));
         Assert.True(HomeUIController.mInstance.BtnBind.activeSelf);
 

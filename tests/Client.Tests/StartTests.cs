@@ -34,14 +34,7 @@ public class StartTests
     public void AccountWithoutRoleCreatesOneInSelectRoleThenLoadsHome()
     {
         Servers.StandIns servers = Harness.Login("newbie1", "SelectRole");
-        SelectRoleController select = (SelectRoleController)Object.FindObjectOfType(typeof(SelectRoleController));
-        Assert.True(EngineHost.RunUntil(() => select.InputName.text != string.Empty));
-        select.SendMessage("OnClickButton", new GameObject("BtnDefineSex"));
-        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleInfo != null && select == null));
-
-        select = (SelectRoleController)Object.FindObjectOfType(typeof(SelectRoleController));
-        Assert.True(EngineHost.RunUntil(() => select.InputName.text != string.Empty));
-        select.SendMessage("OnClickButton", new GameObject("BtnBegin"));
+        Harness.CreateRole();
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Home" && GameRoleData.RoleData.roleInfo.role_profession > 0));
         Assert.Equal(servers.GameService.Account.role_info.role_name, GameRoleData.RoleData.roleInfo.role_name);
     }
