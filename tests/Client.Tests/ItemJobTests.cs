@@ -183,8 +183,7 @@ public class ItemJobTests
     public void BlacksmithStrengthensTheWeaponChosenOnTheCharacterSheet()
     {
         Servers.StandIns servers = Harness.Home();
-        // the Blacksmith panel sits under WindowCamera/Anchor, its strengthen page (Page1, shown first) inside it
-        SceneControl.BlacksmithPanel = GameObject.Find("WindowCamera").transform.Find("Anchor/BlacksmithPanel").gameObject;
+        // the strengthen page (Page1, shown first) sits inside the Blacksmith panel
         Attach<BlacksmithController>(SceneControl.BlacksmithPanel);
         SceneControl.StrengthenPanel = SceneControl.BlacksmithPanel.transform.Find("StrengthenPanel").gameObject;
         StrengthenController strengthen = SceneControl.StrengthenPanel.AddComponent<StrengthenController>();

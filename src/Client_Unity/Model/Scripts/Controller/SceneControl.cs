@@ -139,13 +139,13 @@ public class SceneControl : MonoBehaviour
         panels.TryGetValue(name, out panel);
         if (panel == null && WindowCamera != null)
         {
-            panel = FindPanel(WindowCamera.transform, childName);
+            panel = FindPanel(WindowCamera.transform, childName) ?? WindowCamera.transform.FindChild("Anchor/" + childName).gameObject;
             panels[name] = panel;
         }
         return panel;
     }
 
-    // 逐层查找, 先找到的是最上层的同名物体
+    // 逐层查找, 先找到的是最上层的同名物体; 没有时面板在 WindowCamera/Anchor 下
     private static GameObject FindPanel(Transform root, string childName)
     {
         Queue<Transform> queue = new Queue<Transform>();
@@ -153,14 +153,14 @@ public class SceneControl : MonoBehaviour
         while (queue.Count > 0)
         {
             Transform parent = queue.Dequeue();
-            Transform child = parent.FindChild(childName);
-            if (child != null)
-            {
-                return child.gameObject;
-            }
             for (int i = 0; i < parent.childCount; i++)
             {
-                queue.Enqueue(parent.GetChild(i));
+                Transform child = parent.GetChild(i);
+                if (child.name == childName)
+                {
+                    return child.gameObject;
+                }
+                queue.Enqueue(child);
             }
         }
         return null;
