@@ -24,6 +24,10 @@ public static class Scenes
     {
         LoginScript login = new GameObject("Login").AddComponent<LoginScript>();
         login.KPlan = new TextAsset(File.ReadAllBytes(KPlanPath));
+        // the server-list entry prefab and the tip panel's pop-up, as the scene wires them
+        login.ServerObj = Resources.Load<GameObject>("Login/ServerObj");
+        login.ServerObj.AddComponent<ServerPrefab>();
+        login.TipPanel.AddComponent<PopUpController>();
     }
 
     private static void LoadHome()

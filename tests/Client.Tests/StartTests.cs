@@ -14,6 +14,24 @@ public class StartTests
     }
 
     [Fact]
+    public void ServerListShowsTheServersAndPickingOneEntersTheGame()
+    {
+        Harness.StartServers("tester1");
+        Application.LoadLevel("Login");
+        LoginScript login = (LoginScript)Object.FindObjectOfType(typeof(LoginScript));
+        Assert.True(EngineHost.RunUntil(() => LoginScript.lastServer != null && PlayerPrefs.GetString("uid_cy") == "tester1"));
+        LoginScript.lastServer = null;
+        Scenes.Tap("Login.OnEnterGame");
+        Transform servers = login.ServerListPanel.transform.Find("AllServers/Servers");
+        Assert.True(EngineHost.RunUntil(() => servers.childCount == 1));
+        ServerPrefab server = servers.GetChild(0).GetComponent<ServerPrefab>();
+        EngineHost.RunFrame();
+        Assert.Equal("1区", server.ServerID.text);
+        EngineHost.Click(server.gameObject);
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Home" && GameRoleData.RoleData.roleInfo != null));
+    }
+
+    [Fact]
     public void WrongPasswordShowsTheServersAnswerAndGoesNoFurther()
     {
         Harness.StartServers("nobody");
