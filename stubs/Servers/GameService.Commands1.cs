@@ -1129,28 +1129,64 @@ namespace Servers
             throw new NotSupportedException();
         }
 
-        // 44: enters a copy: one log per stage of it, the first stage current
+        // 44: enters a copy: the role's logs of it; a copy not begun logs its entrance (sort 0, before the first stage) as the role's place
         public Role_Copy_Sort_Log[] EnterCopy(int group_id, int copy_id)
         {
-            List<Role_Copy_Sort_Log> logs = new List<Role_Copy_Sort_Log>();
-            foreach (Base_Copy_Sort sort in BaseData.baseCopySorts.Where(c => c.group_id == group_id && c.copy_id == copy_id).OrderBy(c => c.sort_id))
+            if (!BaseData.baseCopySorts.Any(c => c.group_id == group_id && c.copy_id == copy_id))
             {
-                Role_Copy_Sort_Log log = new Role_Copy_Sort_Log();
-                log.id = logs.Count + 1;
-                log.login_id = LoginID;
-                log.group_id = group_id;
-                log.copy_id = copy_id;
-                log.sort_id = sort.sort_id;
-                log.sort_is_cur_pos = (short)(logs.Count == 0 ? 1 : 0);
-                logs.Add(log);
+                return null;
             }
-            return logs.Count == 0 ? null : logs.ToArray();
+            if (CopySortLogs(group_id, copy_id).Count == 0)
+            {
+                AddCopySortLog(group_id, copy_id, 0);
+            }
+            return CopySortLogs(group_id, copy_id).ToArray();
         }
 
-        // 45
+        // 45: steps onto a stage: it becomes the role's place, then its event follows the reply:
+        // a monster (sort_type 0, 1) is fought (66) for its drops, a box (2) gives its drops (77)
         public bool EnterSort(int group_id, int copy_id, int sort_id)
         {
-            throw new NotSupportedException();
+            Base_Copy_Sort sort = BaseData.baseCopySorts.FirstOrDefault(c => c.group_id == group_id && c.copy_id == copy_id && c.sort_id == sort_id);
+            if (sort == null)
+            {
+                return false;
+            }
+            foreach (Role_Copy_Sort_Log log in CopySortLogs(group_id, copy_id))
+            {
+                log.sort_is_cur_pos = 0;
+            }
+            AddCopySortLog(group_id, copy_id, sort_id);
+            List<ItemValue> drops = BaseData.baseDrops.Where(c => c.drop_id == sort.sort_value && c.drop_type == 0 && c.player_profession == Account.role_info.role_profession)
+                .Select(c => new ItemValue { nItemID = c.item_id, nType = c.item_type, nValue = c.item_value }).ToList();
+            if (sort.sort_type == 0 || sort.sort_type == 1)
+            {
+                GiveAll(drops);
+                AfterReply.Add(() => Push("ReceivePkDataInCopy", FightMonster(MonsterName(sort.sort_value)), drops));
+            }
+            else if (sort.sort_type == 2)
+            {
+                GiveAll(drops);
+                AfterReply.Add(() => Push("ReceiveRewardAtCopy", drops));
+            }
+            return true;
+        }
+
+        private List<Role_Copy_Sort_Log> CopySortLogs(int group_id, int copy_id)
+        {
+            return Account2.CopySortLogs.Where(c => c.login_id == LoginID && c.group_id == group_id && c.copy_id == copy_id).ToList();
+        }
+
+        private void AddCopySortLog(int group_id, int copy_id, int sort_id)
+        {
+            Role_Copy_Sort_Log log = new Role_Copy_Sort_Log();
+            log.id = Account2.CopySortLogs.Count + 1;
+            log.login_id = LoginID;
+            log.group_id = group_id;
+            log.copy_id = copy_id;
+            log.sort_id = sort_id;
+            log.sort_is_cur_pos = 1;
+            Account2.CopySortLogs.Add(log);
         }
 
         private Item_Store FindStoreItem(int store_item_id)

@@ -21,6 +21,7 @@ namespace Servers
         public Role_CampFight CampFight;
         public List<Role_Gifts> Gifts = new List<Role_Gifts>();
         public List<Role_Bujinkan_Log> Bujinkan = new List<Role_Bujinkan_Log>();
+        public List<Role_Copy_Sort_Log> CopySortLogs = new List<Role_Copy_Sort_Log>();
         public List<Role_Sleep_Record> SleepRecords = new List<Role_Sleep_Record>();
         public List<Role_trial> Trials = new List<Role_trial>();
         public List<Role_Trail_Copy> TrailCopies = new List<Role_Trail_Copy>();

@@ -76,7 +76,7 @@ public class FightJobTests : System.IDisposable
         city.SendMessage("OnBuildClick", city.transform.Find("1/Building/1/Build").gameObject);
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Copy"));
         Assert.Equal(1, CopyGridControl.baseCopy.copy_id);
-        Assert.Equal(3, GameRoleData.RoleData.roleSortLogs.Count);
+        Assert.Equal(0, GameRoleData.RoleData.roleSortLogs.Single().sort_id);
     }
 
     [Fact]
@@ -113,11 +113,16 @@ public class FightJobTests : System.IDisposable
         Assert.Equal(4, standIns.GameService.Account.role_copy_logs[0].sweep_count);
     }
 
-    // The dungeon scene of copy 1: the grid prefab's tweened floors, the panels hidden, the quiz with four answers.
     private static CopyGridControl Dungeon()
     {
         CopyGridControl.baseCopy = GameFileData.BaseData.baseCopys[0];
         Application.LoadLevel("Copy");
+        return DungeonScene();
+    }
+
+    // The dungeon scene of copy 1: the grid prefab's tweened floors, the panels hidden, the quiz with four answers.
+    private static CopyGridControl DungeonScene()
+    {
         CopyGridControl grid = (CopyGridControl)Object.FindObjectOfType(typeof(CopyGridControl));
         grid.gridItem.Find("1").gameObject.AddComponent<TweenScale>();
         grid.gridItem.Find("wu").gameObject.AddComponent<TweenAlpha>();
@@ -158,6 +163,31 @@ public class FightJobTests : System.IDisposable
         Assert.Equal("赵灵儿", challenge.nameLable.text);
         challenge.SendMessage("OnPKClick");
         AssertBattle("Copy");
+    }
+
+    [Fact]
+    public void DungeonFromTheWorldMapWalksToTheNextStageAndFightsItsMonster()
+    {
+        Servers.StandIns standIns = Home();
+        CopyControl copy;
+        CitysControl city = WorldMap(out copy);
+        Scenes.Tap("HomeUI.World");
+        copy.SendMessage("EnterCity", copy.transform.Find("WorldMap/Citys/1").gameObject);
+        EngineHost.RunFrame();
+        city.SendMessage("OnBuildClick", city.transform.Find("1/Building/1/Build").gameObject);
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Copy"));
+        CopyGridControl grid = DungeonScene();
+        Transform stage = grid.gridItem.parent.Find("1");
+        Assert.True(stage.gameObject.activeSelf);
+        Assert.DoesNotContain(grid.gridItem.parent.Cast<Transform>(), c => c.name == "2");
+
+        EngineHost.Click(stage.gameObject);
+        AssertBattle("Copy");
+        Assert.Equal(stage.localPosition, grid.player.localPosition);
+        Assert.Equal("山贼", BattleControl.ListPkData[0].listSeatData.Last().name);
+        Assert.Equal(new int[] { 0, 1 }, GameRoleData.RoleData.roleSortLogs.Select(c => c.sort_id));
+        Assert.Equal(new int[] { 0, 1 }, standIns.GameService.Account2.CopySortLogs.Select(c => c.sort_id));
+        Assert.Equal(1, standIns.GameService.Account2.CopySortLogs[1].sort_is_cur_pos);
     }
 
     private static ItemValue Item(int type, int value)

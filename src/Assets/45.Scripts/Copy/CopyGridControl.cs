@@ -202,6 +202,16 @@ public class CopyGridControl : MonoBehaviour
         else
             BattleControl.isWin = -1;
         BattleControl.ListPkData.Add(mPkData);
+        StartCoroutine(LoadBattle());
+    }
+
+    // 走到关卡格后再进入战斗
+    private IEnumerator LoadBattle()
+    {
+        while (currSort != null && player.localPosition != GridPos(currSort))
+        {
+            yield return null;
+        }
         Application.LoadLevel("Battle");
     }
 
