@@ -995,16 +995,54 @@ namespace Servers
             return Account2.UnionApplies.Where(c => c.role_union_apply.union_id == union.union_id).ToList();
         }
 
-        // 168
+        // 168: the leader takes the applicant in; the apply id, or -1.
         public int AgreeApply(int apply_id)
         {
-            throw new NotSupportedException();
+            ApplyUnionMember apply = MyUnionApply(apply_id);
+            Role_Union union = MyUnion();
+            if (apply == null)
+            {
+                return -1;
+            }
+            Account2.UnionApplies.RemoveAll(c => c.role_union_apply.union_login_id == apply.role_union_apply.union_login_id);
+            Account2.UnionMembers.Add(new UnionMember
+            {
+                role_level = apply.role_level,
+                role_name = apply.role_name,
+                role_union_member = new Role_Union_Member
+                {
+                    union_member_id = Account2.UnionMembers.Count + 1,
+                    union_id = union.union_id,
+                    union_login_id = apply.role_union_apply.union_login_id,
+                    union_escort_times = Account2.EscortTimes,
+                    union_bandit_times = Account2.BanditTimes
+                }
+            });
+            union.union_member++;
+            return apply_id;
         }
 
-        // 169
+        // 169: the leader turns the applicant down; the apply id, or -1.
         public int RefuseApply(int apply_id)
         {
-            throw new NotSupportedException();
+            ApplyUnionMember apply = MyUnionApply(apply_id);
+            if (apply == null)
+            {
+                return -1;
+            }
+            Account2.UnionApplies.Remove(apply);
+            return apply_id;
+        }
+
+        // an application to the union this role leads
+        private ApplyUnionMember MyUnionApply(int apply_id)
+        {
+            Role_Union union = MyUnion();
+            if (union == null || union.union_leader_id != Account.role_info.login_id)
+            {
+                return null;
+            }
+            return Account2.UnionApplies.FirstOrDefault(c => c.role_union_apply.union_apply_id == apply_id && c.role_union_apply.union_id == union.union_id);
         }
 
         // 170: the leader removes a member.

@@ -166,6 +166,36 @@ public class SocialJobTests
         Assert.DoesNotContain(servers.GameService.Account2.UnionMembers, c => c.role_union_member.union_login_id == 10001);
     }
 
+    [Fact]
+    public void UnionLeaderTakesAnApplicantIn()
+    {
+        Servers.StandIns servers = Harness.Home();
+        UnionMember me = JoinUnion(servers, true);
+        ApplyUnionMember apply = new ApplyUnionMember();
+        apply.role_name = "赵灵儿";
+        apply.role_level = 9;
+        apply.role_union_apply = new Role_Union_Apply();
+        apply.role_union_apply.union_apply_id = 5;
+        apply.role_union_apply.union_login_id = 20002;
+        apply.role_union_apply.union_id = me.role_union_member.union_id;
+        servers.GameService.Account2.UnionApplies.Add(apply);
+        MyBpInfo bp2 = UnionPanel();
+        bp2.gos[1].AddComponent<AdminBpScript>();
+        Scenes.Tap("HomeUI.BangPai");
+        MyBpInfo info = OpenedUnion();
+
+        info.SendMessage("ClickBtnAdmin");
+        AdminBpScript admin = info.GetComponentInChildren<AdminBpScript>();
+        Assert.True(EngineHost.RunUntil(() => admin.roleUnionApplys != null && admin.roleUnionApplys.Count == 1));
+        Transform row = admin.itemGrid.transform.Find("0");
+        Assert.Equal("赵灵儿", row.Find("Name").GetComponent<UILabel>().text);
+        admin.SendMessage("ClickAgree", row.Find("Agree").gameObject);
+        Assert.True(EngineHost.RunUntil(() => admin.roleUnionApplys.Count == 0));
+        Assert.False(row.gameObject.activeSelf);
+        Assert.Contains(servers.GameService.Account2.UnionMembers, c => c.role_union_member.union_login_id == 20002);
+        Assert.Empty(servers.GameService.Account2.UnionApplies);
+    }
+
     private DonateBpScript OpenDonation(Servers.StandIns servers)
     {
         JoinUnion(servers, false);
