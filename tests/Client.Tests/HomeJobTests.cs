@@ -274,7 +274,7 @@ public class HomeJobTests
 
     // J74
     [Fact]
-    public void NewbieGuideOnHomePointsAtItsButtonAndIsSavedWhenTapped()
+    public void NewbieGuideOnHomePointsAtItsButtonIsSavedAndLeadsToItsStoryDialog()
     {
         Servers.StandIns servers = Harness.Home();
         BaseNewbieGuideInformation step = new BaseNewbieGuideInformation();
@@ -295,23 +295,7 @@ public class HomeJobTests
         GameObject check = new GameObject("Check");
         check.transform.parent = SceneControl.HomeUICamera.transform.Find("Anchor/Panel/HomeUI/TopRight/MenuTop");
 
-        GameObject panel = SceneControl.NewbieGuideCamera.transform.Find("Anchor/NewbieGuidePanel").gameObject;
-        panel.SetActive(false);
-        SceneControl.NewbieGuideCamera.AddComponent<NewbieGuide>();
-        Assert.True(EngineHost.RunUntil(() => check.GetComponent<TriggerNewbieGuide>() != null));
-        Assert.True(panel.activeSelf);
-        Assert.Equal("点这里签到", check.transform.GetChild(0).Find("Label").GetComponent<UILabel>().text);
-        EngineHost.Click(check);
-        Assert.True(EngineHost.RunUntil(() => !panel.activeSelf));
-        Assert.True(EngineHost.RunUntil(() => servers.GameService.Account.role_guides.Length == 2));
-        Assert.Contains(servers.GameService.Account.role_guides, c => c.guide_id == 1 && c.guide_type == (int)GuideType.Guide);
-    }
-
-    // J74: the story dialog that follows a finished guide
-    [Fact]
-    public void StoryDialogShowsItsLinesAndIsSaved()
-    {
-        Servers.StandIns servers = Harness.Home();
+        // the story dialog that follows this guide
         DialogGuide trigger = new DialogGuide();
         trigger.DialogGuideID = 7;
         trigger.triggerType = DialogGuideTriggerType.NewBieGuide_End;
@@ -324,14 +308,23 @@ public class HomeJobTests
         dialog.levelDialogs = new BaseGameLevelDialog[] { line };
         WriteXml(Env.DialogGuideFilePath, new List<DialogGuide> { trigger });
         WriteXml(Env.DialogFilePath, new List<Dialog> { dialog });
-        GameObject panel = SceneControl.DialogGuide;
-        panel.SetActive(false);
-        panel.AddComponent<DialogGuideControl>();
+        GameObject dialogPanel = SceneControl.DialogGuide;
+        dialogPanel.SetActive(false);
+        dialogPanel.AddComponent<DialogGuideControl>();
 
-        Assert.True(DialogGuideControl.TriggerJudge(DialogGuideTriggerType.NewBieGuide_End, "1"));
-        Assert.True(EngineHost.RunUntil(() => panel.transform.Find("Label").GetComponent<UILabel>().text == "欢迎来到江湖"));
-        panel.SendMessage("OnClick");
+        GameObject panel = SceneControl.NewbieGuideCamera.transform.Find("Anchor/NewbieGuidePanel").gameObject;
+        panel.SetActive(false);
+        SceneControl.NewbieGuideCamera.AddComponent<NewbieGuide>();
+        Assert.True(EngineHost.RunUntil(() => check.GetComponent<TriggerNewbieGuide>() != null));
+        Assert.True(panel.activeSelf);
+        Assert.Equal("点这里签到", check.transform.GetChild(0).Find("Label").GetComponent<UILabel>().text);
+        EngineHost.Click(check);
         Assert.True(EngineHost.RunUntil(() => !panel.activeSelf));
+        Assert.True(EngineHost.RunUntil(() => System.Array.Exists(servers.GameService.Account.role_guides, c => c.guide_id == 1 && c.guide_type == (int)GuideType.Guide)));
+
+        Assert.True(EngineHost.RunUntil(() => dialogPanel.transform.Find("Label").GetComponent<UILabel>().text == "欢迎来到江湖"));
+        dialogPanel.SendMessage("OnClick");
+        Assert.True(EngineHost.RunUntil(() => !dialogPanel.activeSelf));
         Assert.Contains(servers.GameService.Account.role_guides, c => c.guide_id == 7 && c.guide_type == (int)GuideType.Dialog);
     }
 

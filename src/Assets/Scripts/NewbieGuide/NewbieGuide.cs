@@ -61,6 +61,7 @@ public class NewbieGuide : MonoBehaviour
     void Start()
     {
         NewbieGuide Tem = this;
+        Client.Env.TheU3DClient.RegisterInvokeInstance(null, this, "SaveGuide", typeof(GameServer.Model.Role_Guide));
         //初始化控件
         this.ToBig = this.transform.FindChild("Anchor").FindChild("NewbieGuidePanel").FindChild("ToBig");
         this.Collider = this.ToBig.FindChild("Collider");
@@ -149,6 +150,7 @@ public class NewbieGuide : MonoBehaviour
     /// <summary>
     /// 提交数据库保存当前新手步骤
     /// </summary>
+    [GameLib.GameService.CommandID(97)]
     public void SaveGuide(GameServer.Model.Role_Guide roleGuide)
     {
         DialogGuideControl.TriggerJudge(DialogGuideTriggerType.NewBieGuide_End, roleGuide.guide_id.ToString(), null);
