@@ -152,6 +152,42 @@ public class ItemJobTests
     }
 
     [Fact]
+    public void FashionFromTheItemPopupIsWornAsTheRolesFashion()
+    {
+        Servers.StandIns servers = Harness.Home();
+        Attach<BackpackControl>(SceneControl.BackpackPanel);
+        PackItemControl[] cells = Cells<PackItemControl>(SceneControl.BackpackPanel, "Items", 16);
+        Attach<CharacterControl>(SceneControl.CharacterPanel);
+        IntroductionControl introduction = Attach<IntroductionControl>(SceneControl.Introduction);
+        // a fashion arrives in the bag
+        GameServer.Model.Role_Equipment fashion = new GameServer.Model.Role_Equipment();
+        fashion.role_equip_id = 9;
+        fashion.login_id = 10001;
+        fashion.equip_type_id = 411;
+        fashion.equip_name = "锦衣";
+        fashion.equip_position = (int)GameDataType.EquipThings;
+        servers.GameService.Account.role_equipments = servers.GameService.Account.role_equipments.Append(fashion).ToArray();
+        GameServer.Model.Role_Pack pack = new GameServer.Model.Role_Pack();
+        pack.item_id = 9;
+        pack.login_id = 10001;
+        pack.item_type_id = (short)GameDataType.ITEM_EQUIP;
+        pack.item_num = 1;
+        pack.item_state = (short)ItemState.ITEM_PACK;
+        pack.item_pos = (int)PackType.PACK_ITEM;
+        servers.GameService.Push("ServerSendRoleEquipment", fashion);
+        servers.GameService.Push("ServerSendRolePack", pack);
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.rolePacks.Exists(c => c.item_id == 9)));
+
+        Menu("Backpack");
+        EngineHost.RunFrames(2);
+        cells.First(c => c.ItemData.ItemID == 9).SendMessage("OnClick");
+        Assert.Equal("装备", Label(introduction, "Buttons/Btn1/Label"));
+        introduction.SendMessage("OnBtn", introduction.transform.Find("Buttons/Btn1").gameObject);
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleInfo.role_equip_fashion == 9));
+        Assert.Equal(9, servers.GameService.Account.role_info.role_equip_fashion);
+    }
+
+    [Fact]
     public void BackpackShowsThePackAndMovesAStackToTheWarehouse()
     {
         Servers.StandIns servers = Harness.Home();

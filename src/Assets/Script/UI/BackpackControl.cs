@@ -170,6 +170,7 @@ public class BackpackControl : MonoBehaviour
         Env.TheU3DClient.RegisterInvokeInstance(null, this, "UseItem", typeof(bool));
         // 出售道具,ok
         Env.TheU3DClient.RegisterInvokeInstance(null, this, "SellItem", typeof(bool));
+        Env.TheU3DClient.RegisterInvokeInstance(null, this, "UseFashion", typeof(int));
         SetPageType();
     }
 
