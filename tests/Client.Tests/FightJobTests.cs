@@ -8,17 +8,9 @@ using Xunit;
 
 public class FightJobTests : System.IDisposable
 {
-    // Home with no fight left over from an earlier test.
-    private static Servers.StandIns Home()
-    {
-        BattleControl.ListPkData.Clear();
-        return Harness.Home();
-    }
-
     // The tests stop at the hand-off: the fight is left unplayed, as the battle's end would leave it.
     public void Dispose()
     {
-        BattleControl.ListPkData.Clear();
         BattleControl.battleBonus = null;
         BattleControl.showBtnClose = true;
     }
@@ -29,11 +21,6 @@ public class FightJobTests : System.IDisposable
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Battle"));
         Assert.Single(BattleControl.ListPkData);
         Assert.Equal(backScene, BattleControl.backSceneName);
-    }
-
-    private static string Message()
-    {
-        return SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text;
     }
 
     // The world map panel as the scene holds it: city 1 on the map, and city 1 (its prefab, loaded) with copy 1's building.
@@ -61,7 +48,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void WorldMapEntersTheCityAndItsDungeon()
     {
-        Home();
+        Harness.Home();
         CopyControl copy;
         CitysControl city = WorldMap(out copy);
         Scenes.Tap("HomeUI.World");
@@ -82,7 +69,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void SweepIsFreeUpToTheVipCountThenCostsIngots()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         Role_Copy_Log log = new Role_Copy_Log();
         log.login_id = GameRoleData.RoleData.roleInfo.login_id;
         log.group_id = 1;
@@ -143,7 +130,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void DungeonQuizPaysTheRightAnswerAndRandomPkGoesToBattle()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         CopyGridControl grid = Dungeon();
         long gold = standIns.GameService.Account.role_info.role_gold;
         standIns.GameService.Push("ReceiveCopyPassReward", 1);
@@ -168,7 +155,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void DungeonFromTheWorldMapWalksToTheNextStageAndFightsItsMonster()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         CopyControl copy;
         CitysControl city = WorldMap(out copy);
         Scenes.Tap("HomeUI.World");
@@ -201,7 +188,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void FourthRewardCardIsForVipPlayersOnly()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         CopyGridControl grid = Dungeon();
         SceneControl.ShowMessage = grid.transform.Find("ShowMessage").gameObject;
         CopyBoxControl box = grid.boxPanel.AddComponent<CopyBoxControl>();
@@ -214,7 +201,7 @@ public class FightJobTests : System.IDisposable
         Assert.True(EngineHost.RunUntil(() => grid.boxPanel.activeSelf));
 
         box.SendMessage("ClickKa", box.gos[4]);
-        Assert.Equal("VIP玩家才能领取", Message());
+        Assert.Equal("VIP玩家才能领取", Harness.Message());
         Assert.Equal(string.Empty, box.gos[4].transform.Find("Name").GetComponent<UILabel>().text);
         box.SendMessage("ClickKa", box.gos[0]);
         Assert.Equal("金币 X100", box.gos[0].transform.Find("Name").GetComponent<UILabel>().text);
@@ -239,7 +226,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void ActivitiesHubOpensOnWuDojoAndSwitchesTabs()
     {
-        Home();
+        Harness.Home();
         HuoDongHandler hub = ActivitiesHub();
         SceneControl.WuDojo.SetActive(false);
         Scenes.Tap("HomeUI.Activities");
@@ -274,7 +261,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void ArenaShowsTheFightersAboveAndAChallengeGoesToBattle()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         ArenaController arena = ArenaPanel();
         Scenes.Tap("HomeUI.Ladder");
         FighterObject first = arena.ArenaFighters[0].GetComponent<FighterObject>();
@@ -293,14 +280,14 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void ArenaCooldownBlocksAChallengeUntilPaidToClear()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         standIns.GameService.Account.role_info_other.role_arena_cooling_time = System.DateTime.Now.AddMinutes(10);
         int ingots = standIns.GameService.Account.role_info.role_gold_ingot;
         ArenaController arena = ArenaPanel();
         Scenes.Tap("HomeUI.Ladder");
         Assert.True(EngineHost.RunUntil(() => arena.CDTime.text.StartsWith("09:") && arena.ArenaFighters[0].GetComponent<FighterObject>().FighterInfo != null));
         EngineHost.Click(arena.ArenaFighters[0]);
-        Assert.Equal("正在冷却时间中...", Message());
+        Assert.Equal("正在冷却时间中...", Harness.Message());
 
         arena.SendMessage("OnClickButton", new GameObject("BtnClearCD"));
         PopUpController popUp = SceneControl.PopUpPanel.GetComponent<PopUpController>();
@@ -339,7 +326,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void PkHallMatchesAPlayerAndTheChallengeGoesToBattle()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         MatchingController matching = PkHall(standIns);
         matching.SendMessage("OnClickMatching");
         Assert.True(EngineHost.RunUntil(() => SceneControl.SceneControlSelf.GetComponent<PKHallRoot>().MatchingPanel.activeSelf));
@@ -354,7 +341,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void PkCountsCanBeBoughtUpToTheVipCap()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         MatchingController matching = PkHall(standIns);
         matching.SendMessage("OnClickMatching");
         Assert.True(EngineHost.RunUntil(() => SceneControl.SceneControlSelf.GetComponent<PKHallRoot>().MatchingPanel.activeSelf));
@@ -374,7 +361,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void WuDojoShowsTheBossAndAFightGoesToBattle()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         GameObject panel = SceneControl.WuDojo;
         panel.SetActive(false);
         WuDojoController dojo = panel.AddComponent<WuDojoController>();
@@ -402,7 +389,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void TeamCopyInvitesAFriend()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         Scenes.Tap("HomeUI.MultipleCopy");
         GameObject panel = SceneControl.MultipleCopy.transform.Find("InviteFriends").gameObject;
         InviteFriendsScript invite = panel.AddComponent<InviteFriendsScript>();
@@ -423,7 +410,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void TrialShowsItsCountsAndAFightGoesToBattle()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         ActivitiesHub();
         GameObject panel = SceneControl.TrialPanel;
         panel.SetActive(false);
@@ -466,7 +453,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void TrialTowerOpensATowerAndTheFloorFightGoesToBattle()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         TrailTowerController tower = Tower();
         Scenes.Tap("HomeUI.TrailTower");
         Transform first = tower.MainPanel.Find("Towers/0");
@@ -487,7 +474,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void TowerResetsPastTheFreeOneNeedAVipLevel()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         Role_Trail_Copy climbed = new Role_Trail_Copy();
         climbed.id = 1;
         climbed.login_id = standIns.GameService.LoginID;
@@ -504,7 +491,7 @@ public class FightJobTests : System.IDisposable
         EngineHost.Click(tower.MainPanel.Find("Towers/0").gameObject);
         Assert.True(EngineHost.RunUntil(() => !TowerInfoController.isAnimation));
         tower.TowerPanel.SendMessage("OnClickReset");
-        Assert.Equal("今日重置次数已用完", Message());
+        Assert.Equal("今日重置次数已用完", Harness.Message());
         EngineHost.RunFrames(5);
         Assert.Equal(1, climbed.now_copy_id);
     }
@@ -512,7 +499,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void WantedShowsTheCopiesAndAChallengeGoesToBattle()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         WantedScript.FirstKillsBool = false;
         GameObject panel = SceneControl.Wanted;
         panel.SetActive(false);
@@ -523,7 +510,7 @@ public class FightJobTests : System.IDisposable
         Assert.Equal("5", list.Find("0/Before/KillReward/Item/Movable/Label").GetComponent<UILabel>().text);
 
         wanted.SendMessage("GoAWanted", list.Find("1").gameObject);
-        Assert.Equal("通关悬赏一后开放", Message());
+        Assert.Equal("通关悬赏一后开放", Harness.Message());
         wanted.SendMessage("GoAWanted", list.Find("0").gameObject);
         AssertBattle("Home");
         Assert.Equal("测试玩家", standIns.GameService.Account2.FirstKills.Single().killer_name);
@@ -532,7 +519,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void BigBattleListsTheCopiesAndAFightGoesToBattle()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         Resources.Load<GameObject>("BigBattle/aBattle").AddComponent<UIButtonMessage>();
         GameObject panel = SceneControl.BigBattlePanel;
         panel.SetActive(false);
@@ -542,7 +529,7 @@ public class FightJobTests : System.IDisposable
         Assert.Equal("黄巾之乱", list.Find("01/Before/Name").GetComponent<UILabel>().text);
 
         battle.SendMessage("GoABattle", list.Find("02").gameObject);
-        Assert.Equal("通关黄巾之乱后开放", Message());
+        Assert.Equal("通关黄巾之乱后开放", Harness.Message());
         battle.SendMessage("GoABattle", list.Find("01").gameObject);
         AssertBattle("Home");
         Assert.Single(standIns.GameService.Account.role_War_Copy);
@@ -551,7 +538,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void CampWarEntersInspiresAndAFightGoesToBattle()
     {
-        Servers.StandIns standIns = Home();
+        Servers.StandIns standIns = Harness.Home();
         CampReadyScript.IsEnterCampBool = false;
         GameObject panel = SceneControl.CampPanel;
         panel.SetActive(false);
@@ -579,7 +566,7 @@ public class FightJobTests : System.IDisposable
     [Fact]
     public void GroupWarBracketShowsAFightsPlayersAndGoesBack()
     {
-        Home();
+        Harness.Home();
         GameObject warPanel = SceneControl.WarPanel;
         warPanel.SetActive(false);
         WarController war = warPanel.AddComponent<WarController>();

@@ -85,6 +85,14 @@ public static class Harness
     }
 
     /// <summary>
+    /// The text the ShowMessage toast shows.
+    /// </summary>
+    public static string Message()
+    {
+        return SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text;
+    }
+
+    /// <summary>
     /// The art a screen's animation plays: a placeholder atlas given frames named prefix+n for each prefix.
     /// </summary>
     public static void GiveFrames(string atlasPath, params string[] prefixes)

@@ -281,7 +281,7 @@ public class HeroJobTests
         Assert.True(EngineHost.RunUntil(() => ingot.text.EndsWith("今日剩余0次")));
         animal.SendMessage("IngotCulture");
         EngineHost.RunFrames(5);
-        Assert.Equal("今日次数不足！", SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text);
+        Assert.Equal("今日次数不足！", Harness.Message());
         Assert.Equal(990, servers.GameService.Account.role_info.role_gold_ingot);
     }
 
@@ -347,14 +347,14 @@ public class HeroJobTests
         mingge.SendMessage("OnClickButton", mingge.transform.Find("BtnEnterLottery").gameObject);
 
         mingge.SendMessage("OnClickButton", mingge.transform.Find("BtnAuto").gameObject);
-        Assert.Equal("一键猎命所需VIP", SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text);
+        Assert.Equal("一键猎命所需VIP", Harness.Message());
 
         servers.GameService.Account.role_info.role_gold = 500;
         servers.GameService.PushMoney();
         Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleInfo.role_gold == 500));
         SceneControl.MoneyTreePanel.SetActive(false);
         mingge.SendMessage("OnClickButton", mingge.Liemingshi[0]);
-        Assert.Equal("金币或元宝不足.", SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text);
+        Assert.Equal("金币或元宝不足.", Harness.Message());
         Assert.True(SceneControl.MoneyTreePanel.activeSelf);
         EngineHost.RunFrames(5);
         Assert.Empty(servers.GameService.Account.role_mingges);
@@ -385,7 +385,7 @@ public class HeroJobTests
 
         tree.SendMessage("GetMoney");
         Assert.True(EngineHost.RunUntil(() => text.text.StartsWith("[fac503]花费20元宝[-]  剩余次数:2")));
-        Assert.Equal("得到1000金币", SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text);
+        Assert.Equal("得到1000金币", Harness.Message());
         Assert.Equal(990, servers.GameService.Account.role_info.role_gold_ingot);
         Assert.Equal(51000, servers.GameService.Account.role_info.role_gold);
     }
@@ -404,7 +404,7 @@ public class HeroJobTests
         Menu("MoneyTree");
         EngineHost.RunFrame();
         tree.SendMessage("GetMoney");
-        Assert.Equal("剩余次数不足", SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text);
+        Assert.Equal("剩余次数不足", Harness.Message());
         SceneControl.VIPPanel.SetActive(false);
         SceneControl.PopUpPanel.SendMessage("OnClickOK");
         Assert.True(SceneControl.VIPPanel.activeSelf);
@@ -509,7 +509,7 @@ public class HeroJobTests
         Assert.Equal(49000, servers.GameService.Account.role_info.role_gold);
 
         EngineHost.Click(card.gameObject);
-        Assert.Equal("该角色今天已侍寝，请明日再来", SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text);
+        Assert.Equal("该角色今天已侍寝，请明日再来", Harness.Message());
     }
 
     [Fact]
@@ -537,6 +537,6 @@ public class HeroJobTests
         Assert.Equal(50, servers.GameService.Account.role_info.role_boby_force);
 
         EngineHost.Click(job.gameObject);
-        Assert.Equal("可接的工作已满", SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text);
+        Assert.Equal("可接的工作已满", Harness.Message());
     }
 }

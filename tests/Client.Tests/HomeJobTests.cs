@@ -161,7 +161,7 @@ public class HomeJobTests
         Assert.True(sign.TodayIsSign.activeSelf);
         Assert.Equal(51000, servers.GameService.Account.role_info.role_gold);
         panel.SendMessage("OnClickSign");
-        Assert.Equal("今日已签到.", SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text);
+        Assert.Equal("今日已签到.", Harness.Message());
         Assert.Equal(1, servers.GameService.Account.role_info_other.role_signin_count);
     }
 

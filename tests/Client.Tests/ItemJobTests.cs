@@ -38,11 +38,6 @@ public class ItemJobTests
         return popUp;
     }
 
-    private static string Message()
-    {
-        return SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text;
-    }
-
     // the pages that take equipment from the character sheet are closed at start
     private static void ClosePages()
     {
@@ -249,7 +244,7 @@ public class ItemJobTests
         Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleEquipments.First(c => c.role_equip_id == 1).equip_type_id == 402));
         Assert.Equal(49000, servers.GameService.Account.role_info.role_gold);
         Assert.Null(servers.GameService.FindPack(32001, 15009, 16001));
-        Assert.Equal(ChineseScript.EquipForge, Message());
+        Assert.Equal(ChineseScript.EquipForge, Harness.Message());
     }
 
     [Fact]
@@ -281,7 +276,7 @@ public class ItemJobTests
         gems.SendMessage("OnClickGem", gems.Gems.transform.Find("Gem0").gameObject);
         inlay.SendMessage("OnClickInlayButton");
         Assert.True(EngineHost.RunUntil(() => Label(gems.Gems.transform, "Gem0/Label") == "3"));
-        Assert.Equal(ChineseScript.EquipSetJewel1, Message());
+        Assert.Equal(ChineseScript.EquipSetJewel1, Harness.Message());
         Assert.False(SceneControl.GemPanel.activeSelf);
         Assert.Equal(new int[] { 31001, -1, -1 }, GeneralFunction.GetMetagems(servers.GameService.Account.role_equipments[0]));
     }
@@ -298,7 +293,7 @@ public class ItemJobTests
         popUp.SendMessage("OnClickOK");
         Assert.True(EngineHost.RunUntil(() => inlay.myMetagems[1] == 0));
         Assert.Equal(49000, servers.GameService.Account.role_info.role_gold);
-        Assert.Equal(ChineseScript.OpenEquipHole, Message());
+        Assert.Equal(ChineseScript.OpenEquipHole, Harness.Message());
     }
 
     [Fact]

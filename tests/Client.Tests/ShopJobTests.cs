@@ -5,11 +5,6 @@ using Xunit;
 
 public class ShopJobTests
 {
-    private static string Message()
-    {
-        return SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text;
-    }
-
     [Fact]
     public void GiftPacksListTheGiftsAndClaimALevelGiftByMail()
     {
@@ -24,7 +19,7 @@ public class ShopJobTests
 
         levelGift.SendMessage("GetReward");
         Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleGifts.Count == 1));
-        Assert.Equal("领取成功，请前往邮箱查看", Message());
+        Assert.Equal("领取成功，请前往邮箱查看", Harness.Message());
         Assert.Equal("已领取", levelGift.BtnGetReward.GetComponentInChildren<UILabel>().text);
         Assert.Contains(servers.GameService.EMails, c => c.email_content == "5级礼包");
     }
@@ -42,7 +37,7 @@ public class ShopJobTests
 
         gifts.GiftList.FindChild("Gift00").SendMessage("GetReward");
         EngineHost.RunFrames(10);
-        Assert.Equal("没有充值记录", Message());
+        Assert.Equal("没有充值记录", Harness.Message());
         Assert.True(SceneControl.ChongZhi.activeSelf);
         Assert.Empty(GameRoleData.RoleData.roleGifts);
     }
@@ -60,8 +55,8 @@ public class ShopJobTests
 
         card.input.text = "CYQZ2014";
         card.SendMessage("OnClickDefine");
-        Assert.True(EngineHost.RunUntil(() => Message() != string.Empty));
-        Assert.Equal("兑换成功,获得元宝100", Message());
+        Assert.True(EngineHost.RunUntil(() => Harness.Message() != string.Empty));
+        Assert.Equal("兑换成功,获得元宝100", Harness.Message());
         Assert.Equal(ingot + 100, servers.GameService.Account.role_info.role_gold_ingot);
     }
 
@@ -223,7 +218,7 @@ public class ShopJobTests
         Assert.Equal("领取奖励", login.BtnGet.GetComponentInChildren<UILabel>().text);
 
         login.SendMessage("OnClickGet");
-        Assert.True(EngineHost.RunUntil(() => Message() == "领取成功."));
+        Assert.True(EngineHost.RunUntil(() => Harness.Message() == "领取成功."));
         Assert.Equal("已领取", login.BtnGet.GetComponentInChildren<UILabel>().text);
         Assert.Contains(servers.GameService.Account.role_packs, c => c.item_id == 30001 && c.item_num == 7);
     }
@@ -330,7 +325,7 @@ public class ShopJobTests
         Assert.Equal("一级攻击宝石", gem.itemName.text);
 
         gem.OnClickBuy();
-        Assert.True(EngineHost.RunUntil(() => Message() == "购买成功"));
+        Assert.True(EngineHost.RunUntil(() => Harness.Message() == "购买成功"));
         Assert.Equal("49500", mall.labelGold.text);
         Assert.Equal(49500, servers.GameService.Account.role_info.role_gold);
         Assert.Contains(servers.GameService.Account.role_packs, c => c.item_id == 31001 && c.item_num == 5);
@@ -354,7 +349,7 @@ public class ShopJobTests
         Assert.Equal(ChineseScript.ModernClickBuy, popUp.PopUpBoxes.GetComponentInChildren<UILabel>().text);
         popUp.SendMessage("OnClickOK");
         Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleDogz != null));
-        Assert.Equal(ChineseScript.ModernBuyOK, Message());
+        Assert.Equal(ChineseScript.ModernBuyOK, Harness.Message());
         Assert.Equal(1, GameRoleData.RoleData.roleDogz.dogz_id);
         Assert.Equal(900, servers.GameService.Account.role_info.role_gold_ingot);
     }
@@ -380,10 +375,10 @@ public class ShopJobTests
         Assert.Equal("山贼", book.transform.Find("MonsterInfoPanel/AttributeL/Name").GetComponent<UILabel>().text);
         Assert.Equal("500", book.transform.Find("MonsterInfoPanel/RewardNum").GetComponent<UILabel>().text);
         book.SendMessage("Rewards");
-        Assert.True(EngineHost.RunUntil(() => Message() == "恭喜你获得了500金币"));
+        Assert.True(EngineHost.RunUntil(() => Harness.Message() == "恭喜你获得了500金币"));
         Assert.Equal(50500, servers.GameService.Account.role_info.role_gold);
         Assert.Equal(1, servers.GameService.Account.role_books[0].is_reward);
         book.SendMessage("Rewards");
-        Assert.Equal("奖励已经领取", Message());
+        Assert.Equal("奖励已经领取", Harness.Message());
     }
 }

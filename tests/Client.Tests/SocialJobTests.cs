@@ -231,9 +231,9 @@ public class SocialJobTests
         DonateBpScript donate = OpenDonation(servers);
         donate.SendMessage("OnSubmit1", "150");
         donate.SendMessage("ClickBtn1");
-        Assert.Equal("今日捐献元宝总金额不能超过上限", SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text);
+        Assert.Equal("今日捐献元宝总金额不能超过上限", Harness.Message());
         donate.SendMessage("OnSubmit0", "900");
-        Assert.Equal("捐献金币不能低于1000", SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text);
+        Assert.Equal("捐献金币不能低于1000", Harness.Message());
         Assert.Equal(string.Empty, donate.inputs[0].text);
         EngineHost.RunFrames(10);
         Assert.Equal(1000, servers.GameService.Account.role_info.role_gold_ingot);
@@ -366,7 +366,6 @@ public class SocialJobTests
     {
         Servers.StandIns servers = Harness.Home();
         BpEscortScript escort = OpenEscort(servers);
-        BattleControl.ListPkData.Clear();
         escort.itemEscorts[0].SendMessage("OnClick");
         Assert.True(EngineHost.RunUntil(() => escort.labels[6].text == "劫镖所得：2帮贡"));
         Assert.Equal("劫 镖", escort.labels[11].text);
@@ -376,7 +375,6 @@ public class SocialJobTests
         Assert.Single(BattleControl.ListPkData);
         Assert.Equal(2, servers.GameService.Account2.UnionMembers.Last().role_union_member.union_bandit_times);
         Assert.True(MyBpInfo.openEscort);
-        BattleControl.ListPkData.Clear();
     }
 
     [Fact]
@@ -432,14 +430,12 @@ public class SocialJobTests
         Assert.Equal("山贼", copy.labels[0].text);
         Assert.Equal("鼓舞：0", copy.labels[2].text);
 
-        BattleControl.ListPkData.Clear();
         copy.SendMessage("ClickInspire");
         Assert.True(EngineHost.RunUntil(() => copy.labels[2].text == "鼓舞：1"));
         copy.SendMessage("ClickFight");
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Battle"));
         Assert.Single(BattleControl.ListPkData);
         Assert.Equal(180, servers.GameService.Account2.UnionBoss.hp);
-        BattleControl.ListPkData.Clear();
     }
 
     // The mail panel with its eight list rows (Email00-Email07), opened from the Home menu.
@@ -469,7 +465,7 @@ public class SocialJobTests
         Assert.True(EngineHost.RunUntil(() => servers.GameService.EMails[0].email_is_read == 1));
 
         mail.emailInfo.SendMessage("OnClickGetReward");
-        Assert.True(EngineHost.RunUntil(() => SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text == "领取成功"));
+        Assert.True(EngineHost.RunUntil(() => Harness.Message() == "领取成功"));
         Assert.Equal(1, servers.GameService.EMails[0].email_is_get_reward);
         Assert.Equal(51000, servers.GameService.Account.role_info.role_gold);
     }
@@ -572,7 +568,7 @@ public class SocialJobTests
 
         flowers.SendMessage("Send", flowers.transform.Find("Object/Send0/Send").gameObject);
         Assert.True(EngineHost.RunUntil(() => Flowers("Game/Label1") == "鲜花总数：1"));
-        Assert.Equal("送花成功", SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text);
+        Assert.Equal("送花成功", Harness.Message());
         Assert.Equal("测试玩家:[f9e492]赠送", Flowers("object0/Text/Label0"));
         Assert.False(flowers.transform.Find("Object/Send1/Send").GetComponent<BoxCollider>().enabled);
         Assert.Equal(49000, servers.GameService.Account.role_info.role_gold);
@@ -586,7 +582,7 @@ public class SocialJobTests
         SendFlowersScript flowers = OpenSendFlowers();
         Assert.True(EngineHost.RunUntil(() => Flowers("Game/Label0") == "Lv.12 李逍遥"));
         flowers.SendMessage("Send", flowers.transform.Find("Object/Send2/Send").gameObject);
-        Assert.Equal("VIP1才可赠送", SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text);
+        Assert.Equal("VIP1才可赠送", Harness.Message());
         EngineHost.RunFrames(10);
         Assert.Equal(1000, servers.GameService.Account.role_info.role_gold_ingot);
         Assert.Empty(servers.GameService.Account2.Flowers);
