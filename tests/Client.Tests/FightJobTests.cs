@@ -385,28 +385,6 @@ public class FightJobTests : System.IDisposable
         Assert.Equal(1, standIns.GameService.Account2.Bujinkan.Single().isFight);
     }
 
-    // The team-copy panel is missing: its invite window, given the friends as the panel would give them.
-    [Fact]
-    public void TeamCopyInvitesAFriend()
-    {
-        Servers.StandIns standIns = Harness.Home();
-        Scenes.Tap("HomeUI.MultipleCopy");
-        GameObject panel = SceneControl.MultipleCopy.transform.Find("InviteFriends").gameObject;
-        InviteFriendsScript invite = panel.AddComponent<InviteFriendsScript>();
-        Transform item = invite.itemTemplet.transform;
-        invite.itemTemplet.labels = new UILabel[] { item.Find("Name").gameObject.AddComponent<UILabel>(), item.Find("Level").gameObject.AddComponent<UILabel>() };
-        invite.itemTemplet.sprites = new UISprite[] { item.Find("Head").gameObject.AddComponent<UISprite>() };
-        EngineHost.RunFrame();
-        invite.RefreshInfo(standIns.GameService.Friends);
-        InviteItemScript[] items = invite.itemGrid.GetComponentsInChildren<InviteItemScript>();
-        Assert.Equal(2, items.Length);
-        Assert.Equal("赵灵儿", items[1].labels[0].text);
-        Assert.Equal("Lv9", items[1].labels[1].text);
-
-        items[1].SendMessage("ClickBtnInvite");
-        Assert.True(EngineHost.RunUntil(() => !panel.activeSelf));
-    }
-
     [Fact]
     public void TrialShowsItsCountsAndAFightGoesToBattle()
     {
@@ -563,35 +541,24 @@ public class FightJobTests : System.IDisposable
         Assert.Equal(1, standIns.GameService.Account2.CampFight.now_win_count);
     }
 
+    // J38: nothing in src fills the bracket (WarController.groupFight) or serves 58, so the panel opens empty; the
+    // look panel's Close goes back to it.
     [Fact]
-    public void GroupWarBracketShowsAFightsPlayersAndGoesBack()
+    public void GroupWarBracketOpensEmptyAndTheLookPanelGoesBackToIt()
     {
         Harness.Home();
         GameObject warPanel = SceneControl.WarPanel;
         warPanel.SetActive(false);
-        WarController war = warPanel.AddComponent<WarController>();
+        warPanel.AddComponent<WarController>();
         GameObject lookPanel = SceneControl.WarLookPanel;
-        lookPanel.SetActive(false);
         WarLookController look = lookPanel.AddComponent<WarLookController>();
-        warPanel.SetActive(true);
-        EngineHost.RunFrame();
-
-        // the group fight's answer (ClinetCommandNum.WarGetGroupFightID): no IServerService method serves it here
-        Group_Player_Fight fight = new Group_Player_Fight();
-        fight.player1_name = "李逍遥";
-        fight.player1_group_id = 1;
-        fight.player2_name = "林月如";
-        fight.player2_group_id = 2;
-        fight.player1_is_win = 1;
-        war.GetGroupPlayerFight(new Group_Player_Fight[] { fight });
-        Assert.True(lookPanel.activeSelf);
-        Assert.False(warPanel.activeSelf);
-        Assert.Equal("青龙公司", lookPanel.transform.Find("Name/Name0").GetComponent<UILabel>().text);
-        Assert.Equal("林月如", lookPanel.transform.Find("Union1/Item0/Name").GetComponent<UILabel>().text);
-        Assert.True(lookPanel.transform.Find("Union0/Item0/Sheng").gameObject.activeSelf);
+        lookPanel.SetActive(true);
 
         look.SendMessage("Close");
+        EngineHost.RunFrame();
         Assert.True(warPanel.activeSelf);
         Assert.False(lookPanel.activeSelf);
+        Assert.Equal(string.Empty, warPanel.transform.Find("Companys/0/Name").GetComponent<UILabel>().text);
+        Assert.True(warPanel.transform.Find("BG/3").gameObject.activeSelf);
     }
 }

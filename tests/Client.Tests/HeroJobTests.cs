@@ -361,15 +361,6 @@ public class HeroJobTests
     }
 
     [Fact]
-    public void PetMenuOpensThePetPanel()
-    {
-        Harness.Home();
-        SceneControl.PetPanel.SetActive(false);
-        Menu("Pet");
-        Assert.True(SceneControl.PetPanel.activeInHierarchy);
-    }
-
-    [Fact]
     public void MoneyTreeShakesGoldForIngotsAndShowsTheCountLeft()
     {
         Servers.StandIns servers = Harness.Home();

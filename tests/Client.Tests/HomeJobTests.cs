@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
 using Client;
 using GameServer.Model;
@@ -328,37 +329,45 @@ public class HomeJobTests
         Assert.Contains(servers.GameService.Account.role_guides, c => c.guide_id == 7 && c.guide_type == (int)GuideType.Dialog);
     }
 
-    // J76
-    [Fact]
-    public void OnlineRewardMenuOpensItsPanel()
+    // Panels with no controller in src (J32 team copy, J67 antique, J75 recharge and VIP, J76 online reward, J78 lucky cat,
+    // fashion, pets): the menu opens the panel.
+    [Theory]
+    [InlineData("Fashion", "ShiZhuang")]
+    [InlineData("Pet", "PetPanel")]
+    [InlineData("Antique", "AntiqueShopPanel")]
+    [InlineData("Recharge", "ChongZhi")]
+    [InlineData("OnVIPBtn", "VIPPanel")]
+    [InlineData("Reward", "OnLine")]
+    [InlineData("LuckyCat", "LuckyCatPanel")]
+    [InlineData("MultipleCopy", "MultipleCopy")]
+    public void MenuOpensAPanelThatHasNoControllerInSrc(string menu, string panelName)
     {
         Harness.Home();
-        SceneControl.OnLine.SetActive(false);
-        Scenes.Tap("HomeUI.Reward");
-        Assert.True(SceneControl.OnLine.activeSelf);
+        GameObject panel = (GameObject)typeof(SceneControl).GetProperty(panelName).GetValue(null);
+        panel.SetActive(false);
+        Scenes.Tap("HomeUI." + menu);
+        Assert.True(panel.activeSelf);
     }
 
-    // J77
+    // J77: at the row's first meal hour HomeUI asks (208) and the panel shows that the meal is served.
     [Fact]
-    public void DinnerMenuOpensTheDinnerPanel()
+    public void DinnerPanelShowsTheMealTimeTheServerAnswers()
     {
-        Harness.Home();
+        Servers.StandIns standIns = Harness.Home();
+        // from the hour the client checks (a minute ago) to two hours on
+        System.TimeSpan start = System.TimeSpan.FromHours(System.DateTime.Now.AddSeconds(-60).Hour);
+        string mealTimes = start.ToString(@"hh\:mm") + "-" + (start + System.TimeSpan.FromHours(2)) + "/18:00-20:00";
+        standIns.GameService.BaseDataRow(35010).base_value = mealTimes;
+        GameFileData.BaseData.baseDatas.First(c => c.base_id == 35010).base_value = mealTimes;
         GameObject panel = SceneControl.DinnerPanel;
         panel.SetActive(false);
+        HomeUIController.mInstance.SendMessage("SetDinner");
+        GameObject icon = SceneControl.HomeUICamera.transform.Find("Anchor/Panel/HomeUI/TopRight/MenuTop/Dinner/Sprite").gameObject;
+        icon.SetActive(false);
+        Assert.True(EngineHost.RunUntil(() => icon.activeSelf));
+
         Scenes.Tap("HomeUI.Dinner");
         Assert.True(panel.activeSelf);
-        // the label depends on the clock: whether the meal-time ask (208) went out
-        string text = panel.transform.Find("Label").GetComponent<UILabel>().text;
-        Assert.True(text == "现在不是用餐时间" || text.StartsWith("用餐时间到了"), text);
-    }
-
-    // J78
-    [Fact]
-    public void LuckyCatMenuOpensItsPanel()
-    {
-        Harness.Home();
-        SceneControl.LuckyCatPanel.SetActive(false);
-        Scenes.Tap("HomeUI.LuckyCat");
-        Assert.True(SceneControl.LuckyCatPanel.activeSelf);
+        Assert.Equal("用餐时间到了，可领取体力", panel.transform.Find("Label").GetComponent<UILabel>().text);
     }
 }

@@ -330,15 +330,6 @@ public class ItemJobTests
     }
 
     [Fact]
-    public void FashionMenuOpensItsPanel()
-    {
-        Harness.Home();
-        SceneControl.ShiZhuang.SetActive(false);
-        Menu("Fashion");
-        Assert.True(SceneControl.ShiZhuang.activeSelf);
-    }
-
-    [Fact]
     public void TacticsOpensInnerPowerWhichLevelsUpAndMeditates()
     {
         Servers.StandIns servers = Harness.Home();

@@ -61,15 +61,6 @@ public class ShopJobTests
     }
 
     [Fact]
-    public void AntiqueMenuOpensTheAntiqueShopPanel()
-    {
-        Harness.Home();
-        SceneControl.AntiqueShopPanel.SetActive(false);
-        Scenes.Tap("HomeUI.Antique");
-        Assert.True(SceneControl.AntiqueShopPanel.activeSelf);
-    }
-
-    [Fact]
     public void AchievementsShowProgressAndClaimAFinishedReward()
     {
         Servers.StandIns servers = Harness.Home();
@@ -287,14 +278,9 @@ public class ShopJobTests
     }
 
     [Fact]
-    public void RechargeAndVipPanelsOpenFromTheMenuAndWhenIngotsRunShort()
+    public void RechargeOpensWhenIngotsRunShort()
     {
         Servers.StandIns servers = Harness.Home();
-        Scenes.Tap("HomeUI.OnVIPBtn");
-        Assert.True(SceneControl.VIPPanel.activeSelf);
-        SceneControl.ChongZhi.SetActive(false);
-        Scenes.Tap("HomeUI.Recharge");
-        Assert.True(SceneControl.ChongZhi.activeSelf);
         SceneControl.ChongZhi.SetActive(false);
         servers.GameService.Account.role_info.role_gold_ingot = 5;
         servers.GameService.PushMoney();
