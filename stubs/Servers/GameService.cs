@@ -355,7 +355,7 @@ namespace Servers
                     return;
                 case GameValueType.VALUE_EXP:
                     info.role_exp += value.nValue;
-                    Push("RoleUpgrade", info.role_level, info.role_exp);
+                    RaiseLevel();
                     return;
                 case GameValueType.VALUE_INNER:
                     info.role_inner += value.nValue;
@@ -376,6 +376,40 @@ namespace Servers
             else
             {
                 AddPackItem(value.nItemID, value.nType, value.nValue);
+            }
+        }
+
+        /// <summary>
+        /// Raises the level while the exp reaches the need of the level's Base_Role_Exp row (up to the last row), the rest
+        /// carried over; pushes it, and the systems the level opens (Base_System_Open of type 1, its value the level).
+        /// </summary>
+        private void RaiseLevel()
+        {
+            Role_Info info = Account.role_info;
+            Base_Role_Exp row = BaseData.baseRoleExps.FirstOrDefault(c => c.role_level == info.role_level);
+            while (row != null && info.role_exp >= row.level_exp && BaseData.baseRoleExps.Any(c => c.role_level == info.role_level + 1))
+            {
+                info.role_exp -= row.level_exp;
+                info.role_level++;
+                row = BaseData.baseRoleExps.FirstOrDefault(c => c.role_level == info.role_level);
+            }
+            Push("RoleUpgrade", info.role_level, info.role_exp);
+            List<Role_System_Open> opened = new List<Role_System_Open>();
+            foreach (Base_System_Open system in BaseData.baseSystemOpen.Where(c => c.sys_open_type == 1 && c.sys_open_value <= info.role_level))
+            {
+                if (!Account.role_system_opens.Any(c => c.base_system_open_id == system.sys_id))
+                {
+                    Role_System_Open open = new Role_System_Open();
+                    open.role_system_open_id = Account.role_system_opens.Length + opened.Count + 1;
+                    open.login_id = LoginID;
+                    open.base_system_open_id = system.sys_id;
+                    opened.Add(open);
+                }
+            }
+            if (opened.Count > 0)
+            {
+                Account.role_system_opens = Account.role_system_opens.Concat(opened).ToArray();
+                Push("ServerSendRoleSystemOpen", (object)opened.ToArray());
             }
         }
 

@@ -59,6 +59,22 @@ public class HomeJobTests
         Assert.True(EngineHost.RunUntil(() => home.PalyerPhysical.text == "80/100"));
         Assert.Equal(1, servers.GameService.Account.role_info_other.role_buyforce_count);
         Assert.Equal(990, servers.GameService.Account.role_info.role_gold_ingot);
+
+        // the union menu opens at level 20: a task's exp past level 19's need raises the level and opens it live
+        Scenes.Tap("HomeUI/BottomRight/MenuBottom/BangPai");
+        Assert.Equal("20级开放此功能", Harness.Message());
+        servers.GameService.Account.role_info.role_level = 19;
+        servers.GameService.Account.role_info.role_exp = 1800;
+        Scenes.Tap("HomeUI.Task");
+        TaskScript tasks = SceneControl.TaskPanel.GetComponent<TaskScript>();
+        SceneControl.TaskPanel.SendMessage("TaskButton", Child(tasks.TaskList, "91001").FindChild("Button").gameObject);
+        Assert.True(EngineHost.RunUntil(() => home.PalyerLevel.text == "20"));
+        Assert.True(EngineHost.RunUntil(() => Harness.Message() == "公会功能已开启"));
+        SceneControl.BangPai.SetActive(false);
+        Scenes.Tap("HomeUI/BottomRight/MenuBottom/BangPai");
+        Assert.True(SceneControl.BangPai.activeSelf);
+        Assert.Equal(100, servers.GameService.Account.role_info.role_exp);
+        Assert.Contains(servers.GameService.Account.role_system_opens, c => c.base_system_open_id == 33);
     }
 
     // J3: the VIP level caps the daily purchases

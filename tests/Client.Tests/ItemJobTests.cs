@@ -146,6 +146,35 @@ public class ItemJobTests
         Assert.False(SceneControl.Introduction.activeSelf);
     }
 
+    // J3 rule: exp past a level's need raises the level, the rest carried on to the next levels, up to the last row
+    [Fact]
+    public void ExpPillPastTheLevelsNeedRaisesTheLevelUpToTheLastRow()
+    {
+        Servers.StandIns servers = Harness.Home();
+        Attach<BackpackControl>(SceneControl.BackpackPanel);
+        PackItemControl[] cells = Cells<PackItemControl>(SceneControl.BackpackPanel, "Items", 16);
+        Attach<CharacterControl>(SceneControl.CharacterPanel);
+        IntroductionControl introduction = Attach<IntroductionControl>(SceneControl.Introduction);
+        HomeUIController home = HomeUIController.mInstance;
+        Menu("Backpack");
+        EngineHost.RunFrames(2);
+
+        servers.GameService.Account.role_info.role_exp = 2000;
+        cells.First(c => c.ItemData.ItemID == 30001).SendMessage("OnClick");
+        Assert.Equal("使用", Label(introduction, "Buttons/Btn1/Label"));
+        introduction.SendMessage("OnBtn", introduction.transform.Find("Buttons/Btn1").gameObject);
+        Assert.True(EngineHost.RunUntil(() => home.PalyerLevel.text == "12"));
+        Assert.Equal("0/1200", home.PalyerExperience.parent.FindChild("Text").GetComponent<UILabel>().text);
+
+        servers.GameService.Account.role_info.role_level = 20;
+        servers.GameService.Account.role_info.role_exp = 1950;
+        cells.First(c => c.ItemData.ItemID == 30001).SendMessage("OnClick");
+        introduction.SendMessage("OnBtn", introduction.transform.Find("Buttons/Btn1").gameObject);
+        Assert.True(EngineHost.RunUntil(() => home.PalyerLevel.text == "20"));
+        Assert.Equal("2050/2000", home.PalyerExperience.parent.FindChild("Text").GetComponent<UILabel>().text);
+        Assert.Equal(3, servers.GameService.FindPack(30001, 15003, 16001).item_num);
+    }
+
     [Fact]
     public void FashionFromTheItemPopupIsWornAsTheRolesFashion()
     {
