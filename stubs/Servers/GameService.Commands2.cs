@@ -1133,6 +1133,13 @@ namespace Servers
             member.union_member_weath += moneyValue;
             member.union_member_weath_max += moneyValue;
             union.union_weath += moneyValue;
+            // the union rises while its wealth reaches the level's upgrad_need_weath (the rest carried), up to the last level
+            while (level.next_level_id != 0 && union.union_weath >= level.upgrad_need_weath)
+            {
+                union.union_weath -= level.upgrad_need_weath;
+                union.union_level_id = level.next_level_id;
+                level = BaseData.baseUnions.First(c => c.union_level_id == union.union_level_id);
+            }
             return member;
         }
 

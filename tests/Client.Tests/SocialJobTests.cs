@@ -196,16 +196,35 @@ public class SocialJobTests
         Assert.Empty(servers.GameService.Account2.UnionApplies);
     }
 
-    private DonateBpScript OpenDonation(Servers.StandIns servers)
+    // The union page's donation prefab.
+    private static void DonationPrefab(MyBpInfo bp2)
     {
-        JoinUnion(servers, false);
-        MyBpInfo bp2 = UnionPanel();
         DonateBpScript prefab = bp2.gos[3].AddComponent<DonateBpScript>();
         prefab.inputs = Widgets<UIInput>(bp2.gos[3], "input", 2);
         prefab.labels = Widgets<UILabel>(bp2.gos[3], "label", 2);
+    }
+
+    private DonateBpScript OpenDonation(Servers.StandIns servers)
+    {
+        JoinUnion(servers, false);
+        DonationPrefab(UnionPanel());
         Scenes.Tap("HomeUI.BangPai");
         OpenedUnion().SendMessage("ClickDonate");
         return Shown<DonateBpScript>();
+    }
+
+    // From the union page: 5000 gold given, past level 1's need of 1000, and the donation closed; the page shows level 2.
+    private static MyBpInfo DonateToLevelTwo()
+    {
+        MyBpInfo info = OpenedUnion();
+        info.SendMessage("ClickDonate");
+        DonateBpScript donate = Shown<DonateBpScript>();
+        donate.SendMessage("OnSubmit0", "5000");
+        donate.SendMessage("ClickBtn0");
+        Assert.True(EngineHost.RunUntil(() => donate.labels[0].text == "今日还能捐献95000金币"));
+        donate.SendMessage("ClickClose");
+        Assert.True(EngineHost.RunUntil(() => info.labels[3].text == "2"));
+        return info;
     }
 
     [Fact]
@@ -221,7 +240,30 @@ public class SocialJobTests
         donate.SendMessage("ClickBtn0");
         Assert.True(EngineHost.RunUntil(() => donate.labels[0].text == "今日还能捐献95000金币"));
         Assert.Equal(45000, servers.GameService.Account.role_info.role_gold);
-        Assert.Equal(5500, servers.GameService.Account2.Unions[0].union_weath);
+        // 500 + 5000 passes level 1's need of 1000: level 2, the rest kept
+        Assert.Equal(2, servers.GameService.Account2.Unions[0].union_level_id);
+        Assert.Equal(4500, servers.GameService.Account2.Unions[0].union_weath);
+        donate.SendMessage("ClickClose");
+        MyBpInfo info = Shown<MyBpInfo>();
+        Assert.True(EngineHost.RunUntil(() => info.labels[3].text == "2"));
+        Assert.Equal("4500/5000", info.labels[4].text);
+    }
+
+    // J40 rule: the union rises while its wealth reaches its level's need, and stays at the last level past it
+    [Fact]
+    public void UnionWealthPastTheLastLevelsNeedKeepsTheLastLevel()
+    {
+        Servers.StandIns servers = Harness.Home();
+        DonateBpScript donate = OpenDonation(servers);
+        servers.GameService.Account2.Unions[0].union_weath = 6000;
+        donate.SendMessage("OnSubmit1", "100");
+        donate.SendMessage("ClickBtn1");
+        Assert.True(EngineHost.RunUntil(() => donate.labels[1].text == "今日还能捐献0元宝"));
+        donate.SendMessage("ClickClose");
+        MyBpInfo info = Shown<MyBpInfo>();
+        Assert.True(EngineHost.RunUntil(() => info.labels[3].text == "2"));
+        Assert.Equal("5100/5000", info.labels[4].text);
+        Assert.Equal(5100, servers.GameService.Account2.Unions[0].union_weath);
     }
 
     [Fact]
@@ -271,6 +313,7 @@ public class SocialJobTests
         Servers.StandIns servers = Harness.Home();
         UnionMember me = JoinUnion(servers, false);
         MyBpInfo bp2 = UnionPanel();
+        DonationPrefab(bp2);
         BpSkillScript prefab = bp2.gos[6].AddComponent<BpSkillScript>();
         prefab.labels = Widgets<UILabel>(bp2.gos[6], "label", 2);
         prefab.skillItems = Widgets<BpSkillItemScript>(bp2.gos[6], "skill", 2);
@@ -292,6 +335,16 @@ public class SocialJobTests
         Assert.Equal("强身术 LV1", skill.skillItems[0].lables[0].text);
         Assert.Equal(1, servers.GameService.Account.role_union_skills.Single(c => c.union_skill_id == 601).union_skill_level);
         Assert.Equal(700, me.role_union_member.union_member_weath);
+
+        // at union level 2 its skill is shown and studied
+        skill.SendMessage("ClickClose");
+        DonateToLevelTwo().SendMessage("ClickBtnSkill");
+        Assert.True(skill.skillItems[1].gameObject.activeSelf);
+        Assert.Equal("铁壁术 LV0", skill.skillItems[1].lables[0].text);
+        skill.skillItems[1].SendMessage("ClickStudySkill");
+        Assert.True(EngineHost.RunUntil(() => skill.skillItems[1].lables[0].text == "铁壁术 LV1"));
+        Assert.Equal("我的帮贡：5200", skill.labels[1].text);
+        Assert.Equal(1, servers.GameService.Account.role_union_skills.Single(c => c.union_skill_id == 602).union_skill_level);
     }
 
     [Fact]
@@ -299,7 +352,9 @@ public class SocialJobTests
     {
         Servers.StandIns servers = Harness.Home();
         UnionMember me = JoinUnion(servers, false);
-        UnionPanel().gos[7].AddComponent<UnionStore>();
+        MyBpInfo bp2 = UnionPanel();
+        bp2.gos[7].AddComponent<UnionStore>();
+        DonationPrefab(bp2);
         Scenes.Tap("HomeUI.BangPai");
         OpenedUnion().SendMessage("ClickBtnStore");
         UnionStore store = Shown<UnionStore>();
@@ -320,6 +375,16 @@ public class SocialJobTests
         Assert.False(potion.Find("Button").GetComponent<BoxCollider>().enabled);
         Assert.Equal(800, me.role_union_member.union_member_weath);
         Assert.Equal(potions + 1, servers.GameService.Account.role_packs.Where(c => c.item_id == 33001).Sum(c => c.item_num));
+
+        // at union level 2 its store item is sold
+        store.SendMessage("OnClickClose");
+        DonateToLevelTwo().SendMessage("ClickBtnStore");
+        locked = store.itemsPanel.transform.Find("72");
+        Assert.True(locked.Find("Button").GetComponent<BoxCollider>().enabled);
+        int pills = servers.GameService.Account.role_packs.Where(c => c.item_id == 30001 && c.item_state == 16001).Sum(c => c.item_num);
+        store.SendMessage("OnClickBuy", locked.Find("Button").gameObject);
+        Assert.True(EngineHost.RunUntil(() => store.contribution.text == "[f9e291]帮派个人贡献:[-][f6f0d7]5700[-]"));
+        Assert.Equal(pills + 1, servers.GameService.Account.role_packs.Where(c => c.item_id == 30001 && c.item_state == 16001).Sum(c => c.item_num));
     }
 
     private BpEscortScript OpenEscort(Servers.StandIns servers)
