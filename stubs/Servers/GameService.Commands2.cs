@@ -1702,14 +1702,20 @@ namespace Servers
             throw new NotSupportedException();
         }
 
-        // 210: true when a union contest is on; its state comes as a push.
+        // 210: true when the caller's union is in a contest; the contest comes as a push, with the union's members.
         public bool GetUnionWarfarePlan()
         {
-            if (Account2.Warfare == null)
+            Role_Union union = MyUnion();
+            if (Account2.Warfare == null || union == null || !Account2.Warfare.unionWarfareTeamsRank.Any(c => c.union_id == union.union_id))
             {
                 return false;
             }
-            Push("UpdateUnionIntegralMatch", Account2.Warfare);
+            Union_Warfare_Msg msg = new Union_Warfare_Msg();
+            msg.unionWarfareTeamsRank = Account2.Warfare.unionWarfareTeamsRank;
+            msg.unionWarfarePlan = Account2.Warfare.unionWarfarePlan;
+            msg.unionMembers = Account2.UnionMembers.Where(c => c.role_union_member.union_id == union.union_id).ToList();
+            msg.begin = Account2.Warfare.begin;
+            Push("UpdateUnionIntegralMatch", msg);
             return true;
         }
 

@@ -469,7 +469,9 @@ public class SocialJobTests
         Assert.Equal("未开赛", pk.grids[2].transform.Find("1/Label2").GetComponent<UILabel>().text);
 
         pk.SendMessage("ClickBtnSet");
-        Assert.True(EngineHost.RunUntil(() => pk.grids[5].transform.childCount == 2 && pk.gos[7].activeSelf));
+        // the caller's union's members, the caller too
+        Assert.True(EngineHost.RunUntil(() => pk.grids[5].transform.childCount == 3 && pk.gos[7].activeSelf));
+        Assert.Equal("测试玩家", pk.grids[5].transform.Find("10001/Label0").GetComponent<UILabel>().text);
         Transform member = pk.grids[5].transform.Find("20001");
         Assert.Equal("李逍遥", member.Find("Label0").GetComponent<UILabel>().text);
         pk.SendMessage("ClickBtnAdd", member.Find("Btn1").gameObject);
