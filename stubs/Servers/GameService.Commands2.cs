@@ -63,6 +63,8 @@ namespace Servers
         private const int BabyWorkSeconds = 3600;
 
         private Account2File account2;
+        // the draws by a row's odds or bounds
+        private readonly Random random = new Random();
 
         /// <summary>
         /// Data/account2.json, read on first use.
@@ -1241,14 +1243,17 @@ namespace Servers
             return store_item_id;
         }
 
-        // 179: the escort the draw gives is the first row.
+        // 179: an escort drawn by the rows' odds.
         public Role_Union_Escort RandUnionEscort()
         {
-            if (MyUnionMember() == null || BaseData.baseUnionEscorts.Length == 0)
+            int total = BaseData.baseUnionEscorts.Sum(c => Math.Max(0, c.odds));
+            if (MyUnionMember() == null || total == 0)
             {
                 return null;
             }
-            Account2.ChosenEscort = NewEscort(BaseData.baseUnionEscorts[0]);
+            int draw = random.Next(total);
+            Base_Union_Escort row = BaseData.baseUnionEscorts.First(c => (draw -= Math.Max(0, c.odds)) < 0);
+            Account2.ChosenEscort = NewEscort(row);
             return Account2.ChosenEscort;
         }
 

@@ -416,14 +416,20 @@ public class SocialJobTests
 
         escort.SendMessage("ClickStartEscort");
         Assert.True(EngineHost.RunUntil(() => escort.labels[8].text == "随机镖车"));
+        // the draw by the rows' odds, only the silver cart's above 0
+        foreach (Base_Union_Escort row in servers.GameService.BaseData.baseUnionEscorts.Where(c => c.escort_name != "银车"))
+        {
+            row.odds = 0;
+        }
         escort.SendMessage("ClickStart0");
-        Assert.True(EngineHost.RunUntil(() => escort.labels[8].text == "押送木车"));
+        Assert.True(EngineHost.RunUntil(() => escort.labels[8].text == "押送银车"));
         escort.SendMessage("ClickStart0");
         Assert.True(EngineHost.RunUntil(() => escort.itemEscorts[1].gameObject.activeSelf));
         Assert.False(escort.gos[1].activeSelf);
         Assert.Equal("今日还可运镖 2 次", escort.labels[2].text);
         Assert.Equal("测试玩家", escort.itemEscorts[1].transform.Find("Label").GetComponent<UILabel>().text);
         Assert.Equal(2, servers.GameService.Account2.UnionMembers.Last().role_union_member.union_escort_times);
+        Assert.Equal(3, servers.GameService.Account2.Escorts.Last().escort_id);
     }
 
     [Fact]
