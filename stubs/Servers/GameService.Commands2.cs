@@ -1387,7 +1387,7 @@ namespace Servers
         }
 
         // 188: lockdata bits 1, 2, 4 keep attributes 1-3; the price is soul stones (39203), or ingots (39202) when short,
-        // times the locks plus one. An attribute takes the horcrux's baseBaptizes row of its place, at its maximum.
+        // times the locks plus one. An attribute takes the horcrux's baseBaptizes row of its place, drawn between its bounds.
         public Role_Horcrux Baptize(int role_horcrux_id, int lockdata)
         {
             Role_Horcrux horcrux = Account.role_horcruxs.FirstOrDefault(c => c.role_horcrux_id == role_horcrux_id);
@@ -1412,17 +1412,17 @@ namespace Servers
                 if ((lockdata & 1) == 0)
                 {
                     horcrux.horcrux_attribute_1_type = rows[0].horcrux_attribute_type;
-                    horcrux.horcrux_attribute_1 = rows[0].horcrux_attribute_max;
+                    horcrux.horcrux_attribute_1 = random.Next(rows[0].horcrux_attribute_min, rows[0].horcrux_attribute_max + 1);
                 }
                 if ((lockdata & 2) == 0)
                 {
                     horcrux.horcrux_attribute_2_type = rows[1 % rows.Count].horcrux_attribute_type;
-                    horcrux.horcrux_attribute_2 = rows[1 % rows.Count].horcrux_attribute_max;
+                    horcrux.horcrux_attribute_2 = random.Next(rows[1 % rows.Count].horcrux_attribute_min, rows[1 % rows.Count].horcrux_attribute_max + 1);
                 }
                 if ((lockdata & 4) == 0)
                 {
                     horcrux.horcrux_attribute_3_type = rows[2 % rows.Count].horcrux_attribute_type;
-                    horcrux.horcrux_attribute_3 = rows[2 % rows.Count].horcrux_attribute_max;
+                    horcrux.horcrux_attribute_3 = random.Next(rows[2 % rows.Count].horcrux_attribute_min, rows[2 % rows.Count].horcrux_attribute_max + 1);
                 }
             }
             return horcrux;

@@ -352,8 +352,13 @@ public class ItemJobTests
         Assert.True(EngineHost.RunUntil(() => baptize.currHorcrux.HorcruxData != null));
         Assert.Null(horcruxes[0].HorcruxData);
         Assert.Equal("+10", Label(baptize.currHorcrux, "Property0/Value"));
+        GameServer.Model.Role_Horcrux before = baptize.currHorcrux.HorcruxData;
         baptize.SendMessage("OnClickBaptize");
-        Assert.True(EngineHost.RunUntil(() => Label(baptize.currHorcrux, "Property0/Value") == "+20"));
+        // the attribute drawn between the row's bounds (5-20) is shown
+        Assert.True(EngineHost.RunUntil(() => baptize.currHorcrux.HorcruxData != before));
+        int value = servers.GameService.Account.role_horcruxs[0].horcrux_attribute_1;
+        Assert.InRange(value, 5, 20);
+        Assert.Equal("+" + value, Label(baptize.currHorcrux, "Property0/Value"));
         Assert.Equal(990, servers.GameService.Account.role_info.role_gold_ingot);
         Assert.Equal(1, servers.GameService.Account.role_equipments[0].equip_horcrux);
     }
