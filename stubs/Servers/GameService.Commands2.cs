@@ -333,23 +333,33 @@ namespace Servers
             throw new NotSupportedException();
         }
 
-        // 122: the one account is the whole ranking.
+        // 122: the role and the other players of the store, ranked by PK win rate (in percent, as the list shows it), then wins.
         public List<PKRankInfo> WatchPkRank()
         {
-            Role_Info info = Account.role_info;
-            Role_Info_Other other = Account.role_info_other;
-            int games = other.role_pk_win + other.role_pk_lose + other.role_pk_equal;
-            PKRankInfo rank = new PKRankInfo
+            List<RoleData> players = Players.Concat(new RoleData[] { Account })
+                .OrderByDescending(c => PkWinRate(c.role_info_other)).ThenByDescending(c => c.role_info_other.role_pk_win).ToList();
+            List<PKRankInfo> ranks = new List<PKRankInfo>();
+            foreach (RoleData player in players)
             {
-                nRank = 1,
-                strName = info.role_name,
-                nProfession = info.role_profession,
-                nSex = info.role_sex,
-                nVipLevel = info.role_vip,
-                nRoleLevel = info.role_level,
-                fWinRate = games == 0 ? 0f : (float)other.role_pk_win / games
-            };
-            return new List<PKRankInfo> { rank };
+                Role_Info info = player.role_info;
+                ranks.Add(new PKRankInfo
+                {
+                    nRank = ranks.Count + 1,
+                    strName = info.role_name,
+                    nProfession = info.role_profession,
+                    nSex = info.role_sex,
+                    nVipLevel = info.role_vip,
+                    nRoleLevel = info.role_level,
+                    fWinRate = PkWinRate(player.role_info_other)
+                });
+            }
+            return ranks;
+        }
+
+        private static float PkWinRate(Role_Info_Other other)
+        {
+            int games = other.role_pk_win + other.role_pk_lose + other.role_pk_equal;
+            return games == 0 ? 0f : 100f * other.role_pk_win / games;
         }
 
         // 124

@@ -356,6 +356,19 @@ public class FightJobTests : System.IDisposable
         Assert.Equal(15, standIns.GameService.Account.role_info_other.role_pk_last_count);
         matching.SendMessage("OnClickBuyButton");
         Assert.Equal("今日购买次数已用完" + System.Environment.NewLine + "(5/5)", popUp.PopUpBoxes.GetComponentInChildren<UILabel>().text);
+
+        // the PK rank lists the store's players by win rate: 林月如 12/14, the role 3/4, 李逍遥 10/14, 赵灵儿 6/12
+        SceneControl.PKRank.SetActive(false);
+        PkRankController rank = SceneControl.PKRank.AddComponent<PkRankController>();
+        rank.RankPrefab.AddComponent<RankObject>();
+        matching.transform.root.SendMessage("PKRank");
+        Assert.True(EngineHost.RunUntil(() => rank.RankList.childCount == 3));
+        Assert.Equal("林月如", rank.First.Name.text);
+        RankObject second = rank.RankList.Find("No.01").GetComponent<RankObject>();
+        Assert.Equal("[fecb85]测试玩家", second.Name.text);
+        Assert.Equal("[fecb85]75%", second.WinRate.text);
+        Assert.Equal("[fecb85]李逍遥", rank.RankList.Find("No.02").GetComponent<RankObject>().Name.text);
+        Assert.Equal("[ffffff]赵灵儿", rank.RankList.Find("No.03").GetComponent<RankObject>().Name.text);
     }
 
     [Fact]
