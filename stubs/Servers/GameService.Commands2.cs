@@ -32,7 +32,6 @@ namespace Servers
         public List<BabyWorkModel> BabyWorks = new List<BabyWorkModel>();
         public Dictionary<int, DateTime> BabyWorkEnds = new Dictionary<int, DateTime>();
         public List<TheFirstKill> FirstKills = new List<TheFirstKill>();
-        public List<int> BookPagesRewarded = new List<int>();
         public List<Role_Union> Unions = new List<Role_Union>();
         public List<UnionMember> UnionMembers = new List<UnionMember>();
         public List<ApplyUnionMember> UnionApplies = new List<ApplyUnionMember>();
@@ -183,19 +182,19 @@ namespace Servers
             throw new NotSupportedException();
         }
 
-        // 110: the answer is the multiple of the gold. The extra reward is only a chance of doubling, which with no
-        // randomness does not come (and no config row names its price), so the multiple is 1.
+        // 110: the answer is the multiple of the gold: the extra reward doubles it for the price of baseDatas 32001.
         public int GetBookReward(int nBookId, bool bExtraReward)
         {
             Role_Book book = Account.role_books.FirstOrDefault(c => c.book_id == nBookId);
             Base_Book baseBook = BaseData.baseBook.FirstOrDefault(c => c.book_id == nBookId);
-            if (book == null || baseBook == null || book.is_reward == 1)
+            if (book == null || baseBook == null || book.is_reward == 1 || bExtraReward && !Pay(BaseDataRow(32001)))
             {
                 return 0;
             }
+            int multiple = bExtraReward ? 2 : 1;
             book.is_reward = 1;
-            Give((int)GameValueType.VALUE_MONEY_GOLD, 0, baseBook.baby_reward);
-            return 1;
+            Give((int)GameValueType.VALUE_MONEY_GOLD, 0, baseBook.baby_reward * multiple);
+            return multiple;
         }
 
         // 111
@@ -575,16 +574,21 @@ namespace Servers
             throw new NotSupportedException();
         }
 
-        // 139: the page's rows hold no ingot amount, so the claim gives none.
+        // 139: once every monster of the page has given its reward, the page's chapter row (baby_id -1) gives its reward in
+        // ingots; the role's book of that row records the claim, as the client reads it.
         public int GetExtraBookReward(int nPageID)
         {
-            List<int> books = BaseData.baseBook.Where(c => c.page_id == nPageID).Select(c => c.book_id).ToList();
-            if (books.Count == 0 || Account2.BookPagesRewarded.Contains(nPageID) || !books.All(id => Account.role_books.Any(c => c.book_id == id)))
+            Base_Book chapter = BaseData.baseBook.FirstOrDefault(c => c.page_id == nPageID && c.baby_id == -1);
+            List<Base_Book> monsters = BaseData.baseBook.Where(c => c.page_id == nPageID && c.baby_id != -1).ToList();
+            if (chapter == null || Account.role_books.Any(c => c.book_id == chapter.book_id)
+                || !monsters.All(row => Account.role_books.Any(c => c.book_id == row.book_id && c.is_reward == 1)))
             {
                 return -1;
             }
-            Account2.BookPagesRewarded.Add(nPageID);
-            return 0;
+            Role_Book book = new Role_Book { id = Account.role_books.Length + 1, login_id = Account.role_info.login_id, book_id = chapter.book_id, is_reward = 1 };
+            Account.role_books = Append(Account.role_books, book);
+            Give((int)GameValueType.VALUE_MONEY_INGOT, 0, chapter.baby_reward);
+            return chapter.baby_reward;
         }
 
         // 140

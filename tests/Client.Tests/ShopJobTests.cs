@@ -361,6 +361,7 @@ public class ShopJobTests
         GameObject panel = SceneControl.BookPanel;
         panel.SetActive(false);
         BookController book = panel.AddComponent<BookController>();
+        book.rewardPanel.SetActive(false);
         GameObject monsterPrefab = Resources.Load<GameObject>("Book/Monster");
         monsterPrefab.AddComponent<BoxCollider>();
         monsterPrefab.AddComponent<MonsterBookController>();
@@ -374,11 +375,23 @@ public class ShopJobTests
         EngineHost.Click(monster);
         Assert.Equal("山贼", book.transform.Find("MonsterInfoPanel/AttributeL/Name").GetComponent<UILabel>().text);
         Assert.Equal("500", book.transform.Find("MonsterInfoPanel/RewardNum").GetComponent<UILabel>().text);
-        book.SendMessage("Rewards");
-        Assert.True(EngineHost.RunUntil(() => Harness.Message() == "恭喜你获得了500金币"));
-        Assert.Equal(50500, servers.GameService.Account.role_info.role_gold);
+        // the doubled reward, for the 10 ingots of baseDatas 32001
+        book.SendMessage("RewardChange");
+        Assert.True(EngineHost.RunUntil(() => Harness.Message() == "恭喜你获得了1000金币"));
+        Assert.Equal(51000, servers.GameService.Account.role_info.role_gold);
+        Assert.Equal(990, servers.GameService.Account.role_info.role_gold_ingot);
         Assert.Equal(1, servers.GameService.Account.role_books[0].is_reward);
         book.SendMessage("Rewards");
         Assert.Equal("奖励已经领取", Harness.Message());
+
+        // the chapter's monsters all rewarded: its reward (the chapter row's 20 ingots) is paid once
+        GameObject chapter = book.transform.Find("MissionLine/1/RewardIcon").gameObject;
+        Assert.False(chapter.transform.Find("Lock").gameObject.activeSelf);
+        book.SendMessage("OnBtnGetReward", chapter);
+        Assert.True(EngineHost.RunUntil(() => book.rewardPanel.activeSelf));
+        Assert.Equal("20元宝", book.num.text);
+        Assert.False(chapter.activeSelf);
+        Assert.Equal(1010, servers.GameService.Account.role_info.role_gold_ingot);
+        Assert.Contains(servers.GameService.Account.role_books, c => c.book_id == 1000);
     }
 }
