@@ -32,7 +32,6 @@ namespace Servers
         public List<BabyWorkModel> BabyWorks = new List<BabyWorkModel>();
         public Dictionary<int, DateTime> BabyWorkEnds = new Dictionary<int, DateTime>();
         public List<TheFirstKill> FirstKills = new List<TheFirstKill>();
-        public List<int> BookPagesRewarded = new List<int>();
         public List<Role_Union> Unions = new List<Role_Union>();
         public List<UnionMember> UnionMembers = new List<UnionMember>();
         public List<ApplyUnionMember> UnionApplies = new List<ApplyUnionMember>();
@@ -63,6 +62,8 @@ namespace Servers
         private const int BabyWorkSeconds = 3600;
 
         private Account2File account2;
+        // the draws by a row's odds or bounds
+        private readonly Random random = new Random();
 
         /// <summary>
         /// Data/account2.json, read on first use.
@@ -181,19 +182,19 @@ namespace Servers
             throw new NotSupportedException();
         }
 
-        // 110: the answer is the multiple of the gold. The extra reward is only a chance of doubling, which with no
-        // randomness does not come (and no config row names its price), so the multiple is 1.
+        // 110: the answer is the multiple of the gold: the extra reward doubles it for the price of baseDatas 32001.
         public int GetBookReward(int nBookId, bool bExtraReward)
         {
             Role_Book book = Account.role_books.FirstOrDefault(c => c.book_id == nBookId);
             Base_Book baseBook = BaseData.baseBook.FirstOrDefault(c => c.book_id == nBookId);
-            if (book == null || baseBook == null || book.is_reward == 1)
+            if (book == null || baseBook == null || book.is_reward == 1 || bExtraReward && !Pay(BaseDataRow(32001)))
             {
                 return 0;
             }
+            int multiple = bExtraReward ? 2 : 1;
             book.is_reward = 1;
-            Give((int)GameValueType.VALUE_MONEY_GOLD, 0, baseBook.baby_reward);
-            return 1;
+            Give((int)GameValueType.VALUE_MONEY_GOLD, 0, baseBook.baby_reward * multiple);
+            return multiple;
         }
 
         // 111
@@ -331,23 +332,33 @@ namespace Servers
             throw new NotSupportedException();
         }
 
-        // 122: the one account is the whole ranking.
+        // 122: the role and the other players of the store, ranked by PK win rate (in percent, as the list shows it), then wins.
         public List<PKRankInfo> WatchPkRank()
         {
-            Role_Info info = Account.role_info;
-            Role_Info_Other other = Account.role_info_other;
-            int games = other.role_pk_win + other.role_pk_lose + other.role_pk_equal;
-            PKRankInfo rank = new PKRankInfo
+            List<RoleData> players = Players.Concat(new RoleData[] { Account })
+                .OrderByDescending(c => PkWinRate(c.role_info_other)).ThenByDescending(c => c.role_info_other.role_pk_win).ToList();
+            List<PKRankInfo> ranks = new List<PKRankInfo>();
+            foreach (RoleData player in players)
             {
-                nRank = 1,
-                strName = info.role_name,
-                nProfession = info.role_profession,
-                nSex = info.role_sex,
-                nVipLevel = info.role_vip,
-                nRoleLevel = info.role_level,
-                fWinRate = games == 0 ? 0f : (float)other.role_pk_win / games
-            };
-            return new List<PKRankInfo> { rank };
+                Role_Info info = player.role_info;
+                ranks.Add(new PKRankInfo
+                {
+                    nRank = ranks.Count + 1,
+                    strName = info.role_name,
+                    nProfession = info.role_profession,
+                    nSex = info.role_sex,
+                    nVipLevel = info.role_vip,
+                    nRoleLevel = info.role_level,
+                    fWinRate = PkWinRate(player.role_info_other)
+                });
+            }
+            return ranks;
+        }
+
+        private static float PkWinRate(Role_Info_Other other)
+        {
+            int games = other.role_pk_win + other.role_pk_lose + other.role_pk_equal;
+            return games == 0 ? 0f : 100f * other.role_pk_win / games;
         }
 
         // 124
@@ -563,16 +574,21 @@ namespace Servers
             throw new NotSupportedException();
         }
 
-        // 139: the page's rows hold no ingot amount, so the claim gives none.
+        // 139: once every monster of the page has given its reward, the page's chapter row (baby_id -1) gives its reward in
+        // ingots; the role's book of that row records the claim, as the client reads it.
         public int GetExtraBookReward(int nPageID)
         {
-            List<int> books = BaseData.baseBook.Where(c => c.page_id == nPageID).Select(c => c.book_id).ToList();
-            if (books.Count == 0 || Account2.BookPagesRewarded.Contains(nPageID) || !books.All(id => Account.role_books.Any(c => c.book_id == id)))
+            Base_Book chapter = BaseData.baseBook.FirstOrDefault(c => c.page_id == nPageID && c.baby_id == -1);
+            List<Base_Book> monsters = BaseData.baseBook.Where(c => c.page_id == nPageID && c.baby_id != -1).ToList();
+            if (chapter == null || Account.role_books.Any(c => c.book_id == chapter.book_id)
+                || !monsters.All(row => Account.role_books.Any(c => c.book_id == row.book_id && c.is_reward == 1)))
             {
                 return -1;
             }
-            Account2.BookPagesRewarded.Add(nPageID);
-            return 0;
+            Role_Book book = new Role_Book { id = Account.role_books.Length + 1, login_id = Account.role_info.login_id, book_id = chapter.book_id, is_reward = 1 };
+            Account.role_books = Append(Account.role_books, book);
+            Give((int)GameValueType.VALUE_MONEY_INGOT, 0, chapter.baby_reward);
+            return chapter.baby_reward;
         }
 
         // 140
@@ -1133,6 +1149,13 @@ namespace Servers
             member.union_member_weath += moneyValue;
             member.union_member_weath_max += moneyValue;
             union.union_weath += moneyValue;
+            // the union rises while its wealth reaches the level's upgrad_need_weath (the rest carried), up to the last level
+            while (level.next_level_id != 0 && union.union_weath >= level.upgrad_need_weath)
+            {
+                union.union_weath -= level.upgrad_need_weath;
+                union.union_level_id = level.next_level_id;
+                level = BaseData.baseUnions.First(c => c.union_level_id == union.union_level_id);
+            }
             return member;
         }
 
@@ -1234,14 +1257,17 @@ namespace Servers
             return store_item_id;
         }
 
-        // 179: the escort the draw gives is the first row.
+        // 179: an escort drawn by the rows' odds.
         public Role_Union_Escort RandUnionEscort()
         {
-            if (MyUnionMember() == null || BaseData.baseUnionEscorts.Length == 0)
+            int total = BaseData.baseUnionEscorts.Sum(c => Math.Max(0, c.odds));
+            if (MyUnionMember() == null || total == 0)
             {
                 return null;
             }
-            Account2.ChosenEscort = NewEscort(BaseData.baseUnionEscorts[0]);
+            int draw = random.Next(total);
+            Base_Union_Escort row = BaseData.baseUnionEscorts.First(c => (draw -= Math.Max(0, c.odds)) < 0);
+            Account2.ChosenEscort = NewEscort(row);
             return Account2.ChosenEscort;
         }
 
@@ -1375,7 +1401,7 @@ namespace Servers
         }
 
         // 188: lockdata bits 1, 2, 4 keep attributes 1-3; the price is soul stones (39203), or ingots (39202) when short,
-        // times the locks plus one. An attribute takes the horcrux's baseBaptizes row of its place, at its maximum.
+        // times the locks plus one. An attribute takes the horcrux's baseBaptizes row of its place, drawn between its bounds.
         public Role_Horcrux Baptize(int role_horcrux_id, int lockdata)
         {
             Role_Horcrux horcrux = Account.role_horcruxs.FirstOrDefault(c => c.role_horcrux_id == role_horcrux_id);
@@ -1400,17 +1426,17 @@ namespace Servers
                 if ((lockdata & 1) == 0)
                 {
                     horcrux.horcrux_attribute_1_type = rows[0].horcrux_attribute_type;
-                    horcrux.horcrux_attribute_1 = rows[0].horcrux_attribute_max;
+                    horcrux.horcrux_attribute_1 = random.Next(rows[0].horcrux_attribute_min, rows[0].horcrux_attribute_max + 1);
                 }
                 if ((lockdata & 2) == 0)
                 {
                     horcrux.horcrux_attribute_2_type = rows[1 % rows.Count].horcrux_attribute_type;
-                    horcrux.horcrux_attribute_2 = rows[1 % rows.Count].horcrux_attribute_max;
+                    horcrux.horcrux_attribute_2 = random.Next(rows[1 % rows.Count].horcrux_attribute_min, rows[1 % rows.Count].horcrux_attribute_max + 1);
                 }
                 if ((lockdata & 4) == 0)
                 {
                     horcrux.horcrux_attribute_3_type = rows[2 % rows.Count].horcrux_attribute_type;
-                    horcrux.horcrux_attribute_3 = rows[2 % rows.Count].horcrux_attribute_max;
+                    horcrux.horcrux_attribute_3 = random.Next(rows[2 % rows.Count].horcrux_attribute_min, rows[2 % rows.Count].horcrux_attribute_max + 1);
                 }
             }
             return horcrux;
@@ -1695,14 +1721,20 @@ namespace Servers
             throw new NotSupportedException();
         }
 
-        // 210: true when a union contest is on; its state comes as a push.
+        // 210: true when the caller's union is in a contest; the contest comes as a push, with the union's members.
         public bool GetUnionWarfarePlan()
         {
-            if (Account2.Warfare == null)
+            Role_Union union = MyUnion();
+            if (Account2.Warfare == null || union == null || !Account2.Warfare.unionWarfareTeamsRank.Any(c => c.union_id == union.union_id))
             {
                 return false;
             }
-            Push("UpdateUnionIntegralMatch", Account2.Warfare);
+            Union_Warfare_Msg msg = new Union_Warfare_Msg();
+            msg.unionWarfareTeamsRank = Account2.Warfare.unionWarfareTeamsRank;
+            msg.unionWarfarePlan = Account2.Warfare.unionWarfarePlan;
+            msg.unionMembers = Account2.UnionMembers.Where(c => c.role_union_member.union_id == union.union_id).ToList();
+            msg.begin = Account2.Warfare.begin;
+            Push("UpdateUnionIntegralMatch", msg);
             return true;
         }
 

@@ -146,6 +146,35 @@ public class ItemJobTests
         Assert.False(SceneControl.Introduction.activeSelf);
     }
 
+    // J3 rule: exp past a level's need raises the level, the rest carried on to the next levels, up to the last row
+    [Fact]
+    public void ExpPillPastTheLevelsNeedRaisesTheLevelUpToTheLastRow()
+    {
+        Servers.StandIns servers = Harness.Home();
+        Attach<BackpackControl>(SceneControl.BackpackPanel);
+        PackItemControl[] cells = Cells<PackItemControl>(SceneControl.BackpackPanel, "Items", 16);
+        Attach<CharacterControl>(SceneControl.CharacterPanel);
+        IntroductionControl introduction = Attach<IntroductionControl>(SceneControl.Introduction);
+        HomeUIController home = HomeUIController.mInstance;
+        Menu("Backpack");
+        EngineHost.RunFrames(2);
+
+        servers.GameService.Account.role_info.role_exp = 2000;
+        cells.First(c => c.ItemData.ItemID == 30001).SendMessage("OnClick");
+        Assert.Equal("使用", Label(introduction, "Buttons/Btn1/Label"));
+        introduction.SendMessage("OnBtn", introduction.transform.Find("Buttons/Btn1").gameObject);
+        Assert.True(EngineHost.RunUntil(() => home.PalyerLevel.text == "12"));
+        Assert.Equal("0/1200", home.PalyerExperience.parent.FindChild("Text").GetComponent<UILabel>().text);
+
+        servers.GameService.Account.role_info.role_level = 20;
+        servers.GameService.Account.role_info.role_exp = 1950;
+        cells.First(c => c.ItemData.ItemID == 30001).SendMessage("OnClick");
+        introduction.SendMessage("OnBtn", introduction.transform.Find("Buttons/Btn1").gameObject);
+        Assert.True(EngineHost.RunUntil(() => home.PalyerLevel.text == "20"));
+        Assert.Equal("2050/2000", home.PalyerExperience.parent.FindChild("Text").GetComponent<UILabel>().text);
+        Assert.Equal(3, servers.GameService.FindPack(30001, 15003, 16001).item_num);
+    }
+
     [Fact]
     public void FashionFromTheItemPopupIsWornAsTheRolesFashion()
     {
@@ -323,8 +352,13 @@ public class ItemJobTests
         Assert.True(EngineHost.RunUntil(() => baptize.currHorcrux.HorcruxData != null));
         Assert.Null(horcruxes[0].HorcruxData);
         Assert.Equal("+10", Label(baptize.currHorcrux, "Property0/Value"));
+        GameServer.Model.Role_Horcrux before = baptize.currHorcrux.HorcruxData;
         baptize.SendMessage("OnClickBaptize");
-        Assert.True(EngineHost.RunUntil(() => Label(baptize.currHorcrux, "Property0/Value") == "+20"));
+        // the attribute drawn between the row's bounds (5-20) is shown
+        Assert.True(EngineHost.RunUntil(() => baptize.currHorcrux.HorcruxData != before));
+        int value = servers.GameService.Account.role_horcruxs[0].horcrux_attribute_1;
+        Assert.InRange(value, 5, 20);
+        Assert.Equal("+" + value, Label(baptize.currHorcrux, "Property0/Value"));
         Assert.Equal(990, servers.GameService.Account.role_info.role_gold_ingot);
         Assert.Equal(1, servers.GameService.Account.role_equipments[0].equip_horcrux);
     }
