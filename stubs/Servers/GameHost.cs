@@ -172,7 +172,7 @@ namespace Servers
                                 reply = FrameStream.Call(service, method, args);
                             }
                             CommandIDAttribute attribute = (CommandIDAttribute)Attribute.GetCustomAttribute(method, typeof(CommandIDAttribute));
-                            if (attribute.Types != null && replyTypes == attribute.Types)
+                            if (attribute.Types != null && reply.Length == 0)
                             {
                                 // UnLockGrid's [CommandID(1, types)]: the reply carries those types, with the values the method left
                                 replyTypes = attribute.Types;

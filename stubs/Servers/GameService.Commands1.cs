@@ -38,10 +38,14 @@ namespace Servers
             }
         }
 
-        // 1: warehouse cells, paid per cell with Base_Data 18004 (the bag and soul pack have no price row)
+        // 1: bag, soul pack and warehouse cells, paid per cell with Base_Data 18002, 18003 and 18004
         public void UnLockGrid(int nPackType, int nLockCount)
         {
             Role_Info_Other other = Account.role_info_other;
+            if (!Pay(BaseDataRow(nPackType - (int)PackType.PACK_ITEM + (int)Price.PRICE_UNLOCK_ITEM), nLockCount))
+            {
+                nPackType = (int)PackType.PACK_ERROR;
+            }
             switch ((PackType)nPackType)
             {
                 case PackType.PACK_ITEM:
@@ -51,11 +55,6 @@ namespace Servers
                     other.role_pack_soul_count_all += nLockCount;
                     break;
                 case PackType.PACK_WAREHOUSE:
-                    if (!Pay(BaseDataRow(18004), nLockCount))
-                    {
-                        nPackType = (int)PackType.PACK_ERROR;
-                        break;
-                    }
                     other.role_warehouse_count_all += nLockCount;
                     break;
             }

@@ -208,6 +208,30 @@ public class ItemJobTests
         Assert.True(EngineHost.RunUntil(() => servers.GameService.FindPack(30001, 15003, 16003).item_num == 7));
         Assert.Null(servers.GameService.FindPack(30001, 15003, 16001));
         Assert.True(EngineHost.RunUntil(() => cells[1].ItemData.ItemType == GameDataType.Null));
+
+        // the 10th warehouse cell, locked: two cells for 10 ingots each, shown when the warehouse opens again
+        PopUpController popUp = PopUp();
+        wares[9].SendMessage("OnClick");
+        Assert.Equal("解锁2格" + System.Environment.NewLine + "需要20元宝", popUp.PopUpBoxes.GetComponentInChildren<UILabel>().text);
+        popUp.SendMessage("OnClickOK");
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleInfoOther.role_warehouse_count_all == 10));
+        SceneControl.WarehousePanel.SetActive(false);
+        SceneControl.WarehousePanel.SetActive(true);
+        Assert.Equal(0, wares[9].ItemData.ItemID);
+        Assert.Equal(-1, wares[10].ItemData.ItemID);
+        Assert.Equal(980, servers.GameService.Account.role_info.role_gold_ingot);
+
+        // the bag's third page starts at its 33rd cell, locked: the 34th opens two cells, by row 18002
+        panel.SendMessage("NextPageNum");
+        panel.SendMessage("NextPageNum");
+        Assert.Equal(-1, cells[0].ItemData.ItemID);
+        cells[1].SendMessage("OnClick");
+        Assert.Equal("解锁2格" + System.Environment.NewLine + "需要20元宝", popUp.PopUpBoxes.GetComponentInChildren<UILabel>().text);
+        popUp.SendMessage("OnClickOK");
+        Assert.True(EngineHost.RunUntil(() => cells[1].ItemData.ItemID == 0));
+        Assert.Equal(-1, cells[2].ItemData.ItemID);
+        Assert.Equal(34, servers.GameService.Account.role_info_other.role_pack_item_count_all);
+        Assert.Equal(960, servers.GameService.Account.role_info.role_gold_ingot);
     }
 
     [Fact]
