@@ -269,6 +269,23 @@ public class ItemJobTests
         Assert.Equal(49000, servers.GameService.Account.role_info.role_gold);
         Assert.Null(servers.GameService.FindPack(32001, 15009, 16001));
         Assert.Equal(ChineseScript.EquipForge, Harness.Message());
+
+        // the enchant page of 魔血 (type 1) asks iron and gold by its rows; the weapon then shows the enchant
+        IntroductionControl introduction = Attach<IntroductionControl>(SceneControl.Introduction);
+        servers.GameService.AddPackItem(32001, 15009, 6);
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.rolePacks.Exists(c => c.item_id == 32001)));
+        forge.SendMessage("PageButton", new GameObject("Page2"));
+        Assert.Equal("2000", Label(forge.Check.transform, "Checkbox0/Money"));
+        Assert.Equal("6/2", Label(forge.Item.transform, "Item3/Label"));
+        forge.SendMessage("OnClickForgeButton");
+        Assert.True(EngineHost.RunUntil(() => Harness.Message() == ChineseScript.EquipEnchants));
+        GameServer.Model.Role_Equipment weapon = servers.GameService.Account.role_equipments.First(c => c.role_equip_id == 1);
+        Assert.Equal(1, weapon.equip_enchants_type);
+        Assert.Equal(1, weapon.equip_enchants_level);
+        Assert.Equal(47000, servers.GameService.Account.role_info.role_gold);
+        Assert.Null(servers.GameService.FindPack(32001, 15009, 16001));
+        SceneControl.CharacterPanel.transform.Find("Equipments/Weapon").SendMessage("OnClick");
+        Assert.Contains("附魔：[-]魔血", Label(introduction, "Text/Panel/Label"));
     }
 
     [Fact]
