@@ -498,7 +498,7 @@ namespace Servers
             Push("ServerSendRoleFormation", formation);
         }
 
-        // 15: the inner-power skill to its next id (bUpTop: as far as money, inner and level allow)
+        // 15: the inner-power skill to its next id, each step at the price of the row it goes on from (bUpTop: as far as money, inner and level allow)
         public void LevelUpEsoteric(int nEsotericID, bool bUpTop, out int oldEsoteric, out int newEsoteric, out int newInner)
         {
             oldEsoteric = nEsotericID;

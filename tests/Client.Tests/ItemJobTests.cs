@@ -398,6 +398,18 @@ public class ItemJobTests
         Assert.True(EngineHost.RunUntil(() => esoteric.labels[1].text == "2"));
         Assert.Equal("200", esoteric.labels[0].text);
         Assert.Equal(200, servers.GameService.Account.role_info.role_inner);
+
+        // "to max": the price shown, of each level from LV2 to the top, is what the server takes
+        UICheckbox max = item.Find("Max").GetComponent<UICheckbox>();
+        max.eventReceiver = item.gameObject;
+        max.functionName = "SetUpgradeMoney";
+        max.SendMessage("OnClick");
+        Assert.Equal("180内力", Label(item, "Label_Price1"));
+        Assert.Equal("9000金币", Label(item, "Label_Price2"));
+        item.SendMessage("OnUpgradeBtnClick", item.Find("Btn_UP").gameObject);
+        Assert.True(EngineHost.RunUntil(() => Label(item, "Label_Level") == "LV5"));
+        Assert.Equal(20, servers.GameService.Account.role_info.role_inner);
+        Assert.Equal(40000, servers.GameService.Account.role_info.role_gold);
     }
 
     [Fact]
