@@ -1204,7 +1204,8 @@ namespace Servers
             return item != null && Account.role_info.role_vip >= item.vip_level && Pay(item.price_type, (long)(item.original_price * item.price_discount));
         }
 
-        // 46: buys a house (store 2): the role's house becomes the item; its id is returned
+        // 46: buys a house (store 2): the role's house becomes the item; its id is returned with bit 31 (1-based) set,
+        // which the client toggles (GeneralFunction.SetBit) before keeping it as its house
         public int ModernBuy(int store_item_id)
         {
             Item_Store item = FindStoreItem(store_item_id);
@@ -1213,7 +1214,7 @@ namespace Servers
                 return -1;
             }
             Account.role_info_other.role_house = item.item_id;
-            return item.item_id;
+            return item.item_id | (1 << 30);
         }
 
         // 47: buys or renews a black-market pet for item_num days

@@ -266,6 +266,22 @@ public class ShopJobTests
         Assert.True(EngineHost.RunUntil(() => store.labelGold.text == "49900"));
         Assert.Equal(49900, servers.GameService.Account.role_info.role_gold);
         Assert.Contains(servers.GameService.Account.role_packs, c => c.item_id == 30001 && c.item_num == 6);
+
+        // the house tab: the house bought stands on the map as the role's house
+        GameObject home = SceneControl.BackCamera.transform.Find("Anchor/MainPanel/MyBuildings/BuildingHome").gameObject;
+        home.AddComponent<UIImageButton>();
+        BuildingObject building = home.AddComponent<BuildingObject>();
+        store.SendMessage("OnSelectVIP", true);
+        ItemObject house = store.ItemObject[1].GetComponent<ItemObject>();
+        Assert.Equal("青瓦房", house.itemName.text);
+        Assert.Equal(string.Empty, house.limitCount.text);
+        house.OnClickBuy();
+        SceneControl.PopUpPanel.SendMessage("OnClickOK");
+        Assert.True(EngineHost.RunUntil(() => building.buildingSprite.spriteName == "item35002"));
+        Assert.Equal(ChineseScript.ModernBuyOK, Harness.Message());
+        Assert.Equal(35002, GameRoleData.RoleData.roleInfoOther.role_house);
+        Assert.Equal(35002, servers.GameService.Account.role_info_other.role_house);
+        Assert.Equal(29900, servers.GameService.Account.role_info.role_gold);
     }
 
     [Fact]
