@@ -221,7 +221,7 @@ namespace Servers
         }
 
         /// <summary>
-        /// A guest account for this device (made once), logged in: its ticket and the server to enter.
+        /// A guest account for this device (made once, named by the device id, as HomeUIController.CheckBind expects), logged in: its ticket and the server to enter.
         /// </summary>
         private GameServer.ShareModel.TryPlay TryPlay(string mac)
         {
@@ -230,7 +230,7 @@ namespace Servers
             {
                 guest = new User();
                 guest.LoginID = NextLoginID();
-                guest.UserName = "guest" + guest.LoginID;
+                guest.UserName = mac;
                 guest.PassWord = "123456";
                 guest.Mac = mac;
                 Users.Add(guest);

@@ -252,7 +252,13 @@ public class HomeJobTests
     [Fact]
     public void GuestBindsAUserNameToTheAccount()
     {
-        Servers.StandIns servers = Harness.Login(SystemInfo.deviceUniqueIdentifier, "SelectRole");
+        // no channel sign-in: the Login screen's guest play (TryPlay) makes an account for this device
+        Servers.StandIns servers = Harness.StartServers(string.Empty);
+        Application.LoadLevel("Login");
+        Assert.True(EngineHost.RunUntil(() => LoginScript.lastServer != null && GameFileData.baseData != null));
+        Scenes.Tap("Login.TryPlay");
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "SelectRole"));
+        Assert.Equal(SystemInfo.deviceUniqueIdentifier, PlayerPrefs.GetString("username_cy"));
         Harness.CreateRole();
         Assert.True(EngineHost.RunUntil(() => HomeUIController.mInstance != null));
         Assert.True(HomeUIController.mInstance.BtnBind.activeSelf);
