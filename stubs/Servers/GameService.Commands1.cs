@@ -1387,10 +1387,11 @@ namespace Servers
             HallFight(FindPlayer(nLoginID));
         }
 
-        // 63: the next player to fight, in turn (nFindLoginID >= 0 with bFirstFind false asks for that one again)
+        // 63: the next player to fight, in turn (nFindLoginID >= 0 with bFirstFind false asks for that one again;
+        // -1 with bFirstFind false is the re-roll, at the price of Base_Data 29004)
         public FindPlayerInfo RandomMatch(long nFindLoginID, bool bFirstFind)
         {
-            if (Players.Count == 0)
+            if (Players.Count == 0 || nFindLoginID < 0 && !bFirstFind && !Pay(BaseDataRow(29004)))
             {
                 return null;
             }

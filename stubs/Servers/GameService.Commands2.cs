@@ -129,9 +129,16 @@ namespace Servers
             throw new NotSupportedException();
         }
 
-        // 104
+        // 104: takes the stamina the client announces (WuDojoController.Force)
         public Role_Bujinkan_Log BujinkanFight(int group_id, int copy_id, int sort_id)
         {
+            Role_Info info = Account.role_info;
+            if (info.role_boby_force < WuDojoController.Force)
+            {
+                return null;
+            }
+            info.role_boby_force -= WuDojoController.Force;
+            Push("ServerSendForce", info.role_boby_force);
             Role_Bujinkan_Log log = Account2.Bujinkan.FirstOrDefault(c => c.group_id == group_id && c.copy_id == copy_id && c.sort_id == sort_id);
             if (log == null)
             {

@@ -333,6 +333,14 @@ public class FightJobTests : System.IDisposable
         Assert.Equal("李逍遥", matching.Interface.Find("Information/Name").GetComponent<UILabel>().text);
         Assert.Equal("10", matching.Interface.Find("Time").GetComponent<UILabel>().text);
 
+        // another opponent, for the 5 ingots the pop-up names
+        matching.SendMessage("OnClickChangeButton");
+        PopUpController popUp = SceneControl.PopUpPanel.GetComponent<PopUpController>();
+        Assert.Equal("确定花费5元宝?", popUp.PopUpBoxes.GetComponentInChildren<UILabel>().text);
+        popUp.SendMessage("OnClickOK");
+        Assert.True(EngineHost.RunUntil(() => matching.Interface.Find("Information/Name").GetComponent<UILabel>().text == "赵灵儿"));
+        Assert.Equal(995, standIns.GameService.Account.role_info.role_gold_ingot);
+
         matching.SendMessage("OnClickInheritButton");
         AssertBattle("PKHall");
         Assert.Equal(9, standIns.GameService.Account.role_info_other.role_pk_last_count);
@@ -383,6 +391,8 @@ public class FightJobTests : System.IDisposable
         popUp.SendMessage("OnClickOK");
         AssertBattle("Home");
         Assert.Equal(1, standIns.GameService.Account2.Bujinkan.Single().isFight);
+        Assert.Equal(55, standIns.GameService.Account.role_info.role_boby_force);
+        Assert.Equal(55, GameRoleData.RoleData.roleInfo.role_boby_force);
     }
 
     // The team-copy panel is missing: its invite window, given the friends as the panel would give them.
