@@ -1515,13 +1515,35 @@ namespace Servers
             Push(pushName, all.Skip((nPage - 1) * FriendPageSize).Take(FriendPageSize).ToList(), nPage, endPage);
         }
 
-        // 75: a friend request to a player by name (kept as sent; the other side is not played)
+        // the friend requests each other player has received, by its login id
+        public Dictionary<long, List<FriendInformation>> PlayerApplies = new Dictionary<long, List<FriendInformation>>();
+
+        // 75: a friend request to a player by name, kept on that player (the other side is not played)
         public int SendApply(string strName)
         {
             RoleData player = Players.FirstOrDefault(c => c.role_info.role_name == strName);
             if (player == null || Friends.Any(c => c.nLoginID == player.role_info.login_id))
             {
                 return -1;
+            }
+            List<FriendInformation> applies;
+            if (!PlayerApplies.TryGetValue(player.role_info.login_id, out applies))
+            {
+                applies = new List<FriendInformation>();
+                PlayerApplies[player.role_info.login_id] = applies;
+            }
+            Role_Info info = Account.role_info;
+            if (!applies.Any(c => c.nLoginID == info.login_id))
+            {
+                FriendInformation apply = new FriendInformation();
+                apply.OnLine = 1;
+                apply.nLoginID = info.login_id;
+                apply.strName = info.role_name;
+                apply.nLevel = info.role_level;
+                apply.sex = info.role_sex;
+                apply.fashion = info.role_equip_fashion;
+                apply.profession = info.role_profession;
+                applies.Add(apply);
             }
             return 0;
         }

@@ -113,7 +113,7 @@ public class HomeJobTests
     [Fact]
     public void HomeMapShowsThePlayersAndOpensAnotherPlayersCard()
     {
-        Harness.Home();
+        Servers.StandIns servers = Harness.Home();
         PKHallControllerNew hall = SceneControl.SceneControlSelf.GetComponent<PKHallControllerNew>();
         Assert.True(EngineHost.RunUntil(() => hall.HallPlayersDictionary.Count == 4));
         GameObject other = hall.HallPlayersDictionary[20001].PlayerPrefab;
@@ -137,6 +137,14 @@ public class HomeJobTests
         Assert.True(EngineHost.RunUntil(() => SceneControl.CharacterPanel.activeSelf));
         Assert.Equal("李逍遥", GameRoleData.RoleData.otherRoleInfo.role_name);
         Assert.False(SceneControl.LookOtherPanel.activeSelf);
+
+        // 林月如's card: a friend request, kept on her
+        GameObject third = hall.HallPlayersDictionary[20003].PlayerPrefab;
+        third.GetComponent<UIButtonMessage>().functionName = "OnClickOtherPlayer";
+        EngineHost.Click(third);
+        look.SendMessage("OnClickOtherPlayerTOBeFriend");
+        Assert.True(EngineHost.RunUntil(() => Harness.Message() == "好友申请已发送"));
+        Assert.Equal(10001, Assert.Single(servers.GameService.PlayerApplies[20003]).nLoginID);
     }
 
     // J51

@@ -539,6 +539,13 @@ public class SocialJobTests
         Assert.True(EngineHost.RunUntil(() => !friends.transform.Find("FriendList/2").gameObject.activeSelf));
         Assert.Equal("[f9e492]赵灵儿", Row(friends, "0/Is/Name"));
         Assert.DoesNotContain(servers.GameService.Friends, c => c.strName == "李逍遥");
+
+        // a request by name is kept on that player
+        friends.SendMessage("Find");
+        friends.transform.Find("FindFriend/Input").GetComponent<UIInput>().text = "李逍遥";
+        friends.SendMessage("OnClickFindOK");
+        Assert.True(EngineHost.RunUntil(() => Harness.Message() == "好友申请已发送"));
+        Assert.Equal("测试玩家", servers.GameService.PlayerApplies[20001].Single().strName);
     }
 
     // From the friend list: the card of the first friend (李逍遥), then "send flowers".
