@@ -38,10 +38,14 @@ namespace Servers
             }
         }
 
-        // 1: warehouse cells, paid per cell with Base_Data 18004 (the bag and soul pack have no price row)
+        // 1: bag, soul pack and warehouse cells, paid per cell with Base_Data 18002, 18003 and 18004
         public void UnLockGrid(int nPackType, int nLockCount)
         {
             Role_Info_Other other = Account.role_info_other;
+            if (!Pay(BaseDataRow(nPackType - (int)PackType.PACK_ITEM + (int)Price.PRICE_UNLOCK_ITEM), nLockCount))
+            {
+                nPackType = (int)PackType.PACK_ERROR;
+            }
             switch ((PackType)nPackType)
             {
                 case PackType.PACK_ITEM:
@@ -51,11 +55,6 @@ namespace Servers
                     other.role_pack_soul_count_all += nLockCount;
                     break;
                 case PackType.PACK_WAREHOUSE:
-                    if (!Pay(BaseDataRow(18004), nLockCount))
-                    {
-                        nPackType = (int)PackType.PACK_ERROR;
-                        break;
-                    }
                     other.role_warehouse_count_all += nLockCount;
                     break;
             }
@@ -499,7 +498,7 @@ namespace Servers
             Push("ServerSendRoleFormation", formation);
         }
 
-        // 15: the inner-power skill to its next id (bUpTop: as far as money, inner and level allow)
+        // 15: the inner-power skill to its next id, each step at the price of the row it goes on from (bUpTop: as far as money, inner and level allow)
         public void LevelUpEsoteric(int nEsotericID, bool bUpTop, out int oldEsoteric, out int newEsoteric, out int newInner)
         {
             oldEsoteric = nEsotericID;
@@ -1205,7 +1204,8 @@ namespace Servers
             return item != null && Account.role_info.role_vip >= item.vip_level && Pay(item.price_type, (long)(item.original_price * item.price_discount));
         }
 
-        // 46: buys a house (store 2): the role's house becomes the item; its id is returned
+        // 46: buys a house (store 2): the role's house becomes the item; its id is returned with bit 31 (1-based) set,
+        // which the client toggles (GeneralFunction.SetBit) before keeping it as its house
         public int ModernBuy(int store_item_id)
         {
             Item_Store item = FindStoreItem(store_item_id);
@@ -1214,7 +1214,7 @@ namespace Servers
                 return -1;
             }
             Account.role_info_other.role_house = item.item_id;
-            return item.item_id;
+            return item.item_id | (1 << 30);
         }
 
         // 47: buys or renews a black-market pet for item_num days
@@ -1387,10 +1387,11 @@ namespace Servers
             HallFight(FindPlayer(nLoginID));
         }
 
-        // 63: the next player to fight, in turn (nFindLoginID >= 0 with bFirstFind false asks for that one again)
+        // 63: the next player to fight, in turn (nFindLoginID >= 0 with bFirstFind false asks for that one again;
+        // -1 with bFirstFind false is the re-roll, at the price of Base_Data 29004)
         public FindPlayerInfo RandomMatch(long nFindLoginID, bool bFirstFind)
         {
-            if (Players.Count == 0)
+            if (Players.Count == 0 || nFindLoginID < 0 && !bFirstFind && !Pay(BaseDataRow(29004)))
             {
                 return null;
             }
@@ -1514,13 +1515,35 @@ namespace Servers
             Push(pushName, all.Skip((nPage - 1) * FriendPageSize).Take(FriendPageSize).ToList(), nPage, endPage);
         }
 
-        // 75: a friend request to a player by name (kept as sent; the other side is not played)
+        // the friend requests each other player has received, by its login id
+        public Dictionary<long, List<FriendInformation>> PlayerApplies = new Dictionary<long, List<FriendInformation>>();
+
+        // 75: a friend request to a player by name, kept on that player (the other side is not played)
         public int SendApply(string strName)
         {
             RoleData player = Players.FirstOrDefault(c => c.role_info.role_name == strName);
             if (player == null || Friends.Any(c => c.nLoginID == player.role_info.login_id))
             {
                 return -1;
+            }
+            List<FriendInformation> applies;
+            if (!PlayerApplies.TryGetValue(player.role_info.login_id, out applies))
+            {
+                applies = new List<FriendInformation>();
+                PlayerApplies[player.role_info.login_id] = applies;
+            }
+            Role_Info info = Account.role_info;
+            if (!applies.Any(c => c.nLoginID == info.login_id))
+            {
+                FriendInformation apply = new FriendInformation();
+                apply.OnLine = 1;
+                apply.nLoginID = info.login_id;
+                apply.strName = info.role_name;
+                apply.nLevel = info.role_level;
+                apply.sex = info.role_sex;
+                apply.fashion = info.role_equip_fashion;
+                apply.profession = info.role_profession;
+                applies.Add(apply);
             }
             return 0;
         }

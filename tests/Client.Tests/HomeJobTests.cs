@@ -130,7 +130,7 @@ public class HomeJobTests
     [Fact]
     public void HomeMapShowsThePlayersAndOpensAnotherPlayersCard()
     {
-        Harness.Home();
+        Servers.StandIns servers = Harness.Home();
         PKHallControllerNew hall = SceneControl.SceneControlSelf.GetComponent<PKHallControllerNew>();
         Assert.True(EngineHost.RunUntil(() => hall.HallPlayersDictionary.Count == 4));
         GameObject other = hall.HallPlayersDictionary[20001].PlayerPrefab;
@@ -154,6 +154,14 @@ public class HomeJobTests
         Assert.True(EngineHost.RunUntil(() => SceneControl.CharacterPanel.activeSelf));
         Assert.Equal("李逍遥", GameRoleData.RoleData.otherRoleInfo.role_name);
         Assert.False(SceneControl.LookOtherPanel.activeSelf);
+
+        // 林月如's card: a friend request, kept on her
+        GameObject third = hall.HallPlayersDictionary[20003].PlayerPrefab;
+        third.GetComponent<UIButtonMessage>().functionName = "OnClickOtherPlayer";
+        EngineHost.Click(third);
+        look.SendMessage("OnClickOtherPlayerTOBeFriend");
+        Assert.True(EngineHost.RunUntil(() => Harness.Message() == "好友申请已发送"));
+        Assert.Equal(10001, Assert.Single(servers.GameService.PlayerApplies[20003]).nLoginID);
     }
 
     // J51
@@ -269,7 +277,13 @@ public class HomeJobTests
     [Fact]
     public void GuestBindsAUserNameToTheAccount()
     {
-        Servers.StandIns servers = Harness.Login(SystemInfo.deviceUniqueIdentifier, "SelectRole");
+        // no channel sign-in: the Login screen's guest play (TryPlay) makes an account for this device
+        Servers.StandIns servers = Harness.StartServers(string.Empty);
+        Application.LoadLevel("Login");
+        Assert.True(EngineHost.RunUntil(() => LoginScript.lastServer != null && GameFileData.baseData != null));
+        Scenes.Tap("Login.TryPlay");
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "SelectRole"));
+        Assert.Equal(SystemInfo.deviceUniqueIdentifier, PlayerPrefs.GetString("username_cy"));
         Harness.CreateRole();
         Assert.True(EngineHost.RunUntil(() => HomeUIController.mInstance != null));
         Assert.True(HomeUIController.mInstance.BtnBind.activeSelf);

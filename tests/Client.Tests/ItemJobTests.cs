@@ -237,6 +237,30 @@ public class ItemJobTests
         Assert.True(EngineHost.RunUntil(() => servers.GameService.FindPack(30001, 15003, 16003).item_num == 7));
         Assert.Null(servers.GameService.FindPack(30001, 15003, 16001));
         Assert.True(EngineHost.RunUntil(() => cells[1].ItemData.ItemType == GameDataType.Null));
+
+        // the 10th warehouse cell, locked: two cells for 10 ingots each, shown when the warehouse opens again
+        PopUpController popUp = PopUp();
+        wares[9].SendMessage("OnClick");
+        Assert.Equal("解锁2格" + System.Environment.NewLine + "需要20元宝", popUp.PopUpBoxes.GetComponentInChildren<UILabel>().text);
+        popUp.SendMessage("OnClickOK");
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleInfoOther.role_warehouse_count_all == 10));
+        SceneControl.WarehousePanel.SetActive(false);
+        SceneControl.WarehousePanel.SetActive(true);
+        Assert.Equal(0, wares[9].ItemData.ItemID);
+        Assert.Equal(-1, wares[10].ItemData.ItemID);
+        Assert.Equal(980, servers.GameService.Account.role_info.role_gold_ingot);
+
+        // the bag's third page starts at its 33rd cell, locked: the 34th opens two cells, by row 18002
+        panel.SendMessage("NextPageNum");
+        panel.SendMessage("NextPageNum");
+        Assert.Equal(-1, cells[0].ItemData.ItemID);
+        cells[1].SendMessage("OnClick");
+        Assert.Equal("解锁2格" + System.Environment.NewLine + "需要20元宝", popUp.PopUpBoxes.GetComponentInChildren<UILabel>().text);
+        popUp.SendMessage("OnClickOK");
+        Assert.True(EngineHost.RunUntil(() => cells[1].ItemData.ItemID == 0));
+        Assert.Equal(-1, cells[2].ItemData.ItemID);
+        Assert.Equal(34, servers.GameService.Account.role_info_other.role_pack_item_count_all);
+        Assert.Equal(960, servers.GameService.Account.role_info.role_gold_ingot);
     }
 
     [Fact]
@@ -274,6 +298,23 @@ public class ItemJobTests
         Assert.Equal(49000, servers.GameService.Account.role_info.role_gold);
         Assert.Null(servers.GameService.FindPack(32001, 15009, 16001));
         Assert.Equal(ChineseScript.EquipForge, Harness.Message());
+
+        // the enchant page of 魔血 (type 1) asks iron and gold by its rows; the weapon then shows the enchant
+        IntroductionControl introduction = Attach<IntroductionControl>(SceneControl.Introduction);
+        servers.GameService.AddPackItem(32001, 15009, 6);
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.rolePacks.Exists(c => c.item_id == 32001)));
+        forge.SendMessage("PageButton", new GameObject("Page2"));
+        Assert.Equal("2000", Label(forge.Check.transform, "Checkbox0/Money"));
+        Assert.Equal("6/2", Label(forge.Item.transform, "Item3/Label"));
+        forge.SendMessage("OnClickForgeButton");
+        Assert.True(EngineHost.RunUntil(() => Harness.Message() == ChineseScript.EquipEnchants));
+        GameServer.Model.Role_Equipment weapon = servers.GameService.Account.role_equipments.First(c => c.role_equip_id == 1);
+        Assert.Equal(1, weapon.equip_enchants_type);
+        Assert.Equal(1, weapon.equip_enchants_level);
+        Assert.Equal(47000, servers.GameService.Account.role_info.role_gold);
+        Assert.Null(servers.GameService.FindPack(32001, 15009, 16001));
+        SceneControl.CharacterPanel.transform.Find("Equipments/Weapon").SendMessage("OnClick");
+        Assert.Contains("附魔：[-]魔血", Label(introduction, "Text/Panel/Label"));
     }
 
     [Fact]
@@ -382,6 +423,18 @@ public class ItemJobTests
         Assert.True(EngineHost.RunUntil(() => esoteric.labels[1].text == "2"));
         Assert.Equal("200", esoteric.labels[0].text);
         Assert.Equal(200, servers.GameService.Account.role_info.role_inner);
+
+        // "to max": the price shown, of each level from LV2 to the top, is what the server takes
+        UICheckbox max = item.Find("Max").GetComponent<UICheckbox>();
+        max.eventReceiver = item.gameObject;
+        max.functionName = "SetUpgradeMoney";
+        max.SendMessage("OnClick");
+        Assert.Equal("180内力", Label(item, "Label_Price1"));
+        Assert.Equal("9000金币", Label(item, "Label_Price2"));
+        item.SendMessage("OnUpgradeBtnClick", item.Find("Btn_UP").gameObject);
+        Assert.True(EngineHost.RunUntil(() => Label(item, "Label_Level") == "LV5"));
+        Assert.Equal(20, servers.GameService.Account.role_info.role_inner);
+        Assert.Equal(40000, servers.GameService.Account.role_info.role_gold);
     }
 
     [Fact]
