@@ -335,6 +335,14 @@ public class HeroJobTests
         Assert.True(EngineHost.RunUntil(() => MinggeLabel(mingge.MinggeBagPanel, 1) == "白虎  Lv 1"));
         Assert.Equal(string.Empty, MinggeLabel(mingge.LotteryMinggeListPanel, 1));
         Assert.Equal((short)MinggeState.InPack, servers.GameService.Account.role_mingges.Single().mingge_state);
+
+        // worn by the role: the worn slot and the bonus show it at once
+        mingge.SendMessage("OnClickButton", mingge.transform.Find("BtnBack").gameObject);
+        mingge.EquipMinggePanel.transform.Find("Mingge1").SendMessage("OnDrop", mingge.MinggeBagPanel.transform.Find("Mingge1").gameObject);
+        Assert.True(EngineHost.RunUntil(() => MinggeLabel(mingge.EquipMinggePanel, 1) == "白虎  Lv 1"));
+        Assert.Equal("+50", mingge.mainPanelHP.text);
+        Assert.Equal(string.Empty, MinggeLabel(mingge.MinggeBagPanel, 1));
+        Assert.Equal((short)MinggeState.ByEquip, servers.GameService.Account.role_mingges.Single().mingge_state);
     }
 
     [Fact]

@@ -390,6 +390,10 @@ namespace Client
             {
                 roleBabys.First(c => c.role_baby_id == baby_id).baby_mingge = value;
             }
+            if (MinggeController.minggeController != null)
+            {
+                MinggeController.minggeController.UpdateMingge();
+            }
         }
 
         /// <summary>
