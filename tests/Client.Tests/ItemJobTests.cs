@@ -327,6 +327,15 @@ public class ItemJobTests
         Assert.True(EngineHost.RunUntil(() => Label(baptize.currHorcrux, "Property0/Value") == "+20"));
         Assert.Equal(990, servers.GameService.Account.role_info.role_gold_ingot);
         Assert.Equal(1, servers.GameService.Account.role_equipments[0].equip_horcrux);
+
+        // taken off, then sold: its bag cell is empty at once
+        SellHorcruxController sell = SceneControl.HorcruxBackpack.transform.Find("Sell").gameObject.AddComponent<SellHorcruxController>();
+        horcruxes[0].SendMessage("OnDrop", baptize.currHorcrux.gameObject);
+        Assert.True(EngineHost.RunUntil(() => horcruxes[0].HorcruxData != null));
+        sell.SendMessage("OnDrop", horcruxes[0].gameObject);
+        sell.SendMessage("OnClickDefine");
+        Assert.True(EngineHost.RunUntil(() => horcruxes[0].HorcruxData == null));
+        Assert.Empty(servers.GameService.Account.role_horcruxs);
     }
 
     [Fact]

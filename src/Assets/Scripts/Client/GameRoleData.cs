@@ -546,6 +546,12 @@ namespace Client
         public void DeleteRoleHorcrux(List<Role_Horcrux> horcruxDatas)
         {
             roleHorcrux.RemoveAll(c => horcruxDatas.Exists(d => d.role_horcrux_id == c.role_horcrux_id));
+            // 魂器背包随之刷新
+            HorcruxBackpack.GetDatas(HorcruxBackpack.HorcruxList);
+            if (HorcruxBackpack.mInstance != null)
+            {
+                HorcruxBackpack.mInstance.UpdateHorcrux();
+            }
         }
 
         [CommandID((int)ClientCommand.UpdateRoleSoulStone)]
