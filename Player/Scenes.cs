@@ -14,7 +14,7 @@ public static class Scenes
     public static void Register()
     {
         EngineHost.RegisterScene("Login", LoadLogin);
-        EngineHost.RegisterScene("SelectRole", () => new GameObject("SelectRole").AddComponent<SelectRoleController>());
+        EngineHost.RegisterScene("SelectRole", LoadSelectRole);
         EngineHost.RegisterScene("Home", LoadHome);
         EngineHost.RegisterScene("Battle", () => new GameObject("UI Root (2D)").AddComponent<BattleControl>());
         EngineHost.RegisterScene("Copy", () => new GameObject("Copy").AddComponent<CopyGridControl>());
@@ -30,6 +30,18 @@ public static class Scenes
         login.TipPanel.AddComponent<PopUpController>();
     }
 
+    private static void LoadSelectRole()
+    {
+        SelectRoleController select = new GameObject("SelectRole").AddComponent<SelectRoleController>();
+        // the buttons that name the new role and begin with it, as the scene wires them
+        foreach (string button in new string[] { "BtnDefineSex", "BtnBegin" })
+        {
+            UIButtonMessage message = select.transform.Find(button).gameObject.AddComponent<UIButtonMessage>();
+            message.target = select.gameObject;
+            message.functionName = "OnClickButton";
+        }
+    }
+
     private static void LoadHome()
     {
         GameObject home = new GameObject("UI Root (2D)");
@@ -38,6 +50,9 @@ public static class Scenes
         home.AddComponent<HomeController>();
         home.AddComponent<PKHallControllerNew>();
         home.transform.Find("HomeUICamera/Anchor/Panel/HomeUI").gameObject.AddComponent<HomeUIController>();
+        // the newbie guide, its panel hidden until a guide shows
+        home.transform.Find("NewbieGuideCamera").gameObject.AddComponent<NewbieGuide>();
+        home.transform.Find("NewbieGuideCamera/Anchor/NewbieGuidePanel").gameObject.SetActive(false);
         // the cameras that HomeController turns on once the role data is in
         foreach (string camera in new string[] { "Back/BackOfBackCamera", "BackCamera", "HomeUICamera", "PopUpCamera", "WindowCamera", "NewbieGuideCamera", "ReceiveRewardCamera" })
         {

@@ -1757,10 +1757,11 @@ namespace Servers
             return true;
         }
 
-        // 97: a guide step or dialog seen
+        // 97: a guide step or dialog seen; a guide's row turns from unfinished to finished
         public Role_Guide SaveGuide(int guide_id, GuideType guide_type)
         {
-            Role_Guide guide = Account.role_guides.FirstOrDefault(c => c.guide_id == guide_id && c.guide_type == (int)guide_type);
+            Role_Guide guide = Account.role_guides.FirstOrDefault(c => c.guide_id == guide_id && (c.guide_type == (int)guide_type
+                || guide_type == GuideType.Guide && c.guide_type == (int)GuideType.GuideUnfinished));
             if (guide == null)
             {
                 guide = new Role_Guide();
@@ -1770,6 +1771,7 @@ namespace Servers
                 guide.guide_id = guide_id;
                 Account.role_guides = Append(Account.role_guides, guide);
             }
+            guide.guide_type = (int)guide_type;
             return guide;
         }
 

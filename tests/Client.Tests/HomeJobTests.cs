@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.IO;
-using System.Xml.Serialization;
 using Client;
 using GameServer.Model;
 using GameServer.ShareModel;
@@ -30,15 +27,6 @@ public class HomeJobTests
             }
         }
         return null;
-    }
-
-    // a data file of the device (newbie guide, story dialogs)
-    private static void WriteXml<T>(string path, T data)
-    {
-        using (FileStream file = File.Create(path))
-        {
-            new XmlSerializer(typeof(T)).Serialize(file, data);
-        }
     }
 
     // J3
@@ -274,58 +262,41 @@ public class HomeJobTests
 
     // J74
     [Fact]
-    public void NewbieGuideOnHomePointsAtItsButtonIsSavedAndLeadsToItsStoryDialog()
+    public void NewbieGuideOnANewRolesFirstHomePointsAtItsButtonIsSavedAndEndsInItsStoryDialog()
     {
-        Servers.StandIns servers = Harness.Home();
-        BaseNewbieGuideInformation step = new BaseNewbieGuideInformation();
-        step.shade = string.Empty;
-        step.markName = "xinshouyindao_jiantou";
-        step.markText = "点这里签到";
-        step.ResponseType = "OnClickButton";
-        step.ResponsePath = "HomeUICamera/Anchor/Panel/HomeUI/TopRight/MenuTop/Check";
-        BaseNewbieGuide guide = new BaseNewbieGuide();
-        guide.newbieGuideID = 1;
-        guide.triggerType = "Enter_Scene";
-        guide.triggerID = Application.loadedLevel;
-        guide.baseNewbieGuideInformation = new List<BaseNewbieGuideInformation> { step };
-        BaseNewbieGuideData data = new BaseNewbieGuideData();
-        data.baseNewbieGuideData.Add(guide);
-        WriteXml(Application.persistentDataPath + "/NewbieGuide.xml", data);
+        Servers.StandIns servers = Harness.Login("newbie1", "SelectRole");
+        Harness.CreateRole();
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Home"));
         // the sign-in button of the scene
         GameObject check = new GameObject("Check");
-        check.transform.parent = SceneControl.HomeUICamera.transform.Find("Anchor/Panel/HomeUI/TopRight/MenuTop");
+        check.transform.parent = GameObject.Find("UI Root (2D)").transform.Find("HomeUICamera/Anchor/Panel/HomeUI/TopRight/MenuTop");
 
-        // the story dialog that follows this guide
-        DialogGuide trigger = new DialogGuide();
-        trigger.DialogGuideID = 7;
-        trigger.triggerType = DialogGuideTriggerType.NewBieGuide_End;
-        trigger.triggerID = "1";
-        trigger.DialogID = 7;
-        BaseGameLevelDialog line = new BaseGameLevelDialog();
-        line.sentence = "欢迎来到江湖";
-        Dialog dialog = new Dialog();
-        dialog.dialogId = 7;
-        dialog.levelDialogs = new BaseGameLevelDialog[] { line };
-        WriteXml(Env.DialogGuideFilePath, new List<DialogGuide> { trigger });
-        WriteXml(Env.DialogFilePath, new List<Dialog> { dialog });
-        GameObject dialogPanel = SceneControl.DialogGuide;
-        dialogPanel.SetActive(false);
-        dialogPanel.AddComponent<DialogGuideControl>();
-
-        GameObject panel = SceneControl.NewbieGuideCamera.transform.Find("Anchor/NewbieGuidePanel").gameObject;
-        panel.SetActive(false);
-        SceneControl.NewbieGuideCamera.AddComponent<NewbieGuide>();
+        // the guide of the shipped files points at it; its start is saved, its story dialog waits for its end
         Assert.True(EngineHost.RunUntil(() => check.GetComponent<TriggerNewbieGuide>() != null));
+        GameObject panel = SceneControl.NewbieGuideCamera.transform.Find("Anchor/NewbieGuidePanel").gameObject;
         Assert.True(panel.activeSelf);
         Assert.Equal("点这里签到", check.transform.GetChild(0).Find("Label").GetComponent<UILabel>().text);
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleGuide.Exists(c => c.guide_id == 1 && c.guide_type == (int)GuideType.GuideUnfinished)));
+        GameObject dialogPanel = SceneControl.DialogGuide;
+        UILabel sentence = dialogPanel.transform.Find("Label").GetComponent<UILabel>();
+        EngineHost.RunFrames(30);
+        Assert.NotEqual("欢迎来到江湖", sentence.text);
+        Assert.DoesNotContain(servers.GameService.Account.role_guides, c => c.guide_type == (int)GuideType.Dialog);
+
         EngineHost.Click(check);
         Assert.True(EngineHost.RunUntil(() => !panel.activeSelf));
-        Assert.True(EngineHost.RunUntil(() => System.Array.Exists(servers.GameService.Account.role_guides, c => c.guide_id == 1 && c.guide_type == (int)GuideType.Guide)));
-
-        Assert.True(EngineHost.RunUntil(() => dialogPanel.transform.Find("Label").GetComponent<UILabel>().text == "欢迎来到江湖"));
+        Assert.True(EngineHost.RunUntil(() => sentence.text == "欢迎来到江湖"));
+        Assert.Contains(servers.GameService.Account.role_guides, c => c.guide_id == 1 && c.guide_type == (int)GuideType.Guide);
         dialogPanel.SendMessage("OnClick");
         Assert.True(EngineHost.RunUntil(() => !dialogPanel.activeSelf));
-        Assert.Contains(servers.GameService.Account.role_guides, c => c.guide_id == 7 && c.guide_type == (int)GuideType.Dialog);
+        Assert.Contains(servers.GameService.Account.role_guides, c => c.guide_id == 1 && c.guide_type == (int)GuideType.Dialog);
+
+        // Home again: the finished guide and its dialog stay closed
+        Application.LoadLevel("Home");
+        Assert.True(EngineHost.RunUntil(() => SceneControl.NewbieGuideCamera != null && SceneControl.NewbieGuideCamera.activeInHierarchy));
+        EngineHost.RunFrames(30);
+        Assert.False(SceneControl.NewbieGuideCamera.transform.Find("Anchor/NewbieGuidePanel").gameObject.activeSelf);
+        Assert.Equal(2, servers.GameService.Account.role_guides.Length);
     }
 
     // J76

@@ -465,6 +465,14 @@ public class LoginScript : MonoBehaviour
 
                 }
 
+                //随包的新手引导与剧情对话放到读取的位置
+                foreach (string xmlPath in new string[] { Application.persistentDataPath + "/NewbieGuide.xml", Env.DialogGuideFilePath, Env.DialogFilePath })
+                {
+                    WWW xml = new WWW(Application.streamingAssetsPath + "/" + Path.GetFileName(xmlPath));
+                    yield return xml;
+                    File.WriteAllBytes(xmlPath, xml.bytes);
+                }
+
                 progressInt++;
                 URLHelper.labelText += ",BaseDataDone," + progressInt;
                 //登录渠道

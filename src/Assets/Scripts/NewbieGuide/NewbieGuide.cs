@@ -153,7 +153,12 @@ public class NewbieGuide : MonoBehaviour
     [GameLib.GameService.CommandID(97)]
     public void SaveGuide(GameServer.Model.Role_Guide roleGuide)
     {
-        DialogGuideControl.TriggerJudge(DialogGuideTriggerType.NewBieGuide_End, roleGuide.guide_id.ToString(), null);
+        GameRoleData.RoleData.roleGuide.RemoveAll(c => c.id == roleGuide.id);
+        GameRoleData.RoleData.roleGuide.Add(roleGuide);
+        if (roleGuide.guide_type == (int)GuideType.Guide)
+        {
+            DialogGuideControl.TriggerJudge(DialogGuideTriggerType.NewBieGuide_End, roleGuide.guide_id.ToString(), null);
+        }
     }
 
     /// <summary>
