@@ -173,6 +173,21 @@ public class HomeJobTests
         Assert.Equal("1000", popUp.transform.FindChild("Reward/List/Item0/Label").GetComponent<UILabel>().text);
         Assert.Equal(51000, servers.GameService.Account.role_info.role_gold);
         Assert.Equal(1, GameRoleData.RoleData.roleTasks.Find(c => c.task_id == 1001).task_reward_receive);
+
+        // a new role takes its first task: the open list shows it taken
+        servers = Harness.Login("newbie1", "SelectRole");
+        Harness.CreateRole();
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Home" && HomeUIController.mInstance != null));
+        panel = SceneControl.TaskPanel;
+        tasks = panel.GetComponent<TaskScript>();
+        panel.SetActive(false);
+        Scenes.Tap("HomeUI.Task");
+        Transform first = Child(tasks.TaskList, "61001");
+        Assert.Equal("接受任务", first.FindChild("Button/Fonts").GetComponent<UILabel>().text);
+        panel.SendMessage("TaskButton", first.FindChild("Button").gameObject);
+        Assert.True(EngineHost.RunUntil(() => first.FindChild("Button/Fonts").GetComponent<UILabel>().text == "前往任务"));
+        Assert.Equal("81001", first.name);
+        Assert.Contains(servers.GameService.Account.role_tasks, c => c.task_id == 1001);
     }
 
     // J53

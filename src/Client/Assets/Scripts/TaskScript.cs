@@ -330,5 +330,9 @@ public class TaskScript : MonoBehaviour
     [GameLib.GameService.MethodType(GameLib.GameService.MethodTypeEnum.Callback)]
     public void AddNextTask(bool retValue)
     {
+        if (retValue)
+        {
+            OnEnable();
+        }
     }
 }
