@@ -407,6 +407,8 @@ namespace UnityEngine
     {
         internal Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
+        // names of children that a script destroyed: Find answers null for them, as Unity does
+        internal List<string> destroyedChildren = new List<string>();
         private Vector3 localPos = Vector3.zero;
         private Quaternion localRot = Quaternion.identity;
         private Vector3 localScl = Vector3.one;
@@ -502,6 +504,10 @@ namespace UnityEngine
                         next = child;
                         break;
                     }
+                }
+                if (next == null && current.destroyedChildren.Contains(part))
+                {
+                    return null;
                 }
                 if (next == null)
                 {

@@ -536,6 +536,7 @@ namespace UnityEngine
                 if (go.tr.parentTransform != null)
                 {
                     go.tr.parentTransform.children.Remove(go.tr);
+                    go.tr.parentTransform.destroyedChildren.Add(go.name);
                 }
                 else
                 {

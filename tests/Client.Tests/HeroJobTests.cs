@@ -546,5 +546,13 @@ public class HeroJobTests
 
         EngineHost.Click(job.gameObject);
         Assert.Equal("可接的工作已满", Harness.Message());
+
+        // the tab reopened: the taken card is gone, not made again as a blank one
+        work.SendMessage("Close");
+        GeneralFunction.GoTo(2011);
+        EngineHost.Click(tab);
+        EngineHost.RunFrames(5);
+        Assert.Null(SceneControl.NeedDoWorksPanel.transform.Find("2001"));
+        Assert.Equal(0, SceneControl.NeedDoWorksPanel.transform.childCount);
     }
 }
