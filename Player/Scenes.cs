@@ -16,7 +16,7 @@ public static class Scenes
         EngineHost.RegisterScene("Login", LoadLogin);
         EngineHost.RegisterScene("SelectRole", () => new GameObject("SelectRole").AddComponent<SelectRoleController>());
         EngineHost.RegisterScene("Home", LoadHome);
-        EngineHost.RegisterScene("Battle", () => new GameObject("UI Root (2D)").AddComponent<BattleControl>());
+        EngineHost.RegisterScene("Battle", LoadBattle);
         EngineHost.RegisterScene("Copy", () => new GameObject("Copy").AddComponent<CopyGridControl>());
     }
 
@@ -28,6 +28,20 @@ public static class Scenes
         login.ServerObj = Resources.Load<GameObject>("Login/ServerObj");
         login.ServerObj.AddComponent<ServerPrefab>();
         login.TipPanel.AddComponent<PopUpController>();
+    }
+
+    private static void LoadBattle()
+    {
+        BattleControl battle = new GameObject("UI Root (2D)").AddComponent<BattleControl>();
+        // the result panel, shown when the fight ends; after a loss, its four buttons to the screens that make the role stronger
+        battle.bonus.SetActive(false);
+        BonusControl result = battle.bonus.AddComponent<BonusControl>();
+        // each reward item comes in a frame after the one before it
+        result.goodsItem.gameObject.AddComponent<SimpleAnimationControl>().frames = new int[] { 0 };
+        for (int i = 1; i <= 4; i++)
+        {
+            battle.bonus.transform.Find("Centre/-1/Items/" + i).gameObject.AddComponent<UISprite>();
+        }
     }
 
     private static void LoadHome()

@@ -1161,8 +1161,10 @@ namespace Servers
                 .Select(c => new ItemValue { nItemID = c.item_id, nType = c.item_type, nValue = c.item_value }).ToList();
             if (sort.sort_type == 0 || sort.sort_type == 1)
             {
+                PkData pk = FightMonster(sort.sort_value);
+                drops = pk.nWinID == LoginID ? drops : new List<ItemValue>();
                 GiveAll(drops);
-                AfterReply.Add(() => Push("ReceivePkDataInCopy", FightMonster(MonsterName(sort.sort_value)), drops));
+                AfterReply.Add(() => Push("ReceivePkDataInCopy", pk, drops));
             }
             else if (sort.sort_type == 2)
             {

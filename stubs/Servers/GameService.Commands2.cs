@@ -141,7 +141,7 @@ namespace Servers
             log.isFight = 1;
             log.time = DateTime.Now;
             Base_Copy_Sort sort = BaseData.baseCopySorts.FirstOrDefault(c => c.group_id == group_id && c.copy_id == copy_id && c.sort_id == sort_id);
-            Push("ReceivePkDataWuDojo", FightMonster(sort == null ? string.Empty : MonsterName(sort.sort_value)), new List<ItemValue>());
+            Push("ReceivePkDataWuDojo", FightMonster(sort == null ? 0 : sort.sort_value), new List<ItemValue>());
             return log;
         }
 
@@ -169,10 +169,10 @@ namespace Servers
             return true;
         }
 
-        // 108
+        // 108: answers the random-PK challenge (84), which no stage row marks, so it is never sent
         public void CopyPK()
         {
-            Push("ReceivePkDataInCopy", FightMonster(string.Empty), new List<ItemValue>());
+            throw new NotSupportedException();
         }
 
         // 109
@@ -481,7 +481,7 @@ namespace Servers
             Account.role_info.role_boby_force -= node.ctn_body_force;
             Push("ServerSendForce", Account.role_info.role_boby_force);
             string[] monsters = (node.ctn_monster_id ?? string.Empty).Split(new char[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries);
-            Push("ReceivePkDataTrial", FightMonster(monsters.Length == 0 ? string.Empty : MonsterName(int.Parse(monsters[0]))), new List<ItemValue>());
+            Push("ReceivePkDataTrial", FightMonster(monsters.Length == 0 ? 0 : int.Parse(monsters[0])), new List<ItemValue>());
             return true;
         }
 
@@ -606,7 +606,8 @@ namespace Servers
             roleMjCombine = Account.role_Mj_Combines.ToList();
         }
 
-        // 143
+        // 143: a fight with the general (its hero row at the least attack, defence and speed); a won fight activates it.
+        // It is challenged from Home, whose fight handler is ReceivePkDataInPKHall.
         public int ChallengeMingjiang(int mingjiangID)
         {
             Base_Mingjiang mingjiang = BaseData.baseMingjiang.FirstOrDefault(c => c.id == mingjiangID);
@@ -614,12 +615,14 @@ namespace Servers
             {
                 return -1;
             }
-            if (!Account.role_Mingjiangs.Any(c => c.mingjiang_id == mingjiangID))
+            Base_Baby baby = BaseData.baseBabys.FirstOrDefault(c => c.baby_type_id == mingjiang.baby_type_id);
+            PkData pk = FightOne(baby == null ? null : new Fighter(1, 1, AnimationType.Baby, baby.baby_type_id, baby.baby_name, baby.baby_level,
+                baby.baby_HP, baby.baby_ATC_min, baby.baby_DEF_min, baby.baby_SPD_min));
+            if (pk.nWinID == LoginID && !Account.role_Mingjiangs.Any(c => c.mingjiang_id == mingjiangID))
             {
                 Account.role_Mingjiangs = Append(Account.role_Mingjiangs, new Role_Mingjiang { id = Account.role_Mingjiangs.Length + 1, login_id = Account.role_info.login_id, mingjiang_id = mingjiangID, time = DateTime.Now });
             }
-            Base_Baby baby = BaseData.baseBabys.FirstOrDefault(c => c.baby_type_id == mingjiang.baby_type_id);
-            Push("ReceivePkDataInCopy", FightMonster(baby == null ? string.Empty : baby.baby_name), new List<ItemValue>());
+            Push("ReceivePkDataInPKHall", pk, new List<ItemValue>());
             return mingjiangID;
         }
 
@@ -733,7 +736,8 @@ namespace Servers
             return Account2.CampFight;
         }
 
-        // 150: with no other player in the camp war, the role fights the other camp's boss.
+        // 150: the other players stand in the other camp; the role meets them in turn, the next one after each win
+        // (now_win_count is the run of wins).
         public bool ReadyCamp()
         {
             Role_CampFight camp = Account2.CampFight;
@@ -741,10 +745,16 @@ namespace Servers
             {
                 return false;
             }
-            camp.now_win_count++;
+            List<Fighter> fighters = Seats(0, Account);
+            if (Players.Count > 0)
+            {
+                fighters.AddRange(Seats(1, Players[camp.now_win_count % Players.Count]));
+            }
+            PkData pk = PlayFight(fighters);
+            camp.now_win_count = pk.nWinID == LoginID ? camp.now_win_count + 1 : 0;
             camp.max_win_count = Math.Max(camp.max_win_count, camp.now_win_count);
             Push("CampFightGet", camp);
-            Push("CampPK", FightMonster(string.Empty), new List<ItemValue>());
+            Push("CampPK", pk, new List<ItemValue>());
             return true;
         }
 
@@ -807,12 +817,17 @@ namespace Servers
             {
                 return false;
             }
-            tower.now_copy_id = next.copy_id;
-            tower.max_copy_id = Math.Max(tower.max_copy_id, next.copy_id);
-            tower.is_complete = next == floors[floors.Count - 1] ? 1 : 0;
-            List<ItemValue> drops = CopyDrops(nGroupID, next.copy_id);
-            GiveAll(drops);
-            Push("ReceivePkDataInTrailCopy", FightMonster(MonsterName(CopyBoss(nGroupID, next.copy_id))), drops);
+            PkData pk = FightMonster(CopyBoss(nGroupID, next.copy_id));
+            List<ItemValue> drops = new List<ItemValue>();
+            if (pk.nWinID == LoginID)
+            {
+                tower.now_copy_id = next.copy_id;
+                tower.max_copy_id = Math.Max(tower.max_copy_id, next.copy_id);
+                tower.is_complete = next == floors[floors.Count - 1] ? 1 : 0;
+                drops = CopyDrops(nGroupID, next.copy_id);
+                GiveAll(drops);
+            }
+            Push("ReceivePkDataInTrailCopy", pk, drops);
             return true;
         }
 
@@ -1582,16 +1597,20 @@ namespace Servers
             return inspire.inspire_count;
         }
 
-        // 201: a fight with the boss that takes the role's attack from its hp (the fight and the new hp come as pushes).
+        // 201: a fight with the boss, which starts at the hp it has left and keeps what the fight leaves it
+        // (the fight and the new hp come as pushes).
         public bool UnionBossFight()
         {
             UnionBossData boss = Account2.UnionBoss;
-            if (MyUnionMember() == null || boss == null || boss.hp <= 0)
+            Fighter seat = boss == null ? null : MonsterSeat(boss.monster_id);
+            if (MyUnionMember() == null || seat == null || boss.hp <= 0)
             {
                 return false;
             }
-            boss.hp = Math.Max(0, boss.hp - Account.role_info.role_ATC);
-            Push("ReceivePkDataInUnionCopy", FightMonster(MonsterName(boss.monster_id)), new List<ItemValue>(), null);
+            seat.Hp = seat.Seat.startHp = boss.hp;
+            PkData pk = FightOne(seat);
+            boss.hp = seat.Hp;
+            Push("ReceivePkDataInUnionCopy", pk, new List<ItemValue>(), null);
             Push("UpdateUnionBossHP", boss);
             return true;
         }
@@ -1749,18 +1768,24 @@ namespace Servers
             return Account2.WarfareFights.FirstOrDefault(c => c.fight_id == pk_id);
         }
 
-        // 217: each copy of the big battle once.
+        // 217: each copy of the big battle is passed once, by a won fight.
         public Role_War_Copy StartWarCopy(int nGroupID, int nCopyID)
         {
             if (!BaseData.baseCopys.Any(c => c.group_id == nGroupID && c.copy_id == nCopyID) || Account.role_War_Copy.Any(c => c.group_id == nGroupID && c.copy_id == nCopyID))
             {
                 return null;
             }
+            PkData pk = FightMonster(CopyBoss(nGroupID, nCopyID));
+            if (pk.nWinID != LoginID)
+            {
+                Push("ReceivePkDataInBigBattle", pk, new List<ItemValue>());
+                return null;
+            }
             Role_War_Copy war = new Role_War_Copy { id = Account.role_War_Copy.Length + 1, login_id = Account.role_info.login_id, group_id = nGroupID, copy_id = nCopyID };
             Account.role_War_Copy = Append(Account.role_War_Copy, war);
             List<ItemValue> drops = CopyDrops(nGroupID, nCopyID);
             GiveAll(drops);
-            Push("ReceivePkDataInBigBattle", FightMonster(MonsterName(CopyBoss(nGroupID, nCopyID))), drops);
+            Push("ReceivePkDataInBigBattle", pk, drops);
             return war;
         }
 
@@ -1799,11 +1824,17 @@ namespace Servers
             throw new NotSupportedException();
         }
 
-        // 222: the first to pass a copy is its first killer.
+        // 222: a won fight passes a copy; the first to pass it is its first killer.
         public Role_Warrant_Copy ChallengeWarrant(int nGroupID, int nCopyID)
         {
             if (!BaseData.baseCopys.Any(c => c.group_id == nGroupID && c.copy_id == nCopyID))
             {
+                return null;
+            }
+            PkData pk = FightMonster(CopyBoss(nGroupID, nCopyID));
+            if (pk.nWinID != LoginID)
+            {
+                Push("ReceivePkDataInWanted", pk, new List<ItemValue>());
                 return null;
             }
             Role_Warrant_Copy warrant = new Role_Warrant_Copy
@@ -1822,7 +1853,7 @@ namespace Servers
             Account.role_Warrant_Copy = Append(Account.role_Warrant_Copy, warrant);
             List<ItemValue> drops = CopyDrops(nGroupID, nCopyID);
             GiveAll(drops);
-            Push("ReceivePkDataInWanted", FightMonster(MonsterName(CopyBoss(nGroupID, nCopyID))), drops);
+            Push("ReceivePkDataInWanted", pk, drops);
             return warrant;
         }
 
@@ -2104,21 +2135,34 @@ namespace Servers
         }
 
         /// <summary>
-        /// A fight the role's side wins against a named enemy (a monster), with no rounds to play.
+        /// A fight of the role's side against a monster of the config rows (PlayFight).
         /// </summary>
-        private PkData FightMonster(string enemyName)
+        private PkData FightMonster(int monsterId)
         {
-            PkData pk = new PkData();
-            AddSeats(pk, 0, Account);
-            pk.listSeatData.Add(new SeatData { fightTeam = 1, fashion = -1, name = enemyName, nTotalHp = 1 });
-            pk.nWinID = Account.role_info.login_id;
-            return pk;
+            return FightOne(MonsterSeat(monsterId));
         }
 
-        private string MonsterName(int monsterId)
+        /// <summary>
+        /// A fight of the role's side against one seat; none (no row) is no enemy, a fight the role wins without rounds.
+        /// </summary>
+        private PkData FightOne(Fighter enemy)
+        {
+            List<Fighter> fighters = Seats(0, Account);
+            if (enemy != null)
+            {
+                fighters.Add(enemy);
+            }
+            return PlayFight(fighters);
+        }
+
+        /// <summary>
+        /// A monster's seat (modelType Monster, modelId its id) with the HP, attack, defence and speed of its row, or null.
+        /// </summary>
+        private Fighter MonsterSeat(int monsterId)
         {
             Base_Monster monster = BaseData.baseMonsters.FirstOrDefault(c => c.monster_id == monsterId);
-            return monster == null ? string.Empty : monster.monster_name;
+            return monster == null ? null : new Fighter(1, 1, AnimationType.Monster, monster.monster_id, monster.monster_name, monster.monster_level,
+                monster.monster_HP, monster.monster_ATC, monster.monster_DEF, monster.monster_SPD);
         }
 
         /// <summary>

@@ -29,6 +29,35 @@ namespace Servers
         public List<PK_Result> PkResults;
     }
 
+    /// <summary>
+    /// A seat of a fight that the stand-in plays out (GameService.PlayFight), with the attributes it fights with.
+    /// </summary>
+    public class Fighter
+    {
+        public SeatData Seat = new SeatData();
+        public int Hp;
+        public int Attack;
+        public int Defence;
+        public int Speed;
+
+        public Fighter(int team, int seat, AnimationType modelType, long modelId, string name, int level, int hp, int attack, int defence, int speed)
+        {
+            Seat.fightTeam = team;
+            Seat.fightSeat = seat;
+            Seat.modelType = (int)modelType;
+            Seat.modelId = modelId;
+            Seat.fashion = -1;
+            Seat.name = name;
+            Seat.nLevel = level;
+            Seat.startHp = hp;
+            Seat.nTotalHp = hp;
+            Hp = hp;
+            Attack = attack;
+            Defence = defence;
+            Speed = speed;
+        }
+    }
+
     public partial class GameService : GameServer.IService.IServerService
     {
         public static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
@@ -54,6 +83,8 @@ namespace Servers
         public Role_MoneyTree MoneyTree;
         public List<PK_Result> PkResults;
         public List<Fight_Msg> FightMsgs = new List<Fight_Msg>();
+        // the rounds a fight plays at most (PlayFight)
+        public const int MaxRounds = 30;
 
         internal GameHost Host;
 
@@ -406,15 +437,14 @@ namespace Servers
         }
 
         /// <summary>
-        /// A fight between the role and another player, decided by fight force (the role wins a tie): the two sides
-        /// and their heroes in formation, no rounds. It is kept for GetPkData under a new pk id.
+        /// A fight between the role and another player, with their heroes in formation (PlayFight). It is kept for
+        /// GetPkData under a new pk id.
         /// </summary>
         public PkData Fight(RoleData enemy)
         {
-            PkData pk = new PkData();
-            AddSeats(pk, 0, Account);
-            AddSeats(pk, 1, enemy);
-            pk.nWinID = Account.role_info.role_fight_force >= enemy.role_info.role_fight_force ? Account.role_info.login_id : enemy.role_info.login_id;
+            List<Fighter> fighters = Seats(0, Account);
+            fighters.AddRange(Seats(1, enemy));
+            PkData pk = PlayFight(fighters);
             Fight_Msg msg = new Fight_Msg();
             msg.fight_id = FightMsgs.Count == 0 ? 1 : FightMsgs.Max(c => c.fight_id) + 1;
             msg.msg = Serialize(pk);
@@ -432,39 +462,74 @@ namespace Servers
             return pk;
         }
 
-        private static void AddSeats(PkData pk, int team, RoleData side)
+        /// <summary>
+        /// The seats of a side: the player (modelType its profession, modelId its sex) and its heroes in formation
+        /// (modelType Baby, modelId the hero's type), with their HP, attack, defence and speed.
+        /// </summary>
+        public static List<Fighter> Seats(int team, RoleData side)
         {
-            SeatData player = new SeatData();
-            player.fightTeam = team;
-            player.fightSeat = side.role_info_other.role_team_pos;
-            player.modelType = side.role_info.role_profession;
-            player.modelId = side.role_info.login_id;
-            player.fashion = -1;
-            player.name = side.role_info.role_name;
-            player.startHp = side.role_info.role_HP;
-            player.nTotalHp = side.role_info.role_HP;
-            player.nLevel = side.role_info.role_level;
-            player.playerId = side.role_info.login_id;
-            pk.listSeatData.Add(player);
+            Role_Info info = side.role_info;
+            List<Fighter> seats = new List<Fighter>();
+            Fighter player = new Fighter(team, side.role_info_other.role_team_pos, (AnimationType)info.role_profession, info.role_sex, info.role_name, info.role_level,
+                info.role_HP, info.role_ATC, info.role_DEF, info.role_SPD);
+            player.Seat.playerId = info.login_id;
+            seats.Add(player);
             foreach (BabyFormation formation in Formation(side))
             {
                 Role_Baby baby = side.role_babys.FirstOrDefault(c => c.role_baby_id == formation.nBabyID);
-                if (baby == null)
+                if (baby != null)
                 {
-                    continue;
+                    seats.Add(new Fighter(team, formation.nBabyPos, AnimationType.Baby, baby.baby_type_id, baby.baby_name, baby.baby_level,
+                        baby.baby_HP, baby.baby_ATC, baby.baby_DEF, baby.baby_SPD));
                 }
-                SeatData seat = new SeatData();
-                seat.fightTeam = team;
-                seat.fightSeat = formation.nBabyPos;
-                seat.modelType = baby.baby_type_id;
-                seat.modelId = baby.role_baby_id;
-                seat.fashion = -1;
-                seat.name = baby.baby_name;
-                seat.startHp = baby.baby_HP;
-                seat.nTotalHp = baby.baby_HP;
-                seat.nLevel = baby.baby_level;
-                pk.listSeatData.Add(seat);
             }
+            return seats;
+        }
+
+        /// <summary>
+        /// Plays a fight out in rounds. In a round each living seat, fastest first (then the left side, then the lower
+        /// seat), hits the other side's living seat of the lowest number for its attack less that seat's defence (at
+        /// least 1). The fight ends when a side has no seat standing, or after MaxRounds. The side with more HP left
+        /// wins: the one still standing, or at the cap the one with more HP, the left side (the role's) on a tie.
+        /// nWinID is the winning side's player (a monster side has none: -1).
+        /// </summary>
+        public static PkData PlayFight(List<Fighter> fighters)
+        {
+            PkData pk = new PkData();
+            pk.listSeatData.AddRange(fighters.Select(c => c.Seat));
+            List<Fighter> order = fighters.OrderByDescending(c => c.Speed).ThenBy(c => c.Seat.fightTeam).ThenBy(c => c.Seat.fightSeat).ToList();
+            for (int round = 0; round < MaxRounds && HpLeft(fighters, 0) > 0 && HpLeft(fighters, 1) > 0; round++)
+            {
+                foreach (Fighter actor in order)
+                {
+                    Fighter target = fighters.Where(c => c.Seat.fightTeam != actor.Seat.fightTeam && c.Hp > 0).OrderBy(c => c.Seat.fightSeat).FirstOrDefault();
+                    if (actor.Hp <= 0 || target == null)
+                    {
+                        continue;
+                    }
+                    target.Hp = Math.Max(0, target.Hp - Math.Max(1, actor.Attack - target.Defence));
+                    ActionData action = new ActionData();
+                    action.actTeam = actor.Seat.fightTeam;
+                    action.actSeat = actor.Seat.fightSeat;
+                    action.tarTeam = target.Seat.fightTeam;
+                    action.tarPos = target.Seat.fightSeat;
+                    ReactionData reaction = new ReactionData(target.Seat.fightTeam, target.Seat.fightSeat);
+                    reaction.attReaction = (int)AttackReaction.normal_atk;
+                    reaction.blood.Add(target.Hp);
+                    reaction.hp = target.Hp;
+                    action.listReaction.Add(reaction);
+                    pk.listActionData.Add(action);
+                }
+                pk.SetActionNum();
+            }
+            int winner = HpLeft(fighters, 0) >= HpLeft(fighters, 1) ? 0 : 1;
+            pk.nWinID = fighters.First(c => c.Seat.fightTeam == winner).Seat.playerId;
+            return pk;
+        }
+
+        private static int HpLeft(List<Fighter> fighters, int team)
+        {
+            return fighters.Where(c => c.Seat.fightTeam == team).Sum(c => c.Hp);
         }
 
         public static List<BabyFormation> Formation(RoleData role)

@@ -1,74 +1,65 @@
+using System.Linq;
 using Client;
 using GameServer.Service;
 using UnityEngine;
 using Xunit;
 
+// Fights that the game stand-in plays out from the screens' requests, played in the Battle scene to the result panel.
 public class BattleTests
 {
-    private static SeatData Seat(int team, string name)
+    private static Transform Seats(BattleControl battle, string team)
     {
-        SeatData seat = new SeatData();
-        seat.fightTeam = team;
-        seat.fightSeat = 0;
-        seat.modelType = 1;
-        seat.modelId = 1;
-        seat.name = name;
-        seat.startHp = 100;
-        seat.nTotalHp = 100;
-        return seat;
-    }
-
-    private static ActionData Hit(int team, int hp)
-    {
-        ActionData action = new ActionData();
-        action.actTeam = team;
-        action.actSeat = 0;
-        ReactionData reaction = new ReactionData(1 - team, 0);
-        reaction.attReaction = (int)AttackReaction.normal_atk;
-        reaction.blood.Add(hp - 100);
-        reaction.hp = hp;
-        action.listReaction.Add(reaction);
-        return action;
+        return battle.transform.Find("BattleCamera/Anchor/" + team);
     }
 
     [Fact]
-    public void TwoRoundFightPlaysToItsEndAndReturnsToBackScene()
+    public void ArenaChallengeOfAWeakerPlayerPlaysToTheWinAndReopensTheArena()
     {
-        Harness.NewEngine();
-        bool back = false;
-        EngineHost.RegisterScene("Arena", () => back = true);
-        GameFileData.baseData = new GBase_Datas();
-        GameRoleData.RoleData.roleInfo = new GameServer.Model.Role_Info();
-        GameRoleData.RoleData.roleInfo.login_id = 7;
-        Harness.GiveFrames("Animation/Baby/1", "daiji", "gongji", "shoushang", "siwang");
-        Harness.GiveFrames("SkillEffect/SingleSkill/gongji", "");
-        PkData fight = new PkData();
-        fight.listSeatData.Add(Seat(0, "A"));
-        fight.listSeatData[0].playerId = 7;
-        fight.listSeatData.Add(Seat(1, "B"));
-        fight.listActionData.Add(Hit(0, 60));
-        fight.SetActionNum();
-        fight.listActionData.Add(Hit(1, 0));
-        fight.SetActionNum();
-        BattleControl.ListPkData.Add(fight);
-        BattleControl.backSceneName = "Arena";
+        Servers.StandIns standIns = Harness.Home();
+        FightJobTests.ActivitiesHub();
+        ArenaController arena = FightJobTests.ArenaPanel();
+        Scenes.Tap("HomeUI.Ladder");
+        FighterObject first = arena.ArenaFighters[0].GetComponent<FighterObject>();
+        Assert.True(EngineHost.RunUntil(() => first.FighterName.text == "李逍遥"));
+        EngineHost.Click(first.gameObject);
 
-        Application.LoadLevel("Battle");
-        BattleControl battle = (BattleControl)Object.FindObjectOfType(typeof(BattleControl));
-        foreach (string seat in new string[] { "Left/0", "Right/0" })
-        {
-            // the seat prefab's hit effect plays once
-            battle.transform.Find("BattleCamera/Anchor/" + seat + "/SkillEffect/Animation").GetComponent<UISpriteAnimation>().loop = false;
-        }
-        EngineHost.RunFrame();
-        Assert.False(battle.bonus.activeSelf);
-        Assert.True(EngineHost.RunUntil(() => battle.bonus.activeSelf, 3000));
-        Assert.Equal(2, battle.actionIndex);
-        Assert.False(battle.transform.Find("BattleCamera/Anchor/Left/0").gameObject.activeSelf);
+        BattleControl battle = Harness.PlayBattle();
+        PkData fight = BattleControl.ListPkData.Single();
+        Assert.Equal(fight.listActionData.Count, battle.actionIndex);
+        Assert.Equal(0, fight.listActionData.Last().listReaction.Single().hp);
+        Assert.Equal(standIns.GameService.LoginID, fight.nWinID);
+        Assert.True(battle.bonus.transform.Find("Centre/1").gameObject.activeSelf);
+        Assert.All(Seats(battle, "Right").Cast<Transform>().Where(c => c.GetComponent<BattleItemControl>().itemSeatData != null),
+            c => Assert.True(c.Find("Death").gameObject.activeSelf));
 
         battle.SendMessage("OnClickBack");
-        EngineHost.RunFrame();
-        Assert.True(back);
+        Harness.BackHome();
+        FightJobTests.ActivitiesHub();
+        SceneControl.ArenaPanel.SetActive(false);
+        Assert.True(EngineHost.RunUntil(() => SceneControl.ArenaPanel.activeSelf));
+        Assert.True(SceneControl.HuoDong.activeSelf);
         Assert.Empty(BattleControl.ListPkData);
+    }
+
+    [Fact]
+    public void PkWithAStrongerFriendPlaysToTheLossAndComesBackHome()
+    {
+        Servers.StandIns standIns = Harness.Home();
+        FriendController friends = SocialJobTests.OpenFriends();
+        friends.SendMessage("OpenLookFriend", friends.transform.Find("FriendList/1/Is").gameObject);
+        friends.SendMessage("OnClickPK");
+
+        BattleControl battle = Harness.PlayBattle();
+        PkData fight = BattleControl.ListPkData.Single();
+        Assert.Equal("赵灵儿", fight.listSeatData.Single(c => c.fightTeam == 1 && c.playerId > 0).name);
+        Assert.Equal(fight.listActionData.Count, battle.actionIndex);
+        Assert.Equal(20002, fight.nWinID);
+        Assert.True(battle.bonus.transform.Find("Centre/-1").gameObject.activeSelf);
+        Assert.All(Seats(battle, "Left").Cast<Transform>(), c => Assert.False(c.gameObject.activeSelf));
+        Assert.Equal(0, standIns.GameService.PkResults.Last().pk_is_win);
+
+        battle.SendMessage("OnClickBack");
+        Harness.BackHome();
+        Assert.True(EngineHost.RunUntil(() => HomeUIController.mInstance != null && SceneControl.HomeUICamera.activeSelf));
     }
 }

@@ -2,25 +2,35 @@ using System.Collections.Generic;
 using System.Linq;
 using Client;
 using GameServer.Model;
+using GameServer.Service;
 using GameServer.ShareModel;
 using UnityEngine;
 using Xunit;
 
 public class FightJobTests : System.IDisposable
 {
-    // The tests stop at the hand-off: the fight is left unplayed, as the battle's end would leave it.
+    // Tests that stop at the hand-off leave the fight unplayed: reset as the battle's end would.
     public void Dispose()
     {
         BattleControl.battleBonus = null;
         BattleControl.showBtnClose = true;
     }
 
-    // The hand-off to the battle scene (J27).
-    private static void AssertBattle(string backScene)
+    // The hand-off to the battle scene (J27), and who won as the rounds played: the side they leave standing.
+    private static bool AssertBattle(string backScene)
     {
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Battle"));
-        Assert.Single(BattleControl.ListPkData);
+        PkData fight = BattleControl.ListPkData.Single();
         Assert.Equal(backScene, BattleControl.backSceneName);
+        Dictionary<int, int> hp = fight.listSeatData.ToDictionary(c => c.fightTeam * 100 + c.fightSeat, c => c.startHp);
+        foreach (ReactionData reaction in fight.listActionData.SelectMany(c => c.listReaction))
+        {
+            hp[reaction.reaTeam * 100 + reaction.reaSeat] = reaction.hp;
+        }
+        bool won = hp.Where(c => c.Key >= 100).Sum(c => c.Value) == 0;
+        Assert.True(won || hp.Where(c => c.Key < 100).Sum(c => c.Value) == 0);
+        Assert.Equal(won, fight.nWinID == GameRoleData.RoleData.roleInfo.login_id);
+        return won;
     }
 
     // The world map panel as the scene holds it: city 1 on the map, and city 1 (its prefab, loaded) with copy 1's building.
@@ -107,7 +117,7 @@ public class FightJobTests : System.IDisposable
         return DungeonScene();
     }
 
-    // The dungeon scene of copy 1: the grid prefab's tweened floors, the panels hidden, the quiz with four answers.
+    // The dungeon scene of copy 1: the grid prefab's tweened floors, the panels hidden.
     private static CopyGridControl DungeonScene()
     {
         CopyGridControl grid = (CopyGridControl)Object.FindObjectOfType(typeof(CopyGridControl));
@@ -117,45 +127,13 @@ public class FightJobTests : System.IDisposable
         {
             panel.SetActive(false);
         }
-        CopyQuestionControl quiz = grid.questionPanel.AddComponent<CopyQuestionControl>();
-        quiz.checks = new UICheckbox[4];
-        for (int i = 0; i < 4; i++)
-        {
-            quiz.checks[i] = grid.questionPanel.transform.Find("Check" + i).gameObject.AddComponent<UICheckbox>();
-        }
         EngineHost.RunFrame();
         return grid;
     }
 
-    [Fact]
-    public void DungeonQuizPaysTheRightAnswerAndRandomPkGoesToBattle()
+    // Copy 1 entered from the world map, at the stage the role stands on.
+    private static CopyGridControl EnterDungeon()
     {
-        Servers.StandIns standIns = Harness.Home();
-        CopyGridControl grid = Dungeon();
-        long gold = standIns.GameService.Account.role_info.role_gold;
-        standIns.GameService.Push("ReceiveCopyPassReward", 1);
-        Assert.True(EngineHost.RunUntil(() => grid.questionPanel.activeSelf));
-        CopyQuestionControl quiz = grid.questionPanel.GetComponent<CopyQuestionControl>();
-        Assert.Equal("三国中谁的武艺最高?", quiz.question.text);
-        UICheckbox right = quiz.checks.First(c => c.transform.Find("Label").GetComponent<UILabel>().text == "吕布");
-        right.isChecked = true;
-        quiz.SendMessage("OnBtn", right.gameObject);
-        quiz.SendMessage("OnBtn", new GameObject("Btn1"));
-        Assert.False(grid.questionPanel.activeSelf);
-        Assert.True(EngineHost.RunUntil(() => standIns.GameService.Account.role_info.role_gold == gold + 100));
-
-        standIns.GameService.Push("ReceiveChallengeMsgInCopy", "赵灵儿", new int[] { 12, 3, 900, 13001, 0 });
-        Assert.True(EngineHost.RunUntil(() => grid.challengePanel.activeSelf));
-        CopyChallengeControl challenge = grid.challengePanel.GetComponent<CopyChallengeControl>();
-        Assert.Equal("赵灵儿", challenge.nameLable.text);
-        challenge.SendMessage("OnPKClick");
-        AssertBattle("Copy");
-    }
-
-    [Fact]
-    public void DungeonFromTheWorldMapWalksToTheNextStageAndFightsItsMonster()
-    {
-        Servers.StandIns standIns = Harness.Home();
         CopyControl copy;
         CitysControl city = WorldMap(out copy);
         Scenes.Tap("HomeUI.World");
@@ -163,7 +141,26 @@ public class FightJobTests : System.IDisposable
         EngineHost.RunFrame();
         city.SendMessage("OnBuildClick", city.transform.Find("1/Building/1/Build").gameObject);
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Copy"));
-        CopyGridControl grid = DungeonScene();
+        return DungeonScene();
+    }
+
+    // The fight won as its rounds decided, shown on the result panel, and back to the dungeon.
+    private static CopyGridControl WinAndBackToDungeon(Servers.StandIns standIns)
+    {
+        BattleControl battle = Harness.PlayBattle();
+        Assert.Equal(0, BattleControl.ListPkData[0].listActionData.Last().listReaction.Single().hp);
+        Assert.Equal(standIns.GameService.LoginID, BattleControl.ListPkData[0].nWinID);
+        Assert.True(battle.bonus.transform.Find("Centre/1").gameObject.activeSelf);
+        battle.SendMessage("OnClickBack");
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Copy"));
+        return DungeonScene();
+    }
+
+    [Fact]
+    public void DungeonFromTheWorldMapWalksToTheNextStageAndFightsItsMonster()
+    {
+        Servers.StandIns standIns = Harness.Home();
+        CopyGridControl grid = EnterDungeon();
         Transform stage = grid.gridItem.parent.Find("1");
         Assert.True(stage.gameObject.activeSelf);
         Assert.DoesNotContain(grid.gridItem.parent.Cast<Transform>(), c => c.name == "2");
@@ -175,6 +172,11 @@ public class FightJobTests : System.IDisposable
         Assert.Equal(new int[] { 0, 1 }, GameRoleData.RoleData.roleSortLogs.Select(c => c.sort_id));
         Assert.Equal(new int[] { 0, 1 }, standIns.GameService.Account2.CopySortLogs.Select(c => c.sort_id));
         Assert.Equal(1, standIns.GameService.Account2.CopySortLogs[1].sort_is_cur_pos);
+
+        grid = WinAndBackToDungeon(standIns);
+        Assert.Equal(new Vector3(120, 0, 0), grid.player.localPosition);
+        Assert.Contains(grid.gridItem.parent.Cast<Transform>(), c => c.name == "2" && c.gameObject.activeSelf);
+        Assert.Empty(standIns.GameService.Account.role_copy_logs);
     }
 
     private static ItemValue Item(int type, int value)
@@ -209,7 +211,7 @@ public class FightJobTests : System.IDisposable
     }
 
     // The activities panel: its four tab check boxes send ClickBtn to it.
-    private static HuoDongHandler ActivitiesHub()
+    internal static HuoDongHandler ActivitiesHub()
     {
         GameObject panel = SceneControl.HuoDong;
         panel.SetActive(false);
@@ -244,7 +246,7 @@ public class FightJobTests : System.IDisposable
     }
 
     // The arena panel with its three fighter cards.
-    private static ArenaController ArenaPanel()
+    internal static ArenaController ArenaPanel()
     {
         GameObject panel = SceneControl.ArenaPanel;
         panel.SetActive(false);
@@ -272,8 +274,8 @@ public class FightJobTests : System.IDisposable
         Assert.False(arena.ArenaFighters[2].activeSelf);
 
         EngineHost.Click(first.gameObject);
-        AssertBattle("Home");
-        Assert.Equal(3, standIns.GameService.Account.role_info_other.role_arena_rank);
+        bool won = AssertBattle("Home");
+        Assert.Equal(won ? 3 : 5, standIns.GameService.Account.role_info_other.role_arena_rank);
         Assert.Equal(4, standIns.GameService.Account.role_info_other.role_arena_free_count);
     }
 
@@ -467,8 +469,8 @@ public class FightJobTests : System.IDisposable
         Assert.True(info.BtnFight.activeSelf);
         Assert.True(EngineHost.RunUntil(() => !TowerInfoController.isAnimation));
         info.SendMessage("OnClickFight");
-        AssertBattle("Home");
-        Assert.Equal(1, standIns.GameService.Account2.TrailCopies.Single().now_copy_id);
+        bool won = AssertBattle("Home");
+        Assert.Equal(won ? 1 : 0, standIns.GameService.Account2.TrailCopies.Single().now_copy_id);
     }
 
     [Fact]
@@ -512,8 +514,8 @@ public class FightJobTests : System.IDisposable
         wanted.SendMessage("GoAWanted", list.Find("1").gameObject);
         Assert.Equal("通关悬赏一后开放", Harness.Message());
         wanted.SendMessage("GoAWanted", list.Find("0").gameObject);
-        AssertBattle("Home");
-        Assert.Equal("测试玩家", standIns.GameService.Account2.FirstKills.Single().killer_name);
+        bool won = AssertBattle("Home");
+        Assert.Equal(won ? new string[] { "测试玩家" } : new string[0], standIns.GameService.Account2.FirstKills.Select(c => c.killer_name));
     }
 
     [Fact]
@@ -531,8 +533,8 @@ public class FightJobTests : System.IDisposable
         battle.SendMessage("GoABattle", list.Find("02").gameObject);
         Assert.Equal("通关黄巾之乱后开放", Harness.Message());
         battle.SendMessage("GoABattle", list.Find("01").gameObject);
-        AssertBattle("Home");
-        Assert.Single(standIns.GameService.Account.role_War_Copy);
+        bool won = AssertBattle("Home");
+        Assert.Equal(won ? 1 : 0, standIns.GameService.Account.role_War_Copy.Length);
     }
 
     [Fact]
@@ -559,8 +561,8 @@ public class FightJobTests : System.IDisposable
         Assert.Equal(gold - 1000, standIns.GameService.Account.role_info.role_gold);
 
         war.SendMessage("OnClickWar");
-        AssertBattle("Home");
-        Assert.Equal(1, standIns.GameService.Account2.CampFight.now_win_count);
+        bool won = AssertBattle("Home");
+        Assert.Equal(won ? 1 : 0, standIns.GameService.Account2.CampFight.now_win_count);
     }
 
     [Fact]

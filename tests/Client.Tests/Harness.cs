@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Client;
 using UnityEngine;
 using Xunit;
@@ -107,5 +109,39 @@ public static class Harness
                 atlas.spriteList.Add(sprite);
             }
         }
+    }
+
+    /// <summary>
+    /// The fight a screen sent to the Battle scene, played to its result panel. The art the scene's prefabs hold: each
+    /// model of the config rows with its four actions, the hit effect, and the seats' hit effect playing once.
+    /// </summary>
+    public static BattleControl PlayBattle()
+    {
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Battle"));
+        List<string> atlases = new List<string> { "SkillEffect/SingleSkill/gongji" };
+        atlases.AddRange(GameFileData.BaseData.baseRoleInfos.Select(c => "Animation/Player/" + c.role_animation));
+        atlases.AddRange(GameFileData.BaseData.baseBabys.Select(c => "Animation/Baby/" + c.baby_type_id));
+        atlases.AddRange(GameFileData.BaseData.baseMonsters.Select(c => "Animation/Monster/" + c.monster_animation));
+        foreach (string atlas in atlases.Distinct().Where(c => Resources.Load<UIAtlas>(c).spriteList.Count == 0))
+        {
+            GiveFrames(atlas, atlas == atlases[0] ? new string[] { "" } : new string[] { "daiji", "gongji", "shoushang", "siwang" });
+        }
+        BattleControl battle = (BattleControl)UnityEngine.Object.FindObjectOfType(typeof(BattleControl));
+        EngineHost.RunFrame();
+        foreach (BattleItemControl seat in battle.GetComponentsInChildren<BattleItemControl>())
+        {
+            seat.transform.Find("SkillEffect/Animation").GetComponent<UISpriteAnimation>().loop = false;
+        }
+        Assert.True(EngineHost.RunUntil(() => battle.bonus.activeSelf, 6000));
+        return battle;
+    }
+
+    /// <summary>
+    /// Back from a battle in Home, its first frame run (the panels are found), before the role data is in.
+    /// </summary>
+    public static void BackHome()
+    {
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Home"));
+        EngineHost.RunFrame();
     }
 }

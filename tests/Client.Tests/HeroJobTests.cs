@@ -111,7 +111,15 @@ public class HeroJobTests
         Assert.Equal("小虎", list.heroObjects[0].HeroName.text);
         Assert.Equal("weijihuo", list.heroObjects[0].State.spriteName);
         list.heroObjects[0].SendMessage("OnClickFight");
-        Assert.True(EngineHost.RunUntil(() => servers.GameService.Account.role_Mingjiangs.Any(c => c.mingjiang_id == 1)));
+        BattleControl battle = Harness.PlayBattle();
+        Assert.Equal("小虎", BattleControl.ListPkData[0].listSeatData.Last().name);
+        Assert.Equal(servers.GameService.LoginID, BattleControl.ListPkData[0].nWinID);
+        Assert.True(battle.bonus.transform.Find("Centre/1").gameObject.activeSelf);
+        Assert.Contains(servers.GameService.Account.role_Mingjiangs, c => c.mingjiang_id == 1);
+        battle.SendMessage("OnClickBack");
+        Harness.BackHome();
+        SceneControl.MingJiangPanel.SetActive(false);
+        Assert.True(EngineHost.RunUntil(() => SceneControl.MingJiangPanel.activeSelf));
     }
 
     [Fact]

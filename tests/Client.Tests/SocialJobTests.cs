@@ -1,6 +1,7 @@
 using System.Linq;
 using Client;
 using GameServer.Model;
+using GameServer.Service;
 using GameServer.ShareModel;
 using UnityEngine;
 using Xunit;
@@ -434,8 +435,9 @@ public class SocialJobTests
         Assert.True(EngineHost.RunUntil(() => copy.labels[2].text == "鼓舞：1"));
         copy.SendMessage("ClickFight");
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Battle"));
-        Assert.Single(BattleControl.ListPkData);
-        Assert.Equal(180, servers.GameService.Account2.UnionBoss.hp);
+        // the boss keeps the hp the rounds left it
+        ReactionData last = BattleControl.ListPkData.Single().listActionData.SelectMany(c => c.listReaction).Last(c => c.reaTeam == 1);
+        Assert.Equal(last.hp, servers.GameService.Account2.UnionBoss.hp);
     }
 
     // The mail panel with its eight list rows (Email00-Email07), opened from the Home menu.
@@ -497,7 +499,7 @@ public class SocialJobTests
 
     // The friend panel (Home gives it its controller) with its eight list rows, opened from the Home menu
     // until it shows the friend list (Home's own friend and apply requests may still be answered).
-    private static FriendController OpenFriends()
+    internal static FriendController OpenFriends()
     {
         GameObject panel = SceneControl.FriendPanel;
         panel.SetActive(false);
