@@ -1144,7 +1144,8 @@ namespace Servers
         }
 
         // 45: steps onto a stage: it becomes the role's place, then its event follows the reply:
-        // a monster (sort_type 0, 1) is fought (66) for its drops, a box (2) gives its drops (77)
+        // a monster (sort_type 0, 1) is fought (66) for its drops, a box (2) gives its drops (77);
+        // the last stage (sort_is_end), its fight won, passes the copy (PassCopy)
         public bool EnterSort(int group_id, int copy_id, int sort_id)
         {
             Base_Copy_Sort sort = BaseData.baseCopySorts.FirstOrDefault(c => c.group_id == group_id && c.copy_id == copy_id && c.sort_id == sort_id);
@@ -1159,10 +1160,12 @@ namespace Servers
             AddCopySortLog(group_id, copy_id, sort_id);
             List<ItemValue> drops = BaseData.baseDrops.Where(c => c.drop_id == sort.sort_value && c.drop_type == 0 && c.player_profession == Account.role_info.role_profession)
                 .Select(c => new ItemValue { nItemID = c.item_id, nType = c.item_type, nValue = c.item_value }).ToList();
+            bool won = true;
             if (sort.sort_type == 0 || sort.sort_type == 1)
             {
                 PkData pk = FightMonster(sort.sort_value);
-                drops = pk.nWinID == LoginID ? drops : new List<ItemValue>();
+                won = pk.nWinID == LoginID;
+                drops = won ? drops : new List<ItemValue>();
                 GiveAll(drops);
                 AfterReply.Add(() => Push("ReceivePkDataInCopy", pk, drops));
             }
@@ -1171,7 +1174,33 @@ namespace Servers
                 GiveAll(drops);
                 AfterReply.Add(() => Push("ReceiveRewardAtCopy", drops));
             }
+            if (won && sort.sort_is_end == 1)
+            {
+                PassCopy(group_id, copy_id);
+            }
             return true;
+        }
+
+        /// <summary>
+        /// A passed copy: its pass record (Role_Copy_Log, which opens its sweep) and the pass reward (82), the drops of
+        /// its boss for the role's profession: the first for the card every player turns, the second for the VIP card.
+        /// </summary>
+        private void PassCopy(int group_id, int copy_id)
+        {
+            Role_Copy_Log log = Account.role_copy_logs.FirstOrDefault(c => c.group_id == group_id && c.copy_id == copy_id);
+            if (log == null)
+            {
+                log = new Role_Copy_Log();
+                log.id = Account.role_copy_logs.Length + 1;
+                log.login_id = LoginID;
+                log.group_id = group_id;
+                log.copy_id = copy_id;
+                Account.role_copy_logs = Append(Account.role_copy_logs, log);
+            }
+            List<ItemValue> reward = CopyDrops(group_id, copy_id);
+            GiveAll(reward.Take(Account.role_info.role_vip > 0 ? 2 : 1).ToList());
+            AfterReply.Add(() => Push("ServerSendRoleCopyLog", log));
+            AfterReply.Add(() => Push("ReceiveCopyPassReward", reward));
         }
 
         private List<Role_Copy_Sort_Log> CopySortLogs(int group_id, int copy_id)

@@ -110,13 +110,6 @@ public class FightJobTests : System.IDisposable
         Assert.Equal(4, standIns.GameService.Account.role_copy_logs[0].sweep_count);
     }
 
-    private static CopyGridControl Dungeon()
-    {
-        CopyGridControl.baseCopy = GameFileData.BaseData.baseCopys[0];
-        Application.LoadLevel("Copy");
-        return DungeonScene();
-    }
-
     // The dungeon scene of copy 1: the grid prefab's tweened floors, the panels hidden.
     private static CopyGridControl DungeonScene()
     {
@@ -179,28 +172,36 @@ public class FightJobTests : System.IDisposable
         Assert.Empty(standIns.GameService.Account.role_copy_logs);
     }
 
-    private static ItemValue Item(int type, int value)
-    {
-        ItemValue item = new ItemValue();
-        item.nType = type;
-        item.nValue = value;
-        return item;
-    }
-
     [Fact]
-    public void FourthRewardCardIsForVipPlayersOnly()
+    public void LastStagePassesTheDungeonAndItsFourthRewardCardIsForVipPlayersOnly()
     {
         Servers.StandIns standIns = Harness.Home();
-        CopyGridControl grid = Dungeon();
+        for (int sort = 0; sort <= 2; sort++)
+        {
+            Role_Copy_Sort_Log log = new Role_Copy_Sort_Log();
+            log.login_id = standIns.GameService.LoginID;
+            log.group_id = 1;
+            log.copy_id = 1;
+            log.sort_id = sort;
+            standIns.GameService.Account2.CopySortLogs.Add(log);
+        }
+        long gold = standIns.GameService.Account.role_info.role_gold;
+        CopyGridControl grid = EnterDungeon();
+        EngineHost.Click(grid.gridItem.parent.Find("3").gameObject);
+        grid = WinAndBackToDungeon(standIns);
+        Assert.True(EngineHost.RunUntil(() => grid.boxPanel.activeSelf));
+        Assert.Equal(1, standIns.GameService.Account.role_copy_logs.Single().copy_id);
+        Assert.Equal(1, GameRoleData.RoleData.roleCopyLogs.Single().group_id);
+        // the last stage's drop and the first card: 100 gold each
+        Assert.Equal(gold + 200, standIns.GameService.Account.role_info.role_gold);
+
         SceneControl.ShowMessage = grid.transform.Find("ShowMessage").gameObject;
-        CopyBoxControl box = grid.boxPanel.AddComponent<CopyBoxControl>();
+        CopyBoxControl box = grid.boxPanel.GetComponent<CopyBoxControl>();
         box.gos = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
             box.gos[i] = grid.boxPanel.transform.Find(i.ToString()).gameObject;
         }
-        standIns.GameService.Push("ReceiveCopyPassReward", new List<ItemValue> { Item(14001, 100), Item(14002, 10) });
-        Assert.True(EngineHost.RunUntil(() => grid.boxPanel.activeSelf));
 
         box.SendMessage("ClickKa", box.gos[4]);
         Assert.Equal("VIP玩家才能领取", Harness.Message());
