@@ -1,7 +1,10 @@
 // Host example: what the Unity player does for the client scripts. Scenes are not written: each scene is its root script(s),
 // and the engine stand-in makes the blank objects they look up.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using Client;
 using UnityEngine;
 
 public static class Scenes
@@ -33,6 +36,24 @@ public static class Scenes
     private static void LoadBattle()
     {
         BattleControl battle = new GameObject("UI Root (2D)").AddComponent<BattleControl>();
+        // the seats, six formation places a side, whose hit effect plays once
+        foreach (string side in new string[] { "Left", "Right" })
+        {
+            for (int i = 1; i <= 6; i++)
+            {
+                battle.transform.Find("BattleCamera/Anchor/" + side + "/" + i + "/SkillEffect/Animation").gameObject.AddComponent<UISpriteAnimation>().loop = false;
+            }
+        }
+        // the art: an action ends after its last frame, and the placeholder atlases have none. Each model of the config
+        // rows gets frames of its four actions in the atlas CommonMethod.SetAnimation loads, the hit effect its own.
+        GiveFrames("SkillEffect/SingleSkill/gongji", "");
+        IEnumerable<string> models = GameFileData.BaseData.baseRoleInfos.Select(c => "Player/" + c.role_animation)
+            .Concat(GameFileData.BaseData.baseBabys.Select(c => "Baby/" + c.baby_type_id))
+            .Concat(GameFileData.BaseData.baseMonsters.Select(c => "Monster/" + c.monster_animation));
+        foreach (string model in models)
+        {
+            GiveFrames("Animation/" + model, "daiji", "gongji", "shoushang", "siwang");
+        }
         // the result panel, shown when the fight ends; after a loss, its four buttons to the screens that make the role stronger
         battle.bonus.SetActive(false);
         BonusControl result = battle.bonus.AddComponent<BonusControl>();
@@ -41,6 +62,25 @@ public static class Scenes
         for (int i = 1; i <= 4; i++)
         {
             battle.bonus.transform.Find("Centre/-1/Items/" + i).gameObject.AddComponent<UISprite>();
+        }
+    }
+
+    // Two frames (prefix1, prefix2) of each prefix in the placeholder atlas of a path, once.
+    private static void GiveFrames(string atlasPath, params string[] prefixes)
+    {
+        UIAtlas atlas = Resources.Load<UIAtlas>(atlasPath);
+        if (atlas.spriteList.Count > 0)
+        {
+            return;
+        }
+        foreach (string prefix in prefixes)
+        {
+            for (int i = 1; i <= 2; i++)
+            {
+                UIAtlas.Sprite sprite = new UIAtlas.Sprite();
+                sprite.name = prefix + i;
+                atlas.spriteList.Add(sprite);
+            }
         }
     }
 

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using Client;
 using UnityEngine;
 using Xunit;
@@ -95,43 +93,12 @@ public static class Harness
     }
 
     /// <summary>
-    /// The art a screen's animation plays: a placeholder atlas given frames named prefix+n for each prefix.
-    /// </summary>
-    public static void GiveFrames(string atlasPath, params string[] prefixes)
-    {
-        UIAtlas atlas = Resources.Load<UIAtlas>(atlasPath);
-        foreach (string prefix in prefixes)
-        {
-            for (int i = 1; i <= 2; i++)
-            {
-                UIAtlas.Sprite sprite = new UIAtlas.Sprite();
-                sprite.name = prefix + i;
-                atlas.spriteList.Add(sprite);
-            }
-        }
-    }
-
-    /// <summary>
-    /// The fight a screen sent to the Battle scene, played to its result panel. The art the scene's prefabs hold: each
-    /// model of the config rows with its four actions, the hit effect, and the seats' hit effect playing once.
+    /// The fight a screen sent to the Battle scene, played to its result panel.
     /// </summary>
     public static BattleControl PlayBattle()
     {
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Battle"));
-        List<string> atlases = new List<string> { "SkillEffect/SingleSkill/gongji" };
-        atlases.AddRange(GameFileData.BaseData.baseRoleInfos.Select(c => "Animation/Player/" + c.role_animation));
-        atlases.AddRange(GameFileData.BaseData.baseBabys.Select(c => "Animation/Baby/" + c.baby_type_id));
-        atlases.AddRange(GameFileData.BaseData.baseMonsters.Select(c => "Animation/Monster/" + c.monster_animation));
-        foreach (string atlas in atlases.Distinct().Where(c => Resources.Load<UIAtlas>(c).spriteList.Count == 0))
-        {
-            GiveFrames(atlas, atlas == atlases[0] ? new string[] { "" } : new string[] { "daiji", "gongji", "shoushang", "siwang" });
-        }
         BattleControl battle = (BattleControl)UnityEngine.Object.FindObjectOfType(typeof(BattleControl));
-        EngineHost.RunFrame();
-        foreach (BattleItemControl seat in battle.GetComponentsInChildren<BattleItemControl>())
-        {
-            seat.transform.Find("SkillEffect/Animation").GetComponent<UISpriteAnimation>().loop = false;
-        }
         Assert.True(EngineHost.RunUntil(() => battle.bonus.activeSelf, 6000));
         return battle;
     }
