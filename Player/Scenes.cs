@@ -54,8 +54,13 @@ public static class Scenes
         {
             GiveFrames("Animation/" + model, "daiji", "gongji", "shoushang", "siwang");
         }
-        // the result panel, shown when the fight ends; after a loss, its four buttons to the screens that make the role stronger
+        // the result panel, shown when the fight ends with the part of its outcome (won 1, lost -1, a replay 0);
+        // after a loss, its four buttons to the screens that make the role stronger
         battle.bonus.SetActive(false);
+        foreach (string outcome in new string[] { "1", "-1", "0" })
+        {
+            battle.bonus.transform.Find("Centre/" + outcome).gameObject.SetActive(false);
+        }
         BonusControl result = battle.bonus.AddComponent<BonusControl>();
         // each reward item comes in a frame after the one before it
         result.goodsItem.gameObject.AddComponent<SimpleAnimationControl>().frames = new int[] { 0 };

@@ -28,9 +28,10 @@ public class BattleTests
         Assert.Equal(fight.listActionData.Count, battle.actionIndex);
         Assert.Equal(0, fight.listActionData.Last().listReaction.Single().hp);
         Assert.Equal(standIns.GameService.LoginID, fight.nWinID);
-        Assert.True(battle.bonus.transform.Find("Centre/1").gameObject.activeSelf);
-        Assert.All(Seats(battle, "Right").Cast<Transform>().Where(c => c.GetComponent<BattleItemControl>().itemSeatData != null),
-            c => Assert.True(c.Find("Death").gameObject.activeSelf));
+        Assert.True(Harness.ShowsWin(battle));
+        // a fallen enemy leaves only its death effect on its seat
+        Assert.All(fight.listSeatData.Where(c => c.fightTeam == 1),
+            c => Assert.False(Seats(battle, "Right").Find(c.fightSeat + "/LabelName").gameObject.activeSelf));
 
         battle.SendMessage("OnClickBack");
         Harness.BackHome();
@@ -54,7 +55,7 @@ public class BattleTests
         Assert.Equal("赵灵儿", fight.listSeatData.Single(c => c.fightTeam == 1 && c.playerId > 0).name);
         Assert.Equal(fight.listActionData.Count, battle.actionIndex);
         Assert.Equal(20002, fight.nWinID);
-        Assert.True(battle.bonus.transform.Find("Centre/-1").gameObject.activeSelf);
+        Assert.False(Harness.ShowsWin(battle));
         Assert.All(Seats(battle, "Left").Cast<Transform>(), c => Assert.False(c.gameObject.activeSelf));
         Assert.Equal(0, standIns.GameService.PkResults.Last().pk_is_win);
 

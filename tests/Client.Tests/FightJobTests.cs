@@ -143,7 +143,7 @@ public class FightJobTests : System.IDisposable
         BattleControl battle = Harness.PlayBattle();
         Assert.Equal(0, BattleControl.ListPkData[0].listActionData.Last().listReaction.Single().hp);
         Assert.Equal(standIns.GameService.LoginID, BattleControl.ListPkData[0].nWinID);
-        Assert.True(battle.bonus.transform.Find("Centre/1").gameObject.activeSelf);
+        Assert.True(Harness.ShowsWin(battle));
         battle.SendMessage("OnClickBack");
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Copy"));
         return DungeonScene();

@@ -104,6 +104,16 @@ public static class Harness
     }
 
     /// <summary>
+    /// Whether the result panel shows the win (its part "1") rather than the loss (its part "-1").
+    /// </summary>
+    public static bool ShowsWin(BattleControl battle)
+    {
+        Transform centre = battle.bonus.transform.Find("Centre");
+        Assert.NotEqual(centre.Find("1").gameObject.activeSelf, centre.Find("-1").gameObject.activeSelf);
+        return centre.Find("1").gameObject.activeSelf;
+    }
+
+    /// <summary>
     /// Back from a battle in Home, its first frame run (the panels are found), before the role data is in.
     /// </summary>
     public static void BackHome()

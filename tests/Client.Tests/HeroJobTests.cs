@@ -114,7 +114,7 @@ public class HeroJobTests
         BattleControl battle = Harness.PlayBattle();
         Assert.Equal("小虎", BattleControl.ListPkData[0].listSeatData.Last().name);
         Assert.Equal(servers.GameService.LoginID, BattleControl.ListPkData[0].nWinID);
-        Assert.True(battle.bonus.transform.Find("Centre/1").gameObject.activeSelf);
+        Assert.True(Harness.ShowsWin(battle));
         Assert.Contains(servers.GameService.Account.role_Mingjiangs, c => c.mingjiang_id == 1);
         battle.SendMessage("OnClickBack");
         Harness.BackHome();
