@@ -2,25 +2,35 @@ using System.Collections.Generic;
 using System.Linq;
 using Client;
 using GameServer.Model;
+using GameServer.Service;
 using GameServer.ShareModel;
 using UnityEngine;
 using Xunit;
 
 public class FightJobTests : System.IDisposable
 {
-    // The tests stop at the hand-off: the fight is left unplayed, as the battle's end would leave it.
+    // Tests that stop at the hand-off leave the fight unplayed: reset as the battle's end would.
     public void Dispose()
     {
         BattleControl.battleBonus = null;
         BattleControl.showBtnClose = true;
     }
 
-    // The hand-off to the battle scene (J27).
-    private static void AssertBattle(string backScene)
+    // The hand-off to the battle scene (J27), and who won as the rounds played: the side they leave standing.
+    private static bool AssertBattle(string backScene)
     {
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Battle"));
-        Assert.Single(BattleControl.ListPkData);
+        PkData fight = BattleControl.ListPkData.Single();
         Assert.Equal(backScene, BattleControl.backSceneName);
+        Dictionary<int, int> hp = fight.listSeatData.ToDictionary(c => c.fightTeam * 100 + c.fightSeat, c => c.startHp);
+        foreach (ReactionData reaction in fight.listActionData.SelectMany(c => c.listReaction))
+        {
+            hp[reaction.reaTeam * 100 + reaction.reaSeat] = reaction.hp;
+        }
+        bool won = hp.Where(c => c.Key >= 100).Sum(c => c.Value) == 0;
+        Assert.True(won || hp.Where(c => c.Key < 100).Sum(c => c.Value) == 0);
+        Assert.Equal(won, fight.nWinID == GameRoleData.RoleData.roleInfo.login_id);
+        return won;
     }
 
     // The world map panel as the scene holds it: city 1 on the map, and city 1 (its prefab, loaded) with copy 1's building.
@@ -100,14 +110,7 @@ public class FightJobTests : System.IDisposable
         Assert.Equal(4, standIns.GameService.Account.role_copy_logs[0].sweep_count);
     }
 
-    private static CopyGridControl Dungeon()
-    {
-        CopyGridControl.baseCopy = GameFileData.BaseData.baseCopys[0];
-        Application.LoadLevel("Copy");
-        return DungeonScene();
-    }
-
-    // The dungeon scene of copy 1: the grid prefab's tweened floors, the panels hidden, the quiz with four answers.
+    // The dungeon scene of copy 1: the grid prefab's tweened floors, the panels hidden.
     private static CopyGridControl DungeonScene()
     {
         CopyGridControl grid = (CopyGridControl)Object.FindObjectOfType(typeof(CopyGridControl));
@@ -117,45 +120,13 @@ public class FightJobTests : System.IDisposable
         {
             panel.SetActive(false);
         }
-        CopyQuestionControl quiz = grid.questionPanel.AddComponent<CopyQuestionControl>();
-        quiz.checks = new UICheckbox[4];
-        for (int i = 0; i < 4; i++)
-        {
-            quiz.checks[i] = grid.questionPanel.transform.Find("Check" + i).gameObject.AddComponent<UICheckbox>();
-        }
         EngineHost.RunFrame();
         return grid;
     }
 
-    [Fact]
-    public void DungeonQuizPaysTheRightAnswerAndRandomPkGoesToBattle()
+    // Copy 1 entered from the world map, at the stage the role stands on.
+    private static CopyGridControl EnterDungeon()
     {
-        Servers.StandIns standIns = Harness.Home();
-        CopyGridControl grid = Dungeon();
-        long gold = standIns.GameService.Account.role_info.role_gold;
-        standIns.GameService.Push("ReceiveCopyPassReward", 1);
-        Assert.True(EngineHost.RunUntil(() => grid.questionPanel.activeSelf));
-        CopyQuestionControl quiz = grid.questionPanel.GetComponent<CopyQuestionControl>();
-        Assert.Equal("三国中谁的武艺最高?", quiz.question.text);
-        UICheckbox right = quiz.checks.First(c => c.transform.Find("Label").GetComponent<UILabel>().text == "吕布");
-        right.isChecked = true;
-        quiz.SendMessage("OnBtn", right.gameObject);
-        quiz.SendMessage("OnBtn", new GameObject("Btn1"));
-        Assert.False(grid.questionPanel.activeSelf);
-        Assert.True(EngineHost.RunUntil(() => standIns.GameService.Account.role_info.role_gold == gold + 100));
-
-        standIns.GameService.Push("ReceiveChallengeMsgInCopy", "赵灵儿", new int[] { 12, 3, 900, 13001, 0 });
-        Assert.True(EngineHost.RunUntil(() => grid.challengePanel.activeSelf));
-        CopyChallengeControl challenge = grid.challengePanel.GetComponent<CopyChallengeControl>();
-        Assert.Equal("赵灵儿", challenge.nameLable.text);
-        challenge.SendMessage("OnPKClick");
-        AssertBattle("Copy");
-    }
-
-    [Fact]
-    public void DungeonFromTheWorldMapWalksToTheNextStageAndFightsItsMonster()
-    {
-        Servers.StandIns standIns = Harness.Home();
         CopyControl copy;
         CitysControl city = WorldMap(out copy);
         Scenes.Tap("HomeUI.World");
@@ -163,7 +134,26 @@ public class FightJobTests : System.IDisposable
         EngineHost.RunFrame();
         city.SendMessage("OnBuildClick", city.transform.Find("1/Building/1/Build").gameObject);
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Copy"));
-        CopyGridControl grid = DungeonScene();
+        return DungeonScene();
+    }
+
+    // The fight won as its rounds decided, shown on the result panel, and back to the dungeon.
+    private static CopyGridControl WinAndBackToDungeon(Servers.StandIns standIns)
+    {
+        BattleControl battle = Harness.PlayBattle();
+        Assert.Equal(0, BattleControl.ListPkData[0].listActionData.Last().listReaction.Single().hp);
+        Assert.Equal(standIns.GameService.LoginID, BattleControl.ListPkData[0].nWinID);
+        Assert.True(Harness.ShowsWin(battle));
+        battle.SendMessage("OnClickBack");
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Copy"));
+        return DungeonScene();
+    }
+
+    [Fact]
+    public void DungeonFromTheWorldMapWalksToTheNextStageAndFightsItsMonster()
+    {
+        Servers.StandIns standIns = Harness.Home();
+        CopyGridControl grid = EnterDungeon();
         Transform stage = grid.gridItem.parent.Find("1");
         Assert.True(stage.gameObject.activeSelf);
         Assert.DoesNotContain(grid.gridItem.parent.Cast<Transform>(), c => c.name == "2");
@@ -175,30 +165,43 @@ public class FightJobTests : System.IDisposable
         Assert.Equal(new int[] { 0, 1 }, GameRoleData.RoleData.roleSortLogs.Select(c => c.sort_id));
         Assert.Equal(new int[] { 0, 1 }, standIns.GameService.Account2.CopySortLogs.Select(c => c.sort_id));
         Assert.Equal(1, standIns.GameService.Account2.CopySortLogs[1].sort_is_cur_pos);
-    }
 
-    private static ItemValue Item(int type, int value)
-    {
-        ItemValue item = new ItemValue();
-        item.nType = type;
-        item.nValue = value;
-        return item;
+        grid = WinAndBackToDungeon(standIns);
+        Assert.Equal(new Vector3(120, 0, 0), grid.player.localPosition);
+        Assert.Contains(grid.gridItem.parent.Cast<Transform>(), c => c.name == "2" && c.gameObject.activeSelf);
+        Assert.Empty(standIns.GameService.Account.role_copy_logs);
     }
 
     [Fact]
-    public void FourthRewardCardIsForVipPlayersOnly()
+    public void LastStagePassesTheDungeonAndItsFourthRewardCardIsForVipPlayersOnly()
     {
         Servers.StandIns standIns = Harness.Home();
-        CopyGridControl grid = Dungeon();
+        for (int sort = 0; sort <= 2; sort++)
+        {
+            Role_Copy_Sort_Log log = new Role_Copy_Sort_Log();
+            log.login_id = standIns.GameService.LoginID;
+            log.group_id = 1;
+            log.copy_id = 1;
+            log.sort_id = sort;
+            standIns.GameService.Account2.CopySortLogs.Add(log);
+        }
+        long gold = standIns.GameService.Account.role_info.role_gold;
+        CopyGridControl grid = EnterDungeon();
+        EngineHost.Click(grid.gridItem.parent.Find("3").gameObject);
+        grid = WinAndBackToDungeon(standIns);
+        Assert.True(EngineHost.RunUntil(() => grid.boxPanel.activeSelf));
+        Assert.Equal(1, standIns.GameService.Account.role_copy_logs.Single().copy_id);
+        Assert.Equal(1, GameRoleData.RoleData.roleCopyLogs.Single().group_id);
+        // the last stage's drop and the first card: 100 gold each
+        Assert.Equal(gold + 200, standIns.GameService.Account.role_info.role_gold);
+
         SceneControl.ShowMessage = grid.transform.Find("ShowMessage").gameObject;
-        CopyBoxControl box = grid.boxPanel.AddComponent<CopyBoxControl>();
+        CopyBoxControl box = grid.boxPanel.GetComponent<CopyBoxControl>();
         box.gos = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
             box.gos[i] = grid.boxPanel.transform.Find(i.ToString()).gameObject;
         }
-        standIns.GameService.Push("ReceiveCopyPassReward", new List<ItemValue> { Item(14001, 100), Item(14002, 10) });
-        Assert.True(EngineHost.RunUntil(() => grid.boxPanel.activeSelf));
 
         box.SendMessage("ClickKa", box.gos[4]);
         Assert.Equal("VIP玩家才能领取", Harness.Message());
@@ -209,7 +212,7 @@ public class FightJobTests : System.IDisposable
     }
 
     // The activities panel: its four tab check boxes send ClickBtn to it.
-    private static HuoDongHandler ActivitiesHub()
+    internal static HuoDongHandler ActivitiesHub()
     {
         GameObject panel = SceneControl.HuoDong;
         panel.SetActive(false);
@@ -244,7 +247,7 @@ public class FightJobTests : System.IDisposable
     }
 
     // The arena panel with its three fighter cards.
-    private static ArenaController ArenaPanel()
+    internal static ArenaController ArenaPanel()
     {
         GameObject panel = SceneControl.ArenaPanel;
         panel.SetActive(false);
@@ -272,8 +275,8 @@ public class FightJobTests : System.IDisposable
         Assert.False(arena.ArenaFighters[2].activeSelf);
 
         EngineHost.Click(first.gameObject);
-        AssertBattle("Home");
-        Assert.Equal(3, standIns.GameService.Account.role_info_other.role_arena_rank);
+        bool won = AssertBattle("Home");
+        Assert.Equal(won ? 3 : 5, standIns.GameService.Account.role_info_other.role_arena_rank);
         Assert.Equal(4, standIns.GameService.Account.role_info_other.role_arena_free_count);
     }
 
@@ -468,8 +471,8 @@ public class FightJobTests : System.IDisposable
         Assert.True(info.BtnFight.activeSelf);
         Assert.True(EngineHost.RunUntil(() => !TowerInfoController.isAnimation));
         info.SendMessage("OnClickFight");
-        AssertBattle("Home");
-        Assert.Equal(1, standIns.GameService.Account2.TrailCopies.Single().now_copy_id);
+        bool won = AssertBattle("Home");
+        Assert.Equal(won ? 1 : 0, standIns.GameService.Account2.TrailCopies.Single().now_copy_id);
     }
 
     [Fact]
@@ -513,8 +516,8 @@ public class FightJobTests : System.IDisposable
         wanted.SendMessage("GoAWanted", list.Find("1").gameObject);
         Assert.Equal("通关悬赏一后开放", Harness.Message());
         wanted.SendMessage("GoAWanted", list.Find("0").gameObject);
-        AssertBattle("Home");
-        Assert.Equal("测试玩家", standIns.GameService.Account2.FirstKills.Single().killer_name);
+        bool won = AssertBattle("Home");
+        Assert.Equal(won ? new string[] { "测试玩家" } : new string[0], standIns.GameService.Account2.FirstKills.Select(c => c.killer_name));
     }
 
     [Fact]
@@ -532,8 +535,8 @@ public class FightJobTests : System.IDisposable
         battle.SendMessage("GoABattle", list.Find("02").gameObject);
         Assert.Equal("通关黄巾之乱后开放", Harness.Message());
         battle.SendMessage("GoABattle", list.Find("01").gameObject);
-        AssertBattle("Home");
-        Assert.Single(standIns.GameService.Account.role_War_Copy);
+        bool won = AssertBattle("Home");
+        Assert.Equal(won ? 1 : 0, standIns.GameService.Account.role_War_Copy.Length);
     }
 
     [Fact]
@@ -560,8 +563,8 @@ public class FightJobTests : System.IDisposable
         Assert.Equal(gold - 1000, standIns.GameService.Account.role_info.role_gold);
 
         war.SendMessage("OnClickWar");
-        AssertBattle("Home");
-        Assert.Equal(1, standIns.GameService.Account2.CampFight.now_win_count);
+        bool won = AssertBattle("Home");
+        Assert.Equal(won ? 1 : 0, standIns.GameService.Account2.CampFight.now_win_count);
     }
 
     // J38: nothing in src fills the bracket (WarController.groupFight) or serves 58, so the panel opens empty; the

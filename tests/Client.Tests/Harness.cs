@@ -93,19 +93,32 @@ public static class Harness
     }
 
     /// <summary>
-    /// The art a screen's animation plays: a placeholder atlas given frames named prefix+n for each prefix.
+    /// The fight a screen sent to the Battle scene, played to its result panel.
     /// </summary>
-    public static void GiveFrames(string atlasPath, params string[] prefixes)
+    public static BattleControl PlayBattle()
     {
-        UIAtlas atlas = Resources.Load<UIAtlas>(atlasPath);
-        foreach (string prefix in prefixes)
-        {
-            for (int i = 1; i <= 2; i++)
-            {
-                UIAtlas.Sprite sprite = new UIAtlas.Sprite();
-                sprite.name = prefix + i;
-                atlas.spriteList.Add(sprite);
-            }
-        }
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Battle"));
+        BattleControl battle = (BattleControl)UnityEngine.Object.FindObjectOfType(typeof(BattleControl));
+        Assert.True(EngineHost.RunUntil(() => battle.bonus.activeSelf, 6000));
+        return battle;
+    }
+
+    /// <summary>
+    /// Whether the result panel shows the win (its part "1") rather than the loss (its part "-1").
+    /// </summary>
+    public static bool ShowsWin(BattleControl battle)
+    {
+        Transform centre = battle.bonus.transform.Find("Centre");
+        Assert.NotEqual(centre.Find("1").gameObject.activeSelf, centre.Find("-1").gameObject.activeSelf);
+        return centre.Find("1").gameObject.activeSelf;
+    }
+
+    /// <summary>
+    /// Back from a battle in Home, its first frame run (the panels are found), before the role data is in.
+    /// </summary>
+    public static void BackHome()
+    {
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Home"));
+        EngineHost.RunFrame();
     }
 }
