@@ -20,7 +20,7 @@ public static class Scenes
         EngineHost.RegisterScene("SelectRole", LoadSelectRole);
         EngineHost.RegisterScene("Home", LoadHome);
         EngineHost.RegisterScene("Battle", LoadBattle);
-        EngineHost.RegisterScene("Copy", () => new GameObject("Copy").AddComponent<CopyGridControl>());
+        EngineHost.RegisterScene("Copy", LoadCopy);
     }
 
     private static void LoadLogin()
@@ -39,9 +39,62 @@ public static class Scenes
         // the buttons that name the new role and begin with it, as the scene wires them
         foreach (string button in new string[] { "BtnDefineSex", "BtnBegin" })
         {
-            UIButtonMessage message = select.transform.Find(button).gameObject.AddComponent<UIButtonMessage>();
-            message.target = select.gameObject;
-            message.functionName = "OnClickButton";
+            Forward(select.transform.Find(button).gameObject, select.gameObject, "OnClickButton");
+        }
+    }
+
+    // A button whose tap NGUI forwards to target.functionName (UIButtonMessage).
+    private static void Forward(GameObject button, GameObject target, string functionName)
+    {
+        UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+        message.target = target;
+        message.functionName = functionName;
+    }
+
+    private static void LoadCopy()
+    {
+        CopyGridControl grid = new GameObject("Copy").AddComponent<CopyGridControl>();
+        // the stage prefab, whose floor and object tween in; the stage panels hidden until a stage opens one
+        grid.gridItem.Find("1").gameObject.AddComponent<TweenScale>();
+        grid.gridItem.Find("wu").gameObject.AddComponent<TweenAlpha>();
+        foreach (GameObject panel in new GameObject[] { grid.questionPanel, grid.challengePanel, grid.boxPanel })
+        {
+            panel.SetActive(false);
+        }
+        // the quiz: four answers, one to choose, each telling the panel it is chosen; confirm (Btn1) and close (Btn2)
+        CopyQuestionControl question = grid.questionPanel.AddComponent<CopyQuestionControl>();
+        question.checks = new UICheckbox[4];
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject answer = question.transform.Find("Answers/" + i).gameObject;
+            question.checks[i] = answer.AddComponent<UICheckbox>();
+            question.checks[i].radioButtonRoot = answer.transform.parent;
+            Forward(answer, question.gameObject, "OnBtn");
+        }
+        question.btn = question.transform.Find("Btn1").GetComponent<UIImageButton>();
+        Forward(question.btn.gameObject, question.gameObject, "OnBtn");
+        Forward(question.transform.Find("Btn2").gameObject, question.gameObject, "OnBtn");
+        // the challenge: the player's three counts and five hero places; fight and close
+        CopyChallengeControl challenge = grid.challengePanel.AddComponent<CopyChallengeControl>();
+        challenge.labels = new UILabel[3];
+        for (int i = 0; i < 3; i++)
+        {
+            challenge.labels[i] = challenge.transform.Find("Labels/" + i).GetComponent<UILabel>();
+        }
+        challenge.babys = new Transform[5];
+        for (int i = 0; i < 5; i++)
+        {
+            challenge.babys[i] = challenge.transform.Find("Babys/" + i);
+        }
+        Forward(challenge.transform.Find("BtnPK").gameObject, challenge.gameObject, "OnPKClick");
+        Forward(challenge.transform.Find("BtnClose").gameObject, challenge.gameObject, "OnCloseClick");
+        // the pass reward's cards: "0" to "3" for every player, "4" for VIP players; "5" turns them at random
+        CopyBoxControl box = grid.boxPanel.AddComponent<CopyBoxControl>();
+        box.gos = new GameObject[6];
+        for (int i = 0; i < 6; i++)
+        {
+            box.gos[i] = box.transform.Find(i.ToString()).gameObject;
+            Forward(box.gos[i], box.gameObject, i < 5 ? "ClickKa" : "ClickBtn1");
         }
     }
 

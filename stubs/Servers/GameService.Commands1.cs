@@ -13,6 +13,8 @@ namespace Servers
     {
         private int nextMatch;
         private int nextMingge;
+        // the player that the copy's challenge (84) named, whom CopyPK (108) fights
+        private RoleData copyChallenger;
 
         // 0: the role; the data RoleData does not carry follows as pushes
         public RoleData GetRoleData()
@@ -1143,7 +1145,8 @@ namespace Servers
         }
 
         // 45: steps onto a stage: it becomes the role's place, then its event follows the reply:
-        // a monster (sort_type 0, 1) is fought (66) for its drops, a box (2) gives its drops (77);
+        // a monster (sort_type 0, 1) is fought (66) for its drops, a box (2) gives its drops (77), a challenge (3) names
+        // the next player in turn, as the PK hall's match does (84), a talk (4) asks the question of its sort_value (83);
         // the last stage (sort_is_end), its fight won, passes the copy (PassCopy)
         public bool EnterSort(int group_id, int copy_id, int sort_id)
         {
@@ -1173,6 +1176,16 @@ namespace Servers
                 GiveAll(drops);
                 AfterReply.Add(() => Push("ReceiveRewardAtCopy", drops));
             }
+            else if (sort.sort_type == 3 && Players.Count > 0)
+            {
+                RoleData player = Players[nextMatch++ % Players.Count];
+                copyChallenger = player;
+                AfterReply.Add(() => Push("ReceiveChallengeMsgInCopy", player.role_info.role_name, ChallengeMsg(player)));
+            }
+            else if (sort.sort_type == 4)
+            {
+                AfterReply.Add(() => Push("ReceiveCopyPassReward", sort.sort_value));
+            }
             if (won && sort.sort_is_end == 1)
             {
                 PassCopy(group_id, copy_id);
@@ -1200,6 +1213,26 @@ namespace Servers
             GiveAll(reward.Take(Account.role_info.role_vip > 0 ? 2 : 1).ToList());
             AfterReply.Add(() => Push("ServerSendRoleCopyLog", log));
             AfterReply.Add(() => Push("ReceiveCopyPassReward", reward));
+        }
+
+        /// <summary>
+        /// What the copy's challenge panel shows of a player: its PK wins, losses and draws, its profession and sex, then
+        /// the type and quality of each hero in its formation.
+        /// </summary>
+        private static int[] ChallengeMsg(RoleData player)
+        {
+            Role_Info_Other other = player.role_info_other;
+            List<int> msg = new List<int> { other.role_pk_win, other.role_pk_lose, other.role_pk_equal, player.role_info.role_profession, player.role_info.role_sex };
+            foreach (BabyFormation formation in Formation(player))
+            {
+                Role_Baby baby = player.role_babys.FirstOrDefault(c => c.role_baby_id == formation.nBabyID);
+                if (baby != null)
+                {
+                    msg.Add(baby.baby_type_id);
+                    msg.Add(baby.baby_gradation);
+                }
+            }
+            return msg.ToArray();
         }
 
         private List<Role_Copy_Sort_Log> CopySortLogs(int group_id, int copy_id)

@@ -177,10 +177,16 @@ namespace Servers
             return true;
         }
 
-        // 108: answers the random-PK challenge (84), which no stage row marks, so it is never sent
+        // 108: takes up the copy's challenge (84): the role fights the player it named, pushed as the copy's fights are
         public void CopyPK()
         {
-            throw new NotSupportedException();
+            if (copyChallenger == null)
+            {
+                return;
+            }
+            PkData pk = Fight(copyChallenger);
+            copyChallenger = null;
+            Push("ReceivePkDataInCopy", pk, new List<ItemValue>());
         }
 
         // 109

@@ -33,7 +33,7 @@ public class FightJobTests : System.IDisposable
         return won;
     }
 
-    // The world map panel as the scene holds it: city 1 on the map, and city 1 (its prefab, loaded) with copy 1's building.
+    // The world map panel as the scene holds it: city 1 on the map, and city 1 (its prefab, loaded) with the buildings of copies 1 and 2.
     private static CitysControl WorldMap(out CopyControl copy)
     {
         GameObject panel = SceneControl.CopyPanel;
@@ -44,6 +44,7 @@ public class FightJobTests : System.IDisposable
         city.name = "Citys";
         city.audios = new AudioClip[] { new AudioClip() };
         city.transform.Find("1/Building/1/Build").gameObject.AddComponent<UISprite>();
+        city.transform.Find("1/Building/2/Build").gameObject.AddComponent<UISprite>();
         city.transform.Find("1/Sprite/0").gameObject.AddComponent<UISprite>();
         foreach (string player in new string[] { "Player1", "Player2", "Player3" })
         {
@@ -110,29 +111,23 @@ public class FightJobTests : System.IDisposable
         Assert.Equal(4, standIns.GameService.Account.role_copy_logs[0].sweep_count);
     }
 
-    // The dungeon scene of copy 1: the grid prefab's tweened floors, the panels hidden.
+    // The dungeon scene as Player holds it, its first frame run.
     private static CopyGridControl DungeonScene()
     {
         CopyGridControl grid = (CopyGridControl)Object.FindObjectOfType(typeof(CopyGridControl));
-        grid.gridItem.Find("1").gameObject.AddComponent<TweenScale>();
-        grid.gridItem.Find("wu").gameObject.AddComponent<TweenAlpha>();
-        foreach (GameObject panel in new GameObject[] { grid.questionPanel, grid.challengePanel, grid.boxPanel })
-        {
-            panel.SetActive(false);
-        }
         EngineHost.RunFrame();
         return grid;
     }
 
-    // Copy 1 entered from the world map, at the stage the role stands on.
-    private static CopyGridControl EnterDungeon()
+    // A copy of city 1 entered from the world map by its building, at the stage the role stands on.
+    private static CopyGridControl EnterDungeon(string building = "1")
     {
         CopyControl copy;
         CitysControl city = WorldMap(out copy);
         Scenes.Tap("HomeUI.World");
         copy.SendMessage("EnterCity", copy.transform.Find("WorldMap/Citys/1").gameObject);
         EngineHost.RunFrame();
-        city.SendMessage("OnBuildClick", city.transform.Find("1/Building/1/Build").gameObject);
+        city.SendMessage("OnBuildClick", city.transform.Find("1/Building/" + building + "/Build").gameObject);
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Copy"));
         return DungeonScene();
     }
@@ -195,20 +190,76 @@ public class FightJobTests : System.IDisposable
         // the last stage's drop and the first card: 100 gold each
         Assert.Equal(gold + 200, standIns.GameService.Account.role_info.role_gold);
 
-        SceneControl.ShowMessage = grid.transform.Find("ShowMessage").gameObject;
         CopyBoxControl box = grid.boxPanel.GetComponent<CopyBoxControl>();
-        box.gos = new GameObject[6];
-        for (int i = 0; i < 6; i++)
-        {
-            box.gos[i] = grid.boxPanel.transform.Find(i.ToString()).gameObject;
-        }
-
-        box.SendMessage("ClickKa", box.gos[4]);
+        EngineHost.Click(box.gos[4]);
         Assert.Equal("VIP玩家才能领取", Harness.Message());
         Assert.Equal(string.Empty, box.gos[4].transform.Find("Name").GetComponent<UILabel>().text);
-        box.SendMessage("ClickKa", box.gos[0]);
+        EngineHost.Click(box.gos[0]);
         Assert.Equal("金币 X100", box.gos[0].transform.Find("Name").GetComponent<UILabel>().text);
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Home"));
+    }
+
+    // Chooses an answer of the quiz, as tapped, and confirms it.
+    private static void Answer(CopyQuestionControl question, string answer)
+    {
+        EngineHost.Click(question.checks.Single(c => c.transform.Find("Label").GetComponent<UILabel>().text == answer).gameObject);
+        Assert.True(question.btn.isEnabled);
+        EngineHost.Click(question.btn.gameObject);
+        Assert.False(question.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void DungeonQuizPaysTheRightAnswerAndItsChallengeFightsThePlayerItNames()
+    {
+        Servers.StandIns standIns = Harness.Home();
+        // copy 1 passed opens copy 2: its quiz, its challenge, its boss
+        Role_Copy_Log log = new Role_Copy_Log();
+        log.login_id = standIns.GameService.LoginID;
+        log.group_id = 1;
+        log.copy_id = 1;
+        standIns.GameService.Account.role_copy_logs = new Role_Copy_Log[] { log };
+        standIns.GameService.Push("ServerSendRoleCopyLog", log);
+        Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleCopyLogs.Count == 1));
+        long gold = standIns.GameService.Account.role_info.role_gold;
+        CopyGridControl grid = EnterDungeon("2");
+        CopyQuestionControl question = grid.questionPanel.GetComponent<CopyQuestionControl>();
+
+        EngineHost.Click(grid.gridItem.parent.Find("1").gameObject);
+        Assert.True(EngineHost.RunUntil(() => grid.questionPanel.activeSelf));
+        Assert.Equal("三国中谁的武艺最高?", question.question.text);
+        Answer(question, "吕布");
+        Assert.True(EngineHost.RunUntil(() => standIns.GameService.Account.role_info.role_gold == gold + 100));
+        // asked again, a wrong answer pays nothing
+        standIns.GameService.Push("ReceiveCopyPassReward", 1);
+        Assert.True(EngineHost.RunUntil(() => grid.questionPanel.activeSelf));
+        Answer(question, "关羽");
+        EngineHost.RunFrames(10);
+        Assert.Equal(gold + 100, standIns.GameService.Account.role_info.role_gold);
+
+        // the challenge names the next player in turn, with its PK counts, profession-sex and hero; taken up, they fight
+        CopyChallengeControl challenge = grid.challengePanel.GetComponent<CopyChallengeControl>();
+        EngineHost.Click(grid.gridItem.parent.Find("2").gameObject);
+        Assert.True(EngineHost.RunUntil(() => grid.challengePanel.activeSelf));
+        Assert.Equal("李逍遥", challenge.nameLable.text);
+        Assert.Equal("13003-1", challenge.player.spriteName);
+        Assert.True(challenge.babys[0].Find("Profession").gameObject.activeSelf);
+        Assert.False(challenge.babys[1].Find("Profession").gameObject.activeSelf);
+        string name = challenge.playerName;
+        int[] msg = challenge.otherMsg;
+        EngineHost.Click(challenge.transform.Find("BtnPK").gameObject);
+        AssertBattle("Copy");
+        Assert.Equal(20001, BattleControl.ListPkData[0].listSeatData.First(c => c.fightTeam == 1).playerId);
+        Harness.PlayBattle().SendMessage("OnClickBack");
+        Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Copy"));
+        grid = DungeonScene();
+        // declined, the walk goes on with no fight
+        standIns.GameService.Push("ReceiveChallengeMsgInCopy", name, msg);
+        Assert.True(EngineHost.RunUntil(() => grid.challengePanel.activeSelf));
+        EngineHost.Click(grid.challengePanel.transform.Find("BtnClose").gameObject);
+        Assert.False(grid.challengePanel.activeSelf);
+        Assert.False(grid.isInvoking);
+        EngineHost.RunFrames(10);
+        Assert.Equal("Copy", Application.loadedLevelName);
     }
 
     // The activities panel: its four tab check boxes send ClickBtn to it.

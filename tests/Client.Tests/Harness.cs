@@ -85,10 +85,11 @@ public static class Harness
     }
 
     /// <summary>
-    /// The text the ShowMessage toast shows.
+    /// The text the ShowMessage toast of the loaded scene shows.
     /// </summary>
     public static string Message()
     {
+        Assert.True(SceneControl.ShowMessage != null);
         return SceneControl.ShowMessage.GetComponent<ShowMessage>().label.text;
     }
 

@@ -35,6 +35,7 @@ public class CopyGridControl : MonoBehaviour
 
     void Start()
     {
+        SceneControl.ShowMessage = transform.FindChild("PopUpCamera/Anchor/PopUpPanel/ShowMessage").gameObject;
         Env.TheU3DClient.RegisterInvokeInstance(null, this, "EnterSort", new Type[] { typeof(bool) });
         Env.TheU3DClient.RegisterInvokeInstance(null, this, "ReceivePkDataInCopy", new Type[] { typeof(PkData), typeof(List<ItemValue>) });
         Env.TheU3DClient.RegisterInvokeInstance(null, this, "ReceiveCopyPassReward", new Type[] { typeof(List<ItemValue>) });
