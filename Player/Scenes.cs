@@ -157,11 +157,16 @@ public static class Scenes
     private static void LoadHome()
     {
         GameObject home = new GameObject("UI Root (2D)");
+        GameObject homeUI = home.transform.Find("HomeUICamera/Anchor/Panel/HomeUI").gameObject;
+        // the sign-in button, the scene's own object, which the shipped newbie guide points at and arms
+        GameObject check = new GameObject("Check");
+        check.transform.parent = homeUI.transform.Find("TopRight/MenuTop");
+        Forward(check, homeUI, "Check");
         home.AddComponent<AudioSource>();
         home.AddComponent<SystemOpen>();
         home.AddComponent<HomeController>();
         home.AddComponent<PKHallControllerNew>();
-        home.transform.Find("HomeUICamera/Anchor/Panel/HomeUI").gameObject.AddComponent<HomeUIController>();
+        homeUI.AddComponent<HomeUIController>();
         // the newbie guide, its panel hidden until a guide shows
         home.transform.Find("NewbieGuideCamera").gameObject.AddComponent<NewbieGuide>();
         home.transform.Find("NewbieGuideCamera/Anchor/NewbieGuidePanel").gameObject.SetActive(false);

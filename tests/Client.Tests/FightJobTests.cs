@@ -187,15 +187,15 @@ public class FightJobTests : System.IDisposable
         Assert.True(EngineHost.RunUntil(() => grid.boxPanel.activeSelf));
         Assert.Equal(1, standIns.GameService.Account.role_copy_logs.Single().copy_id);
         Assert.Equal(1, GameRoleData.RoleData.roleCopyLogs.Single().group_id);
-        // the last stage's drop and the first card: 100 gold each
-        Assert.Equal(gold + 200, standIns.GameService.Account.role_info.role_gold);
+        // the last stage's drop (100 gold and 2 精铁) and the first card (2 精铁)
+        Assert.Equal(gold + 100, standIns.GameService.Account.role_info.role_gold);
 
         CopyBoxControl box = grid.boxPanel.GetComponent<CopyBoxControl>();
         EngineHost.Click(box.gos[4]);
         Assert.Equal("VIP玩家才能领取", Harness.Message());
         Assert.Equal(string.Empty, box.gos[4].transform.Find("Name").GetComponent<UILabel>().text);
         EngineHost.Click(box.gos[0]);
-        Assert.Equal("金币 X100", box.gos[0].transform.Find("Name").GetComponent<UILabel>().text);
+        Assert.Equal("精铁 X2", box.gos[0].transform.Find("Name").GetComponent<UILabel>().text);
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Home"));
     }
 
@@ -582,6 +582,7 @@ public class FightJobTests : System.IDisposable
         Scenes.Tap("HomeUI.BigBattle");
         Transform list = panel.transform.Find("BattleList");
         Assert.Equal("黄巾之乱", list.Find("01/Before/Name").GetComponent<UILabel>().text);
+        Assert.Equal("2", list.Find("01/Before/Item/Movable/Label").GetComponent<UILabel>().text);
 
         battle.SendMessage("GoABattle", list.Find("02").gameObject);
         Assert.Equal("通关黄巾之乱后开放", Harness.Message());

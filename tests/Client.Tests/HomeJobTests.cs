@@ -314,8 +314,7 @@ public class HomeJobTests
         Harness.CreateRole();
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Home"));
         // the sign-in button of the scene
-        GameObject check = new GameObject("Check");
-        check.transform.parent = GameObject.Find("UI Root (2D)").transform.Find("HomeUICamera/Anchor/Panel/HomeUI/TopRight/MenuTop");
+        GameObject check = GameObject.Find("UI Root (2D)").transform.Find("HomeUICamera/Anchor/Panel/HomeUI/TopRight/MenuTop/Check").gameObject;
 
         // the guide of the shipped files points at it; its start is saved, its story dialog waits for its end
         Assert.True(EngineHost.RunUntil(() => check.GetComponent<TriggerNewbieGuide>() != null));
@@ -329,7 +328,7 @@ public class HomeJobTests
         Assert.NotEqual("欢迎来到江湖", sentence.text);
         Assert.DoesNotContain(servers.GameService.Account.role_guides, c => c.guide_type == (int)GuideType.Dialog);
 
-        EngineHost.Click(check);
+        Scenes.Tap("Check");
         Assert.True(EngineHost.RunUntil(() => !panel.activeSelf));
         Assert.True(EngineHost.RunUntil(() => sentence.text == "欢迎来到江湖"));
         Assert.Contains(servers.GameService.Account.role_guides, c => c.guide_id == 1 && c.guide_type == (int)GuideType.Guide);

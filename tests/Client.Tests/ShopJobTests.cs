@@ -383,6 +383,8 @@ public class ShopJobTests
         Assert.Equal(51000, servers.GameService.Account.role_info.role_gold);
         Assert.Equal(990, servers.GameService.Account.role_info.role_gold_ingot);
         Assert.Equal(1, servers.GameService.Account.role_books[0].is_reward);
+        // the chapter marks refreshed: page 2's monster, lit and not rewarded, keeps its mark
+        Assert.Equal("可领取奖励", book.transform.Find("MissionLine/2/RewardL").GetComponent<UILabel>().text);
         book.SendMessage("Rewards");
         Assert.Equal("奖励已经领取", Harness.Message());
 
