@@ -77,17 +77,23 @@ public class FightJobTests : System.IDisposable
         Assert.Equal(0, GameRoleData.RoleData.roleSortLogs.Single().sort_id);
     }
 
+    // Copy 1 passed, swept sweepCount times: the store's pass record, pushed as the server does.
+    private static void PassCopy1(Servers.StandIns standIns, int sweepCount)
+    {
+        Role_Copy_Log log = new Role_Copy_Log();
+        log.login_id = standIns.GameService.LoginID;
+        log.group_id = 1;
+        log.copy_id = 1;
+        log.sweep_count = sweepCount;
+        standIns.GameService.Account.role_copy_logs = new Role_Copy_Log[] { log };
+        standIns.GameService.Push("ServerSendRoleCopyLog", log);
+    }
+
     [Fact]
     public void SweepIsFreeUpToTheVipCountThenCostsIngots()
     {
         Servers.StandIns standIns = Harness.Home();
-        Role_Copy_Log log = new Role_Copy_Log();
-        log.login_id = GameRoleData.RoleData.roleInfo.login_id;
-        log.group_id = 1;
-        log.copy_id = 1;
-        log.sweep_count = 2;
-        standIns.GameService.Account.role_copy_logs = new Role_Copy_Log[] { log };
-        standIns.GameService.Push("ServerSendRoleCopyLog", log);
+        PassCopy1(standIns, 2);
         CopyControl copy;
         CitysControl city = WorldMap(out copy);
         Scenes.Tap("HomeUI.World");
@@ -213,12 +219,7 @@ public class FightJobTests : System.IDisposable
     {
         Servers.StandIns standIns = Harness.Home();
         // copy 1 passed opens copy 2: its quiz, its challenge, its boss
-        Role_Copy_Log log = new Role_Copy_Log();
-        log.login_id = standIns.GameService.LoginID;
-        log.group_id = 1;
-        log.copy_id = 1;
-        standIns.GameService.Account.role_copy_logs = new Role_Copy_Log[] { log };
-        standIns.GameService.Push("ServerSendRoleCopyLog", log);
+        PassCopy1(standIns, 0);
         Assert.True(EngineHost.RunUntil(() => GameRoleData.RoleData.roleCopyLogs.Count == 1));
         long gold = standIns.GameService.Account.role_info.role_gold;
         CopyGridControl grid = EnterDungeon("2");
