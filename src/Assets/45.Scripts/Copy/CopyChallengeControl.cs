@@ -14,6 +14,7 @@ public class CopyChallengeControl : MonoBehaviour {
     void OnEnable () {
         if (playerName == string.Empty || otherMsg == null || otherMsg.Length < 5) {
             gameObject.SetActive (false);
+            return;
         }
         nameLable.text = playerName;
         for (int i = 0; i < labels.Length; i++) {
@@ -40,7 +41,7 @@ public class CopyChallengeControl : MonoBehaviour {
     }
     
     void OnDisable () {
-        for (int i = 0; i < labels.Length; i++) {
+        for (int i = 0; otherMsg != null && i < labels.Length; i++) {
             labels[i].text = labels[i].text.Replace (otherMsg[i].ToString (), string.Empty);
         }
         playerName = string.Empty;
