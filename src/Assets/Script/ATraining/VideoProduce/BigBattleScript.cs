@@ -159,13 +159,13 @@ public class BigBattleScript : MonoBehaviour
 		for (int i = 0; i < GameRoleData.RoleData.roleWarCopy.Count; i ++)
 		{
 			Transform copy = BattleList.Find(GameRoleData.RoleData.roleWarCopy[i].copy_id.ToString("00"));
-			if (copy != null)
+			if (copy != null && GameRoleData.RoleData.roleWarCopy[i].group_id == groupId)
 			{
 				copy.Find("Before/Pass").GetComponent<UITexture>().alpha = 1;
 				nShowMessage[copy.name] = "已挑战";
 			}
 		}
-		StartCoroutine(WaitEnter(ReturnScrollBarValue(GameRoleData.RoleData.roleWarCopy.Count + 1, baseCopy.Count)));
+		StartCoroutine(WaitEnter(ReturnScrollBarValue(GameRoleData.RoleData.roleWarCopy.Where(c => c.group_id == groupId).Count() + 1, baseCopy.Count)));
 	}
 
 	IEnumerator WaitEnter(float n)
