@@ -193,6 +193,11 @@ public class HolidayActivityController : MonoBehaviour
         {
             WWW www = new WWW(URL);
             yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                www.Dispose();
+                yield break;
+            }
             using (FileStream fs = new FileStream(path, FileMode.Create))
             {
                 fs.Write(www.bytes, 0, www.bytes.Length);
