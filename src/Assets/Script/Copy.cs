@@ -53,6 +53,7 @@ public class CopyQuestionControl : MonoBehaviour
             }
             else
             {
+                checks[i].gameObject.SetActive(true);
                 int num = Env.Rnd.Next(questionInfo.Count);
                 checks[i].transform.FindChild("Label").GetComponent<UILabel>().text = questionInfo[num];
                 questionInfo.RemoveAt(num);
