@@ -234,6 +234,7 @@ public class ItemJobTests
         Assert.Equal(2, wares[0].ItemData.ItemNum);
         Assert.False(SceneControl.CharacterPanel.activeSelf);
         wares[1].SendMessage("OnDrop", cells[1].gameObject);
+        Assert.Equal(7, GameRoleData.RoleData.rolePacks.First(c => c.item_id == 30001 && c.item_state == 16003).item_num);
         Assert.True(EngineHost.RunUntil(() => servers.GameService.FindPack(30001, 15003, 16003).item_num == 7));
         Assert.Null(servers.GameService.FindPack(30001, 15003, 16001));
         Assert.True(EngineHost.RunUntil(() => cells[1].ItemData.ItemType == GameDataType.Null));
@@ -261,6 +262,25 @@ public class ItemJobTests
         Assert.Equal(-1, cells[2].ItemData.ItemID);
         Assert.Equal(34, servers.GameService.Account.role_info_other.role_pack_item_count_all);
         Assert.Equal(960, servers.GameService.Account.role_info.role_gold_ingot);
+    }
+
+    [Fact]
+    public void WarehouseStackTakenOutJoinsTheBagsStackOfTheSameItem()
+    {
+        Servers.StandIns servers = Harness.Home();
+        GameObject panel = SceneControl.BackpackPanel;
+        Attach<BackpackControl>(panel);
+        PackItemControl[] cells = Cells<PackItemControl>(panel, "Items", 16);
+        Attach<WarehouseControl>(SceneControl.WarehousePanel);
+        WareItemControl[] wares = Cells<WareItemControl>(SceneControl.WarehousePanel, "Items", 16);
+
+        Menu("Backpack");
+        EngineHost.RunFrames(2);
+        panel.SendMessage("OpenWare");
+        SceneControl.WarehousePanel.SetActive(true);
+        cells[1].SendMessage("OnDrop", wares[0].gameObject);
+        Assert.Equal("7", cells[1].ItemData.itemLabel.text);
+        Assert.True(EngineHost.RunUntil(() => servers.GameService.FindPack(30001, 15003, 16001).item_num == 7));
     }
 
     [Fact]

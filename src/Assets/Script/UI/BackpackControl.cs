@@ -426,7 +426,7 @@ public class BackpackControl : MonoBehaviour
                     };
                 }
                 if (mNum == -1) {
-                    rolePack2.item_num = rolePack.item_num;
+                    rolePack2.item_num += rolePack.item_num;
                     rolePack.item_num = 0;
                 } else {
                     rolePack2.item_num += mNum;
@@ -439,6 +439,7 @@ public class BackpackControl : MonoBehaviour
             }
         } else if (mUseType == 2) {
             if (CommonMethod.BackpackAddItemJudge(ItemState.ITEM_PACK, (ItemType)mType, mId, false)) {
+                if (rolePack == null)
                 rolePack = new Role_Pack
                 {
                     item_state = 16001,
@@ -451,7 +452,7 @@ public class BackpackControl : MonoBehaviour
                     item_pos = rolePack2.item_pos
                 };
                 if (mNum == -1) {
-                    rolePack.item_num = rolePack2.item_num;
+                    rolePack.item_num += rolePack2.item_num;
                     rolePack2.item_num = 0;
                 } else {
                     rolePack.item_num += mNum;
