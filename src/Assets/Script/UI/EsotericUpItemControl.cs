@@ -138,11 +138,15 @@ public class EsotericUpItemControl : MonoBehaviour
 
         if (isMax)
         {
-            while (nextEsoteric != null && nextEsoteric.esoteric_open_level <= Client.GameRoleData.RoleData.roleInfo.role_level)
+            int maxLevel = int.Parse(Client.GameFileData.BaseData.baseDatas.FirstOrDefault(c => c.base_id == 1001).base_value);
+            while (nextEsoteric != null && nextEsoteric.esoteric_open_level <= Client.GameRoleData.RoleData.roleInfo.role_level && nextEsoteric.esoteric_level <= maxLevel)
             {
                 curEsoteric = nextEsoteric;
                 nextEsoteric = Client.GameFileData.BaseData.baseEsoterics.FirstOrDefault(c => c.esoteric_id == curEsoteric.esoteric_next_id);
-                SetMoney(curEsoteric, ref NeiliNum, ref GoldNum, ref IngotNum);
+                if (nextEsoteric != null && nextEsoteric.esoteric_open_level <= Client.GameRoleData.RoleData.roleInfo.role_level && nextEsoteric.esoteric_level <= maxLevel)
+                {
+                    SetMoney(curEsoteric, ref NeiliNum, ref GoldNum, ref IngotNum);
+                }
             }
         }
         transform.FindChild("Label_Next1").GetComponent<UILabel>().text = curEsoteric.esoteric_level.ToString();
