@@ -397,5 +397,6 @@ public class ShopJobTests
         Assert.False(chapter.activeSelf);
         Assert.Equal(1010, servers.GameService.Account.role_info.role_gold_ingot);
         Assert.Contains(servers.GameService.Account.role_books, c => c.book_id == 1000);
+        Assert.Contains(GameRoleData.RoleData.roleBook, c => c.book_id == 1000 && c.is_reward == 1);
     }
 }

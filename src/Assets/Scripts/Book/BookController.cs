@@ -284,7 +284,7 @@ public class BookController : MonoBehaviour
             //图标修改
             MissionLine.FindChild(lastSentID + "/RewardIcon").gameObject.SetActive(false);
             //数据保存
-            Base_Book bb =GameFileData.baseData.baseBook.Where(b => (b.page_id == lastSentID)).FirstOrDefault();
+            Base_Book bb =GameFileData.baseData.baseBook.Where(b => (b.page_id == lastSentID && b.baby_id == -1)).FirstOrDefault();
             if (bb!=null)
             {
                 Role_Book rb = GameRoleData.RoleData.roleBook.Where(br => (br.book_id == bb.book_id)).FirstOrDefault();
