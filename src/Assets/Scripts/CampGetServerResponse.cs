@@ -83,6 +83,13 @@ public class CampGetServerResponse : MonoBehaviour {
 		MYCampReport.nGold = nGold;
 		MYCampReport.num = num;
 		mYCampReports.Add(MYCampReport);
+
+		if(Application.loadedLevelName != "Home" || !startBool || SceneControl.CampValue == null)
+		{
+			return;
+		}
+
+		SetMyCampReport(MYCampReport);
 	}
 	private void SetMyCampReport(MYCampReport mYCampReport) {
 		clone = Instantiate (prefab) as GameObject;
