@@ -33,6 +33,7 @@ public class CitysControl : MonoBehaviour
         if (CitysControl.baseGroup == null)
         {
 			copyControl.OpenWorldMap();
+            return;
         }
         HomeController hCtrl = SceneControl.SceneControlSelf.GetComponent<HomeController>();
         if (hCtrl != null)
