@@ -49,6 +49,26 @@ public class StartTests
     }
 
     [Fact]
+    public void GameServerDownShowsTheFailureOnEveryTryAndEndsTheWait()
+    {
+        Servers.StandIns servers = Harness.StartServers("tester1");
+        servers.GameHost.Stop();
+        Application.LoadLevel("Login");
+        LoginScript login = (LoginScript)Object.FindObjectOfType(typeof(LoginScript));
+        Assert.True(EngineHost.RunUntil(() => LoginScript.lastServer != null && PlayerPrefs.GetString("uid_cy") == "tester1"));
+        GameObject popUp = login.TipPanel.GetComponent<PopUpController>().PopUpBoxes;
+        popUp.SetActive(false);
+        for (int i = 0; i < 2; i++)
+        {
+            Scenes.Tap("Login.OnEnterGame");
+            Assert.True(EngineHost.RunUntil(() => popUp.activeSelf));
+            login.TipPanel.SendMessage("OnClickOK");
+        }
+        EngineHost.RunFrames(200);
+        Assert.False(login.waitData.WaitPanel.activeSelf);
+    }
+
+    [Fact]
     public void AccountWithoutRoleCreatesOneInSelectRoleThenLoadsHome()
     {
         Servers.StandIns servers = Harness.Login("newbie1", "SelectRole");

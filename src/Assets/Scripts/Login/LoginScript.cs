@@ -820,6 +820,7 @@ public class LoginScript : MonoBehaviour
         Client.Env.TheU3DClient = new Client<IServerService, Client.IClientService>(1024 * 300, 1024 * 2, 10000, 1024 * 4, Client.Env.KeyWithGameServer, true);
 
         Client.Env.ServerID = serverInfo.ServerId;
+        isShow = false;
 
         Client.Env.TheU3DClient.RegisterInvokeInstance(null, this, "CreateRole", typeof(int), typeof(Role_Info),
             typeof(Role_Info_Other));
