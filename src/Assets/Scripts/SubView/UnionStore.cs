@@ -14,6 +14,13 @@ public class UnionStore : MonoBehaviour {
         contribution.text = "[f9e291]帮派个人贡献:[-]" + "[f6f0d7]" + MyBpInfo.unionMembers[0].role_union_member.union_member_weath + "[-]"; 
         CreatItems();
     }
+    void OnDisable()
+    {
+        foreach (Transform t in itemsPanel.transform)
+        {
+            Destroy(t.gameObject);
+        }
+    }
     void CreatItems()
     {
         var canStore = from c in Client.GameRoleData.RoleData.roleStore
