@@ -51,6 +51,8 @@ public class BlackShopController : MonoBehaviour
         {
             SceneControl.ShowMessage.GetComponent<ShowMessage>().Show(ChineseScript.ModernBuyOK);
             OnEnable();
+            CancelInvoke("UpdateTime");
+            Introduction();
         }
     }
 
