@@ -21,6 +21,8 @@ public class WarController : MonoBehaviour {
         if(groupFight != null)
         {
             groupFightMsg = ReMap(groupFight.ToArray());
+            if (groupFightMsg == null || groupFightMsg.Count < 14)
+                return;
 
             SetCompany(transform.FindChild("Companys/0"),groupFightMsg[0].group);
             SetCompany(transform.FindChild("Companys/1"),groupFightMsg[1].group);
