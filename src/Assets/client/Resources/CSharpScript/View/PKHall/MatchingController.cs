@@ -130,7 +130,7 @@ public class MatchingController : MonoBehaviour
             Interface.FindChild("Information").FindChild("Record").GetComponent<UILabel>().text = playerInfo.nWinCount + "胜" + playerInfo.nEqualCount + "平" + playerInfo.nLoseCount + "败";
             if (playerInfo.nWinCount + playerInfo.nEqualCount + playerInfo.nLoseCount != 0)
             {
-                Interface.FindChild("Information").FindChild("Win").GetComponent<UILabel>().text = string.Empty + playerInfo.nWinCount / (playerInfo.nWinCount + playerInfo.nEqualCount + playerInfo.nLoseCount);
+                Interface.FindChild("Information").FindChild("Win").GetComponent<UILabel>().text = string.Empty + (float)playerInfo.nWinCount / (playerInfo.nWinCount + playerInfo.nEqualCount + playerInfo.nLoseCount);
             }
             else
             {
