@@ -73,12 +73,14 @@ public class TaskScript : MonoBehaviour
             if (isOn)
                 continue;
 
-            GameObject aTask;
-            if (i < TaskList.transform.childCount)
+            GameObject aTask = null;
+            for (int a = 0; a < TaskList.transform.childCount && aTask == null; a++)
             {
-                TaskList.transform.GetChild(i).localScale = Vector3.one;
-                aTask = TaskList.transform.GetChild(i).gameObject;
+                if (TaskList.transform.GetChild(a).localScale == Vector3.zero)
+                    aTask = TaskList.transform.GetChild(a).gameObject;
             }
+            if (aTask != null)
+                aTask.transform.localScale = Vector3.one;
             else
             {
                 aTask = Instantiate(TaskListClone) as GameObject;
