@@ -246,7 +246,7 @@ public class HorcruxObject : MonoBehaviour {
         }
 
         //判断是否在已经穿戴的魂器上面，如果是，则取下
-        if (dragObject.horcruxData.horcrux_state == 16002)
+        if (dragObject.horcruxData != null && dragObject.horcruxData.horcrux_state == 16002)
         {
             BaptizeController.mInstance.PutOff();
 
@@ -318,6 +318,9 @@ public class SellHorcruxController : MonoBehaviour {
     void OnDrop(GameObject DragHorcrux)
     {
         horcrux = DragHorcrux.GetComponent<HorcruxObject>();
+
+        if (horcrux == null || horcrux.HorcruxData == null)
+            return;
 
         if(horcrux.HorcruxData.horcrux_state == 16002)
         {
