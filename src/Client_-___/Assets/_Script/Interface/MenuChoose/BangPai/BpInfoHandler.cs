@@ -27,6 +27,7 @@ public class BpInfoHandler : MonoBehaviour
             bpInfo.parent = transform;
             bpInfo.localScale = Vector3.one;
             bpInfo.localPosition = Bp1.transform.localPosition;
+            myBp1 = bpInfo.gameObject;
         }
         else if (joinUnion != null && joinUnion == true)
         {
