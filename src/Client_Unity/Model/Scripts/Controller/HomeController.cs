@@ -293,6 +293,11 @@ public class HomeController : SceneControl
         {
             WWW www = new WWW(URL);
             yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                www.Dispose();
+                yield break;
+            }
             using (FileStream fs = new FileStream(path, FileMode.Create))
             {
                 fs.Write(www.bytes, 0, www.bytes.Length);
