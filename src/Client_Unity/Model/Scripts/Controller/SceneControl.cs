@@ -139,7 +139,8 @@ public class SceneControl : MonoBehaviour
         panels.TryGetValue(name, out panel);
         if (panel == null && WindowCamera != null)
         {
-            panel = FindPanel(WindowCamera.transform, childName) ?? WindowCamera.transform.FindChild("Anchor/" + childName).gameObject;
+            Transform anchored = WindowCamera.transform.FindChild("Anchor/" + childName);
+            panel = FindPanel(WindowCamera.transform, childName) ?? (anchored != null ? anchored.gameObject : null);
             panels[name] = panel;
         }
         return panel;
