@@ -77,10 +77,29 @@ namespace GameLib.GameService
             kind = (FrameKind)reader.ReadByte();
             commandId = reader.ReadInt32();
             ulong seed = (ulong)reader.ReadInt64();
-            payload = new byte[length + 4 - HeadLength];
-            ReadFully(payload, false);
+            if (length < HeadLength - 4)
+            {
+                throw new InvalidDataException();
+            }
+            payload = ReadPayload(length - (HeadLength - 4));
             encrypt.Decrypt(payload, 0, payload.Length, seed);
             return true;
+        }
+
+        private byte[] ReadPayload(int size)
+        {
+            MemoryStream data = new MemoryStream();
+            byte[] chunk = new byte[Math.Min(size, 4096)];
+            while (data.Length < size)
+            {
+                int count = stream.Read(chunk, 0, (int)Math.Min(chunk.Length, size - data.Length));
+                if (count == 0)
+                {
+                    throw new EndOfStreamException();
+                }
+                data.Write(chunk, 0, count);
+            }
+            return data.ToArray();
         }
 
         private bool ReadFully(byte[] buffer, bool endAllowed)
