@@ -209,6 +209,7 @@ public class ForgeController : MonoBehaviour {
 		else {
 
 			nextMyForgeEquipment = myForgeEquipment;
+			forgeMaterial = null;
 			if(forgeType == 1)
 			{
 				GetEnchantID (myForgeEquipment , EnchantsType.RedDevils);
@@ -440,7 +441,7 @@ public class ForgeController : MonoBehaviour {
 	/// </summary>
 	void OnClickForgeButton()
 	{
-		if (nextMyForgeEquipment.role_equip_id == 0) {
+		if (nextMyForgeEquipment != null && nextMyForgeEquipment.role_equip_id == 0) {
 			SceneControl.ShowMessage.GetComponent<ShowMessage>().Show("武器已达到顶级");
 
 		}
