@@ -59,7 +59,7 @@ public class PkRankController : MonoBehaviour {
 		}
 		// if count != create new ,update other prefab
 		if (data.Count > 0) {
-				for (int i= data.Count; i<RankList.childCount; i++) {
+				for (int i= data.Count; i<=RankList.childCount; i++) {
 						RankList.FindChild ("No." + i.ToString("00")).GetComponent<RankObject> ().RankInfo = null; 
 				}
 		} else {
