@@ -199,6 +199,10 @@ public class PlayerMoveController : MonoBehaviour {
 		{
 			tagTime = 101;
 		}
+		else
+		{
+			Client.Env.TheU3DClient.BeginInvokeServiceService(70, new object[]{(int)MyPosition.x,(int)MyPosition.y, false});
+		}
 
 
 
