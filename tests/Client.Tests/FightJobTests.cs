@@ -16,7 +16,7 @@ public class FightJobTests : System.IDisposable
         BattleControl.showBtnClose = true;
     }
 
-    // The hand-off to the battle scene (J27), and who won as the rounds played: the side they leave standing.
+    // The hand-off to the battle scene and who won as the rounds played: the side they leave standing.
     private static bool AssertBattle(string backScene)
     {
         Assert.True(EngineHost.RunUntil(() => Application.loadedLevelName == "Battle"));
@@ -620,7 +620,7 @@ public class FightJobTests : System.IDisposable
         Assert.Equal(won ? 1 : 0, standIns.GameService.Account2.CampFight.now_win_count);
     }
 
-    // J38: nothing in src fills the bracket (WarController.groupFight) or serves 58, so the panel opens empty; the
+    // Nothing in src fills the bracket (WarController.groupFight) or serves 58, so the panel opens empty; the
     // look panel's Close goes back to it.
     [Fact]
     public void GroupWarBracketOpensEmptyAndTheLookPanelGoesBackToIt()

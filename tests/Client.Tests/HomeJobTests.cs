@@ -30,7 +30,6 @@ public class HomeJobTests
         return null;
     }
 
-    // J3
     [Fact]
     public void HomeShowsTheRoleOpensMenusAndBuysStamina()
     {
@@ -66,7 +65,7 @@ public class HomeJobTests
         Assert.Contains(servers.GameService.Account.role_system_opens, c => c.base_system_open_id == 33);
     }
 
-    // J3: the VIP level caps the daily purchases
+    // The VIP level caps the daily purchases
     [Fact]
     public void BuyingStaminaOverTheVipCapOffersTheVipPanel()
     {
@@ -87,7 +86,6 @@ public class HomeJobTests
         Assert.Equal(2, servers.GameService.Account.role_info_other.role_buyforce_count);
     }
 
-    // J4
     [Fact]
     public void HouseBuildingOpensItsBoxAndGivesStamina()
     {
@@ -114,7 +112,6 @@ public class HomeJobTests
         Assert.Equal(90, servers.GameService.Account.role_info.role_boby_force);
     }
 
-    // J5
     [Fact]
     public void HomeMapShowsThePlayersAndOpensAnotherPlayersCard()
     {
@@ -152,7 +149,6 @@ public class HomeJobTests
         Assert.Equal(10001, Assert.Single(servers.GameService.PlayerApplies[20003]).nLoginID);
     }
 
-    // J51
     [Fact]
     public void CheckPanelShowsTheSignInDaysAndSignsInOncePerDay()
     {
@@ -178,7 +174,6 @@ public class HomeJobTests
         Assert.Equal(1, servers.GameService.Account.role_info_other.role_signin_count);
     }
 
-    // J52
     [Fact]
     public void TaskPanelListsTheTasksAndClaimsAFinishedOnesReward()
     {
@@ -215,7 +210,6 @@ public class HomeJobTests
         Assert.Contains(servers.GameService.Account.role_tasks, c => c.task_id == 1001);
     }
 
-    // J53
     [Fact]
     public void DailyTasksPanelShowsTheDaysTasksAndTheLiveness()
     {
@@ -235,7 +229,6 @@ public class HomeJobTests
         Assert.False(panel.activeSelf);
     }
 
-    // J69
     [Fact]
     public void RankingPanelShowsTheServerRankings()
     {
@@ -253,7 +246,6 @@ public class HomeJobTests
         Assert.Equal("--", panel.transform.Find("Ranking/Ranking2/Ten/0/Label1").GetComponent<UILabel>().text);
     }
 
-    // J72
     [Fact]
     public void SettingsTurnTheMusicOffAndLogOutToLogin()
     {
@@ -276,7 +268,6 @@ public class HomeJobTests
         Assert.NotSame(client, Env.TheU3DClient);
     }
 
-    // J73
     [Fact]
     public void GuestBindsAUserNameToTheAccount()
     {
@@ -306,7 +297,6 @@ public class HomeJobTests
         Assert.Equal(10003, servers.LoginServer.Users.Find(u => u.UserName == "player88").LoginID);
     }
 
-    // J74
     [Fact]
     public void NewbieGuideOnANewRolesFirstHomePointsAtItsButtonIsSavedAndEndsInItsStoryDialog()
     {
@@ -344,8 +334,8 @@ public class HomeJobTests
         Assert.Equal(2, servers.GameService.Account.role_guides.Length);
     }
 
-    // Panels with no controller in src (J32 team copy, J67 antique, J75 recharge and VIP, J76 online reward, J78 lucky cat,
-    // fashion, pets): the menu opens the panel.
+    // Panels with no controller in src (team copy, antique, recharge and VIP, online reward, lucky cat, fashion,
+    // pets): the menu opens the panel.
     [Theory]
     [InlineData("Fashion", "ShiZhuang")]
     [InlineData("Pet", "PetPanel")]
@@ -364,7 +354,7 @@ public class HomeJobTests
         Assert.True(panel.activeSelf);
     }
 
-    // J77: at the row's first meal hour HomeUI asks (208) and the panel shows that the meal is served.
+    // At the row's first meal hour HomeUI asks (208) and the panel shows that the meal is served.
     [Fact]
     public void DinnerPanelShowsTheMealTimeTheServerAnswers()
     {

@@ -146,7 +146,7 @@ public class ItemJobTests
         Assert.False(SceneControl.Introduction.activeSelf);
     }
 
-    // J3 rule: exp past a level's need raises the level, the rest carried on to the next levels, up to the last row
+    // Rule: exp past a level's need raises the level, the rest carried on to the next levels, up to the last row
     [Fact]
     public void ExpPillPastTheLevelsNeedRaisesTheLevelUpToTheLastRow()
     {

@@ -250,7 +250,7 @@ public class SocialJobTests
         Assert.Equal("4500/5000", info.labels[4].text);
     }
 
-    // J40 rule: the union rises while its wealth reaches its level's need, and stays at the last level past it
+    // Rule: the union rises while its wealth reaches its level's need, and stays at the last level past it
     [Fact]
     public void UnionWealthPastTheLastLevelsNeedKeepsTheLastLevel()
     {
