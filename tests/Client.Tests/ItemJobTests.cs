@@ -211,18 +211,26 @@ public class ItemJobTests
         Assert.Equal(9, servers.GameService.Account.role_info.role_equip_fashion);
     }
 
+    // the bag opened from the menu, its cells and the (hidden) warehouse's cells as the prefabs hold them
+    private static Servers.StandIns OpenBackpack(out PackItemControl[] cells, out WareItemControl[] wares)
+    {
+        Servers.StandIns servers = Harness.Home();
+        Attach<BackpackControl>(SceneControl.BackpackPanel);
+        cells = Cells<PackItemControl>(SceneControl.BackpackPanel, "Items", 16);
+        Attach<WarehouseControl>(SceneControl.WarehousePanel);
+        wares = Cells<WareItemControl>(SceneControl.WarehousePanel, "Items", 16);
+        Menu("Backpack");
+        EngineHost.RunFrames(2);
+        return servers;
+    }
+
     [Fact]
     public void BackpackShowsThePackAndMovesAStackToTheWarehouse()
     {
-        Servers.StandIns servers = Harness.Home();
+        PackItemControl[] cells;
+        WareItemControl[] wares;
+        Servers.StandIns servers = OpenBackpack(out cells, out wares);
         GameObject panel = SceneControl.BackpackPanel;
-        Attach<BackpackControl>(panel);
-        PackItemControl[] cells = Cells<PackItemControl>(panel, "Items", 16);
-        Attach<WarehouseControl>(SceneControl.WarehousePanel);
-        WareItemControl[] wares = Cells<WareItemControl>(SceneControl.WarehousePanel, "Items", 16);
-
-        Menu("Backpack");
-        EngineHost.RunFrames(2);
         Assert.True(SceneControl.CharacterPanel.activeSelf);
         Assert.Equal("1/4", panel.transform.Find("Buttons/PageLabel").GetComponent<UILabel>().text);
         Assert.Equal(GameDataType.ITEM_EQUIP, cells[0].ItemData.ItemType);
@@ -267,16 +275,10 @@ public class ItemJobTests
     [Fact]
     public void WarehouseStackTakenOutJoinsTheBagsStackOfTheSameItem()
     {
-        Servers.StandIns servers = Harness.Home();
-        GameObject panel = SceneControl.BackpackPanel;
-        Attach<BackpackControl>(panel);
-        PackItemControl[] cells = Cells<PackItemControl>(panel, "Items", 16);
-        Attach<WarehouseControl>(SceneControl.WarehousePanel);
-        WareItemControl[] wares = Cells<WareItemControl>(SceneControl.WarehousePanel, "Items", 16);
-
-        Menu("Backpack");
-        EngineHost.RunFrames(2);
-        panel.SendMessage("OpenWare");
+        PackItemControl[] cells;
+        WareItemControl[] wares;
+        Servers.StandIns servers = OpenBackpack(out cells, out wares);
+        SceneControl.BackpackPanel.SendMessage("OpenWare");
         SceneControl.WarehousePanel.SetActive(true);
         cells[1].SendMessage("OnDrop", wares[0].gameObject);
         Assert.Equal("7", cells[1].ItemData.itemLabel.text);
