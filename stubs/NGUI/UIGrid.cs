@@ -170,11 +170,11 @@ public class UITable : MonoBehaviour
     {
         float xOffset = 0f;
         float yOffset = 0f;
-        int cols = columns > 0 ? children.Count / columns + 1 : 1;
-        int rows = columns > 0 ? columns : children.Count;
-        Box[,] bounds = new Box[cols, rows];
-        Box[] boundsRows = new Box[rows];
-        Box[] boundsCols = new Box[cols];
+        int rowCount = columns > 0 ? children.Count / columns + 1 : 1;
+        int columnCount = columns > 0 ? columns : children.Count;
+        Box[,] bounds = new Box[rowCount, columnCount];
+        Box[] columnBounds = new Box[columnCount];
+        Box[] rowBounds = new Box[rowCount];
 
         int x = 0;
         int y = 0;
@@ -187,8 +187,8 @@ public class UITable : MonoBehaviour
             b.yMin *= scale.y;
             b.yMax *= scale.y;
             bounds[y, x] = b;
-            boundsRows[x].Encapsulate(b);
-            boundsCols[y].Encapsulate(b);
+            columnBounds[x].Encapsulate(b);
+            rowBounds[y].Encapsulate(b);
             if (++x >= columns && columns > 0)
             {
                 x = 0;
@@ -201,20 +201,20 @@ public class UITable : MonoBehaviour
         foreach (Transform t in children)
         {
             Box b = bounds[y, x];
-            Box br = boundsRows[x];
-            Box bc = boundsCols[y];
+            Box column = columnBounds[x];
+            Box row = rowBounds[y];
             Vector3 pos = t.localPosition;
-            pos.x = xOffset - br.xMin + padding.x;
-            float adjust = ((b.yMax - b.yMin) - (bc.yMax - bc.yMin)) * 0.5f - padding.y;
+            pos.x = xOffset - column.xMin + padding.x;
+            float adjust = ((b.yMax - b.yMin) - (row.yMax - row.yMin)) * 0.5f - padding.y;
             pos.y = direction == Direction.Down ? -yOffset - b.yMax + adjust : yOffset - b.yMin + adjust;
-            xOffset += br.xMax - br.xMin + padding.x * 2f;
+            xOffset += column.xMax - column.xMin + padding.x * 2f;
             t.localPosition = pos;
             if (++x >= columns && columns > 0)
             {
                 x = 0;
                 ++y;
                 xOffset = 0f;
-                yOffset += bc.yMax - bc.yMin + padding.y * 2f;
+                yOffset += row.yMax - row.yMin + padding.y * 2f;
             }
         }
     }
