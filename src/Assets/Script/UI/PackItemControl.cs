@@ -21,7 +21,7 @@ public class PackItemControl : ItemControl
         }
         if (go.GetComponent<WareItemControl>() != null)
         {
-            BackpackControl.UseWarehouseJudge(ic.ItemData.ItemID, (int)ic.ItemData.ItemType, -1, 2);
+            BackpackControl.UseWarehouseJudge(ic.ItemData.ItemID, (int)ic.ItemData.ItemType, -1, (int)BackpackStore.TakeOut);
         }
         else if (go.GetComponent<EquipItemControl>() != null)
         {

@@ -82,7 +82,7 @@ public class AdminBpScript : MonoBehaviour
         }
         roleUnionApplys.RemoveAll(c => c.role_union_apply.union_apply_id == pendingApplyId);
         RefreshInfo(roleUnionApplys);
-        Env.TheU3DClient.BeginInvokeServiceService(163);
+        Env.TheU3DClient.BeginInvokeServiceService(GameServerType.GetUnionInfo);
     }
 
     [MethodType(default(MethodTypeEnum)), CommandID(169)]

@@ -23,7 +23,7 @@ public class DinnerController : MonoBehaviour
     /// <summary>
     /// 饭点询问的返回
     /// </summary>
-    [CommandID(208)]
+    [CommandID(Function_List.Func_ask_dinner_time)]
     [MethodType(MethodTypeEnum.Notify)]
     public void ForceInTime(int retValue)
     {

@@ -112,7 +112,7 @@ public class SkillControl : MonoBehaviour
     /// <summary>
     /// 技能升级返回新的技能等级
     /// </summary>
-    [CommandID(16)]
+    [CommandID(ServiceOperationTypes.UPDATE_SKILL)]
     [MethodType(MethodTypeEnum.Notify)]
     public void SkillLevelUp(Role_Skill mRoleSkill)
     {
