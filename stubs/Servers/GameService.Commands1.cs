@@ -323,7 +323,7 @@ namespace Servers
                 return false;
             }
             Base_Item next = BaseData.baseItems.FirstOrDefault(c => c.item_level == gem.item_level + 1 && c.item_type == gem.item_type && c.item_effect_type == gem.item_effect_type);
-            if (next == null || !Pay(BaseDataRow(21001 + gem.item_level - 1)))
+            if (next == null || !Pay(BaseDataRow((int)Price.COMPOSE_JEWEL_COST + gem.item_level - 1)))
             {
                 return false;
             }
@@ -404,7 +404,7 @@ namespace Servers
                 return false;
             }
             int open = metagems.Metagem.Count(c => c != -1);
-            if (!Pay(BaseDataRow(20002 + open)))
+            if (!Pay(BaseDataRow((int)Price.EQUIP_SET_HOLE_COST + open)))
             {
                 return false;
             }
@@ -1870,7 +1870,7 @@ namespace Servers
             {
                 return -1;
             }
-            string[] costs = BaseDataRow(30041).base_value.Split('/');
+            string[] costs = BaseDataRow((int)Price.MONEYTREE_COST).base_value.Split('/');
             Base_Vip_Extra_Reward count = BaseData.baseVipExtraReward.FirstOrDefault(c => c.vip_level == Account.role_info.role_vip && c.base_type == 29013);
             Base_Money_Tree tree = BaseData.baseMoneyTree.FirstOrDefault(c => c.tree_level == MoneyTree.tree_level);
             if (tree == null || count == null || MoneyTree.daily_count >= count.total_count

@@ -200,7 +200,7 @@ namespace Servers
         {
             Role_Book book = Account.role_books.FirstOrDefault(c => c.book_id == nBookId);
             Base_Book baseBook = BaseData.baseBook.FirstOrDefault(c => c.book_id == nBookId);
-            if (book == null || baseBook == null || book.is_reward == 1 || bExtraReward && !Pay(BaseDataRow(32001)))
+            if (book == null || baseBook == null || book.is_reward == 1 || bExtraReward && !Pay(BaseDataRow((int)Price.BOOK_EXTRA_COST)))
             {
                 return 0;
             }
@@ -311,12 +311,12 @@ namespace Servers
             int paidTimes = Math.Min(times, Math.Max(0, times - (VipCount(29017) - log.sweep_count)));
             long gold = (long)times * DataValue(31040);
             int ingot = paidTimes * DataValue(31062);
-            if (!HasMoney(14001, gold) || !HasMoney(14002, ingot))
+            if (!HasMoney((int)GameValueType.VALUE_MONEY_GOLD, gold) || !HasMoney((int)GameValueType.VALUE_MONEY_INGOT, ingot))
             {
                 return -1;
             }
-            Pay(14001, gold);
-            Pay(14002, ingot);
+            Pay((int)GameValueType.VALUE_MONEY_GOLD, gold);
+            Pay((int)GameValueType.VALUE_MONEY_INGOT, ingot);
             log.sweep_count += times;
             for (int i = 0; i < times; i++)
             {
@@ -521,7 +521,7 @@ namespace Servers
             }
             bool gold = nTrainType == 1;
             if ((gold ? other.role_beat_money_count : other.role_beat_goldingot_count) >= VipCount(gold ? 29018 : 29019)
-                || !Pay(gold ? 14001 : 14002, gold ? row.beast_train_money : row.beast_train_ingot))
+                || !Pay(gold ? (int)GameValueType.VALUE_MONEY_GOLD : (int)GameValueType.VALUE_MONEY_INGOT, gold ? row.beast_train_money : row.beast_train_ingot))
             {
                 return 0;
             }
@@ -563,7 +563,7 @@ namespace Servers
             nInner = Account.role_info.role_inner;
             nCount = nType == 1 ? other.role_inner_normal_count : other.role_inner_high_count;
             baoji = 1;
-            if (nType != 1 && nType != 2 || row == null || nCount >= VipCount(nType == 1 ? 29020 : 29021) || !Pay(14002, row.base_type))
+            if (nType != 1 && nType != 2 || row == null || nCount >= VipCount(nType == 1 ? 29020 : 29021) || !Pay((int)GameValueType.VALUE_MONEY_INGOT, row.base_type))
             {
                 return 0;
             }
@@ -678,7 +678,7 @@ namespace Servers
                     soul.ingot_soul_time = DateTime.Today.AddDays(1);
                 }
             }
-            else if (!Pay(gold ? 14001 : 14002, int.Parse(price.base_value)))
+            else if (!Pay(gold ? (int)GameValueType.VALUE_MONEY_GOLD : (int)GameValueType.VALUE_MONEY_INGOT, int.Parse(price.base_value)))
             {
                 return new List<int>();
             }
@@ -1162,11 +1162,11 @@ namespace Servers
                 return null;
             }
             Role_Union_Member member = me.role_union_member;
-            if (moneyType == GameValueType.VALUE_MONEY_GOLD && member.union_donate_gold + moneyValue <= level.donate_gold && Pay(14001, moneyValue))
+            if (moneyType == GameValueType.VALUE_MONEY_GOLD && member.union_donate_gold + moneyValue <= level.donate_gold && Pay((int)GameValueType.VALUE_MONEY_GOLD, moneyValue))
             {
                 member.union_donate_gold += moneyValue;
             }
-            else if (moneyType == GameValueType.VALUE_MONEY_INGOT && member.union_donate_gold_ingot + moneyValue <= level.donate_gold_ingot && Pay(14002, moneyValue))
+            else if (moneyType == GameValueType.VALUE_MONEY_INGOT && member.union_donate_gold_ingot + moneyValue <= level.donate_gold_ingot && Pay((int)GameValueType.VALUE_MONEY_INGOT, moneyValue))
             {
                 member.union_donate_gold_ingot += moneyValue;
             }
@@ -1444,7 +1444,7 @@ namespace Servers
                 Account.role_info.role_soul_stone -= stones;
                 Push("UpdateRoleSoulStone", Account.role_info.role_soul_stone);
             }
-            else if (!Pay(14002, DataValue(39202) * (locks + 1)))
+            else if (!Pay((int)GameValueType.VALUE_MONEY_INGOT, DataValue(39202) * (locks + 1)))
             {
                 return null;
             }
@@ -1558,7 +1558,7 @@ namespace Servers
             Role_Pack item = row == null ? null : Account.role_packs.FirstOrDefault(c => c.item_id == row.growth_item_id && c.item_state == (short)ItemState.ITEM_PACK);
             bool useItem = item != null && item.item_num >= row.growth_item_count;
             if (row == null || row.growth_next_id < 0 || growth.daliy_count >= DataValue(37205)
-                || !HasMoney(row.money_type, row.growth_money) || !useItem && !HasMoney(14002, row.growth_ingot))
+                || !HasMoney(row.money_type, row.growth_money) || !useItem && !HasMoney((int)GameValueType.VALUE_MONEY_INGOT, row.growth_ingot))
             {
                 return null;
             }
@@ -1569,7 +1569,7 @@ namespace Servers
             }
             else
             {
-                Pay(14002, row.growth_ingot);
+                Pay((int)GameValueType.VALUE_MONEY_INGOT, row.growth_ingot);
             }
             if (nGrowthType == (int)BabyGrowthType.Atc)
             {
@@ -1947,7 +1947,7 @@ namespace Servers
         {
             Role_Treasure treasure = GetTreasureInfo();
             if (treasure == null || nTreasureType != 1 && nTreasureType != 2 || treasure.treasure_count >= DataValue(36101)
-                || !Pay(nTreasureType == 1 ? 14001 : 14002, DataValue(nTreasureType == 1 ? 36103 : 36102)))
+                || !Pay(nTreasureType == 1 ? (int)GameValueType.VALUE_MONEY_GOLD : (int)GameValueType.VALUE_MONEY_INGOT, DataValue(nTreasureType == 1 ? 36103 : 36102)))
             {
                 return null;
             }
