@@ -439,18 +439,19 @@ public class BackpackControl : MonoBehaviour
             }
         } else if (mUseType == 2) {
             if (CommonMethod.BackpackAddItemJudge(ItemState.ITEM_PACK, (ItemType)mType, mId, false)) {
-                if (rolePack == null)
-                rolePack = new Role_Pack
-                {
-                    item_state = 16001,
-                    item_num = 0,
-                    role_pack_id = rolePack2.role_pack_id,
-                    item_id = rolePack2.item_id,
-                    login_id = rolePack2.login_id,
-                    item_type_id = rolePack2.item_type_id,
-                    item_is_bind = rolePack2.item_is_bind,
-                    item_pos = rolePack2.item_pos
-                };
+                if (rolePack == null) {
+                    rolePack = new Role_Pack
+                    {
+                        item_state = 16001,
+                        item_num = 0,
+                        role_pack_id = rolePack2.role_pack_id,
+                        item_id = rolePack2.item_id,
+                        login_id = rolePack2.login_id,
+                        item_type_id = rolePack2.item_type_id,
+                        item_is_bind = rolePack2.item_is_bind,
+                        item_pos = rolePack2.item_pos
+                    };
+                }
                 if (mNum == -1) {
                     rolePack.item_num += rolePack2.item_num;
                     rolePack2.item_num = 0;
