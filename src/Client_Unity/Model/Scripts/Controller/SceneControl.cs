@@ -139,8 +139,12 @@ public class SceneControl : MonoBehaviour
         panels.TryGetValue(name, out panel);
         if (panel == null && WindowCamera != null)
         {
-            Transform anchored = WindowCamera.transform.FindChild("Anchor/" + childName);
-            panel = FindPanel(WindowCamera.transform, childName) ?? (anchored != null ? anchored.gameObject : null);
+            panel = FindPanel(WindowCamera.transform, childName);
+            if (panel == null)
+            {
+                Transform anchored = WindowCamera.transform.FindChild("Anchor/" + childName);
+                panel = anchored != null ? anchored.gameObject : null;
+            }
             panels[name] = panel;
         }
         return panel;
